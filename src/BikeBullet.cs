@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// Pooled bike shot that moves along local X and feeds the biker's boost on enemy hits.
+/// </summary>
+public class BikeBullet : MonoBehaviour
+{
+	public float speed;
+
+	public float Damage;
+
+	public string typeOfDamage;
+
+	public string impactTag;
+
+	public GameObject hitboxOwner;
+
+	[Header("General Settings ------")]
+	public playerBikeBoost bikerScript;
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+		// Unlike the other bullets, this one moves along local X and does not pin Z.
+		base.transform.Translate(speed * Time.deltaTime, 0f, 0f);
+	}
+
+	private void OnTriggerEnter(Collider other)
+	{
+		if (other.tag == "Enemy" || other.tag == "Tank" || other.tag == "Zombie")
+		{
+			// The boost rises before damage is applied and only on hits with Enemy, Tank or Zombie
+			// tags.
+			if (bikerScript != null)
+			{
+				bikerScript.IncreasingBoostDamage();
+			}
+			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
+			if (pooledObject != null)
+			{
+				pooledObject.transform.position = base.transform.position;
+				pooledObject.SetActive(true);
+			}
+			Health component = other.GetComponent<Health>();
+			if (component != null)
+			{
+				if (component.typeOfCharacter == "Zombie")
+				{
+					// A positive value means the shot struck above the zombie's origin.
+					float damageY = base.transform.position.y - other.transform.position.y;
+					component.DamageY = damageY;
+				}
+				component.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
+			}
+			base.gameObject.SetActive(false);
+		}
+		if (other.tag == "BulletLimit")
+		{
+			base.gameObject.SetActive(false);
+		}
+		if (other.tag == "Floor")
+		{
+			GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
+			if (pooledObject2 != null)
+			{
+				pooledObject2.transform.position = base.transform.position;
+				pooledObject2.SetActive(true);
+			}
+			Health component2 = other.GetComponent<Health>();
+			if (component2 != null)
+			{
+				// Zero damage lets floor objects react without losing health.
+				component2.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
+			}
+			base.gameObject.SetActive(false);
+		}
+	}
+}

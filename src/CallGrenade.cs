@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CallGrenade : MonoBehaviour
+{
+    public PlayerWeapon wpnScript;
+    void CallGrenadeSpawn()
+    {
+        wpnScript.ShotGrenade();
+    }
+}

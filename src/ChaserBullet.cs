@@ -1,0 +1,115 @@
+using UnityEngine;
+
+/// <summary>
+/// Homing pooled shot: it flies straight for timerToFollow seconds, then turns toward enemyTarget,
+/// and explodes after timerExplode.
+/// </summary>
+public class ChaserBullet : MonoBehaviour
+{
+	public float speed;
+
+	public float Damage;
+
+	public string typeOfDamage;
+
+	public float myZSpawnPos;
+
+	public Transform enemyTarget;
+
+	public float rotationSpeed;
+
+	public bool followTarget;
+
+	public float timerToFollow;
+
+	public string impactTag;
+
+	public GameObject hitboxOwner;
+
+	public float timerExplode;
+
+	public float elapsedTimerExplode;
+
+	private void OnEnable()
+	{
+		// Homing starts by a timed call on each activation; if the shot is disabled first, the
+		// pending call can still set followTarget later.
+		Invoke("StartChase", timerToFollow);
+	}
+
+	private void OnDisable()
+	{
+		// Resets state so a reused shot starts straight and with a fresh fuse.
+		followTarget = false;
+		elapsedTimerExplode = 0f;
+	}
+
+	private void Update()
+	{
+		base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, myZSpawnPos);
+		base.transform.Translate(0f, 0f, speed * Time.deltaTime);
+		if (followTarget && enemyTarget != null)
+		{
+			Quaternion b = Quaternion.LookRotation(enemyTarget.position - base.transform.position);
+			// The turn is capped at rotationSpeed degrees per second, e.g. 180 turns at most 3
+			// degrees in a 60 fps frame.
+			base.transform.rotation = Quaternion.RotateTowards(base.transform.rotation, b, rotationSpeed * Time.deltaTime);
+		}
+		elapsedTimerExplode += Time.deltaTime;
+		// When the fuse runs out, the shot explodes in place even if it hit nothing.
+		if (elapsedTimerExplode >= timerExplode)
+		{
+			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
+			if (pooledObject != null)
+			{
+				pooledObject.transform.position = base.transform.position;
+				pooledObject.SetActive(true);
+			}
+			base.gameObject.SetActive(false);
+			MasterAudio.AudioResources.PlaySmallExplotionImpactChaser();
+		}
+	}
+
+	private void StartChase()
+	{
+		followTarget = true;
+	}
+
+	private void OnTriggerEnter(Collider other)
+	{
+		if (other.tag == "Enemy" || other.tag == "Tank" || other.tag == "Zombie")
+		{
+			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
+			if (pooledObject != null)
+			{
+				pooledObject.transform.position = base.transform.position;
+				pooledObject.SetActive(true);
+			}
+			Health component = other.GetComponent<Health>();
+			if (component != null)
+			{
+				component.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
+			}
+			base.gameObject.SetActive(false);
+		}
+		if (other.tag == "BulletLimit")
+		{
+			base.gameObject.SetActive(false);
+		}
+		if (other.tag == "Floor")
+		{
+			GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
+			if (pooledObject2 != null)
+			{
+				pooledObject2.transform.position = base.transform.position;
+				pooledObject2.SetActive(true);
+			}
+			Health component2 = other.GetComponent<Health>();
+			if (component2 != null)
+			{
+				component2.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
+			}
+			base.gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// Restores a Ray character's chosen material once its effect object is inactive.
+/// </summary>
+public class PlayerCheckMaterial : MonoBehaviour
+{
+	public int playerID;
+
+	public SkinnedMeshRenderer rend;
+
+	public GameObject myFx;
+
+	public Material myMaterial;
+
+	public float timeRefresh;
+
+	public Material sourceMaterial;
+
+	public Material sourceMaterialRed;
+
+	private void Start()
+	{
+		// Holds this renderer's own instance as a baseline; once a different material is assigned,
+		// the comparison keeps failing, so the material is reassigned on every tick.
+		myMaterial = rend.material;
+		InvokeRepeating("CheckMat", timeRefresh, timeRefresh);
+	}
+
+	private void CheckMat()
+	{
+		if (!myFx.activeInHierarchy && rend.material != myMaterial)
+		{
+			if (playerID == 0)
+			{
+				if (SettingsGamemanagger.Instance.p1CharacterColor == "RayGreen")
+				{
+					// A color name other than RayGreen or RayRed leaves the current material in
+					// place.
+					rend.material = sourceMaterial;
+				}
+				if (SettingsGamemanagger.Instance.p1CharacterColor == "RayRed")
+				{
+					rend.material = sourceMaterialRed;
+				}
+			}
+			if (playerID == 1)
+			{
+				if (SettingsGamemanagger.Instance.p2CharacterColor == "RayGreen")
+				{
+					rend.material = sourceMaterial;
+				}
+				if (SettingsGamemanagger.Instance.p2CharacterColor == "RayRed")
+				{
+					rend.material = sourceMaterialRed;
+				}
+			}
+		}
+	}
+}

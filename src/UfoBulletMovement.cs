@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves along the object's own forward axis, so the aim comes from the rotation set when it is
+/// spawned.
+/// </summary>
+public class UfoBulletMovement : MonoBehaviour
+{
+	private void Update()
+	{
+		base.transform.position += base.transform.forward * Time.deltaTime * this.speed;
+	}
+
+	public float speed;
+}
