@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using MasterAudio;
+using static MasterAudio;
 
 public class BossFightManagger : MonoBehaviour{
 

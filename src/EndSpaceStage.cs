@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using MasterAudio;
+using static MasterAudio;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-using MasterAudio;
+using static MasterAudio;
 using UnityEngine;
 
 /// <summary>

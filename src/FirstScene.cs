@@ -190,6 +190,5 @@ public class FirstScene : MonoBehaviour
             SceneManager.LoadScene(LevelToLoadEng);
         }
 
-        SceneManager.LoadScene(LevelToLoadEng);
     }
 }

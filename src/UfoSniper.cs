@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MasterAudio;
+using static MasterAudio;
 using UnityEngine;
 
 /// <summary>

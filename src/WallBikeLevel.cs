@@ -1,4 +1,4 @@
-using MasterAudio;
+using static MasterAudio;
 using System.Collections.Generic;
 using UnityEngine;
 

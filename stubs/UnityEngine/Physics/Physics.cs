@@ -1,0 +1,251 @@
+// Stand-in for UnityEngine's Physics (no physics engine): raycasts against the world boxes of active colliders.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum QueryTriggerInteraction
+    {
+        UseGlobal = 0,
+        Ignore = 1,
+        Collide = 2
+    }
+
+    public struct RaycastHit
+    {
+        internal Vector3 m_Point;
+        internal Vector3 m_Normal;
+        internal float m_Distance;
+        internal Collider m_Collider;
+
+        public Vector3 point
+        {
+            get { return m_Point; }
+            set { m_Point = value; }
+        }
+
+        public Vector3 normal
+        {
+            get { return m_Normal; }
+            set { m_Normal = value; }
+        }
+
+        public float distance
+        {
+            get { return m_Distance; }
+            set { m_Distance = value; }
+        }
+
+        public Collider collider
+        {
+            get { return m_Collider; }
+        }
+
+        public Transform transform
+        {
+            get { return m_Collider != null ? m_Collider.transform : null; }
+        }
+    }
+
+    public static class Physics
+    {
+        public const int IgnoreRaycastLayer = 1 << 2;
+        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
+        public const int AllLayers = ~0;
+
+        private static readonly HashSet<long> s_IgnoredPairs = new HashSet<long>();
+
+        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+        public static bool queriesHitTriggers = true;
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            hitInfo = default(RaycastHit);
+            float len = (float)System.Math.Sqrt(direction.x * direction.x + direction.y * direction.y + direction.z * direction.z);
+            if (len < 1e-5f || maxDistance < 0f)
+            {
+                return false;
+            }
+            float dx = direction.x / len, dy = direction.y / len, dz = direction.z / len;
+            bool hitTriggers = queryTriggerInteraction == QueryTriggerInteraction.Collide || (queryTriggerInteraction == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
+            bool found = false;
+            float best = maxDistance;
+            foreach (Collider c in ActiveColliders())
+            {
+                if (c.isTrigger && !hitTriggers)
+                {
+                    continue;
+                }
+                if ((layerMask & (1 << c.gameObject.layer)) == 0)
+                {
+                    continue;
+                }
+                float t, nx, ny, nz;
+                SphereCollider sphere = c as SphereCollider;
+                bool hit = sphere != null
+                    ? RaySphere(origin, dx, dy, dz, sphere.WorldCenter, sphere.WorldRadius, out t, out nx, out ny, out nz)
+                    : RayBox(c, origin, dx, dy, dz, out t, out nx, out ny, out nz);
+                if (hit && t <= best)
+                {
+                    found = true;
+                    best = t;
+                    hitInfo.m_Collider = c;
+                    hitInfo.m_Distance = t;
+                    hitInfo.m_Point = new Vector3(origin.x + dx * t, origin.y + dy * t, origin.z + dz * t);
+                    hitInfo.m_Normal = new Vector3(nx, ny, nz);
+                }
+            }
+            return found;
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            RaycastHit hit;
+            return Raycast(origin, direction, out hit, maxDistance, layerMask, queryTriggerInteraction);
+        }
+
+        /// <summary>Makes CharacterController.Move of either collider pass through the other (or stop doing so).</summary>
+        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
+        {
+            if (collider1 == null || collider2 == null)
+            {
+                return;
+            }
+            long key = PairKey(collider1, collider2);
+            if (ignore)
+            {
+                s_IgnoredPairs.Add(key);
+            }
+            else
+            {
+                s_IgnoredPairs.Remove(key);
+            }
+        }
+
+        internal static bool IsIgnored(Collider a, Collider b)
+        {
+            return s_IgnoredPairs.Count > 0 && s_IgnoredPairs.Contains(PairKey(a, b));
+        }
+
+        private static long PairKey(Collider a, Collider b)
+        {
+            long x = (uint)a.GetInstanceID(), y = (uint)b.GetInstanceID();
+            return x < y ? (x << 32) | y : (y << 32) | x;
+        }
+
+        /// <summary>Colliders whose GameObject is active in the hierarchy and that are enabled.</summary>
+        internal static List<Collider> ActiveColliders()
+        {
+            List<Collider> list = new List<Collider>();
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if (c.IsActive)
+                {
+                    list.Add(c);
+                }
+            }
+            return list;
+        }
+
+        private static bool RayBox(Collider c, Vector3 o, float dx, float dy, float dz, out float t, out float nx, out float ny, out float nz)
+        {
+            t = nx = ny = nz = 0f;
+            Vector3 min, max;
+            c.GetWorldBox(out min, out max);
+            float[] org = { o.x, o.y, o.z };
+            float[] dir = { dx, dy, dz };
+            float[] lo = { min.x, min.y, min.z };
+            float[] hi = { max.x, max.y, max.z };
+            bool inside = true;
+            for (int i = 0; i < 3; i++)
+            {
+                if (org[i] < lo[i] || org[i] > hi[i])
+                {
+                    inside = false;
+                }
+            }
+            if (inside)
+            {
+                // Like Unity, a ray does not hit a collider it starts inside.
+                return false;
+            }
+            float tNear = float.NegativeInfinity, tFar = float.PositiveInfinity;
+            int axis = -1;
+            float sign = 0f;
+            for (int i = 0; i < 3; i++)
+            {
+                if (System.Math.Abs(dir[i]) < 1e-12f)
+                {
+                    if (org[i] < lo[i] || org[i] > hi[i])
+                    {
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (lo[i] - org[i]) / dir[i];
+                float t2 = (hi[i] - org[i]) / dir[i];
+                float s = -1f;
+                if (t1 > t2)
+                {
+                    float tmp = t1;
+                    t1 = t2;
+                    t2 = tmp;
+                    s = 1f;
+                }
+                if (t1 > tNear)
+                {
+                    tNear = t1;
+                    axis = i;
+                    sign = s;
+                }
+                if (t2 < tFar)
+                {
+                    tFar = t2;
+                }
+                if (tNear > tFar)
+                {
+                    return false;
+                }
+            }
+            if (axis < 0 || tNear < 0f)
+            {
+                return false;
+            }
+            t = tNear;
+            if (axis == 0)
+            {
+                nx = sign;
+            }
+            else if (axis == 1)
+            {
+                ny = sign;
+            }
+            else
+            {
+                nz = sign;
+            }
+            return true;
+        }
+
+        private static bool RaySphere(Vector3 o, float dx, float dy, float dz, Vector3 c, float r, out float t, out float nx, out float ny, out float nz)
+        {
+            t = nx = ny = nz = 0f;
+            float lx = o.x - c.x, ly = o.y - c.y, lz = o.z - c.z;
+            float cc = lx * lx + ly * ly + lz * lz - r * r;
+            if (cc <= 0f || r <= 0f)
+            {
+                return false;
+            }
+            float b = lx * dx + ly * dy + lz * dz;
+            float disc = b * b - cc;
+            if (b > 0f || disc < 0f)
+            {
+                return false;
+            }
+            t = -b - (float)System.Math.Sqrt(disc);
+            nx = (lx + dx * t) / r;
+            ny = (ly + dy * t) / r;
+            nz = (lz + dz * t) / r;
+            return true;
+        }
+    }
+}

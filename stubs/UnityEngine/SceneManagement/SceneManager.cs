@@ -1,0 +1,88 @@
+// Stand-in for UnityEngine.SceneManagement: scenes are built by the host's registered builders; a load happens at the end of the frame.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1
+    }
+
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+
+        public bool IsValid()
+        {
+            return name != null;
+        }
+
+        public bool isLoaded
+        {
+            get { return name != null; }
+        }
+    }
+
+    public static class SceneManager
+    {
+        static readonly List<(string name, Action build)> s_scenes = new List<(string, Action)>();
+        static Scene s_active = new Scene { name = "", buildIndex = -1 };
+
+        public static int sceneCountInBuildSettings
+        {
+            get { return s_scenes.Count; }
+        }
+
+        internal static void Register(string name, Action build)
+        {
+            int i = s_scenes.FindIndex(s => s.name == name);
+            if (i >= 0)
+            {
+                s_scenes[i] = (name, build);
+            }
+            else
+            {
+                s_scenes.Add((name, build));
+            }
+        }
+
+        internal static void SetActive(string name)
+        {
+            s_active = new Scene { name = name, buildIndex = s_scenes.FindIndex(s => s.name == name) };
+        }
+
+        internal static void Build(string name)
+        {
+            (string n, Action build) scene = s_scenes.Find(s => s.name == name);
+            scene.build?.Invoke();
+        }
+
+        public static Scene GetActiveScene()
+        {
+            return s_active;
+        }
+
+        public static void LoadScene(string sceneName)
+        {
+            Engine.s_pendingScene = sceneName;
+        }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        {
+            LoadScene(sceneName);
+        }
+
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            if (sceneBuildIndex < 0 || sceneBuildIndex >= s_scenes.Count)
+            {
+                Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
+            Engine.s_pendingScene = s_scenes[sceneBuildIndex].name;
+        }
+    }
+}
