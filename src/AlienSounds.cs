@@ -14,7 +14,7 @@ public class AlienSounds : MonoBehaviour
         // An empty clip list makes Random.Range return 0, and indexing it then throws.
         int numSound = Random.Range(0, attackSounds.Count);
         attackSource.clip = attackSounds[numSound];
-        Random.Range(0.8f, 1.1f);
+        attackSource.pitch = Random.Range(0.8f, 1.1f);
         attackSource.Play();
     }
 

@@ -258,21 +258,18 @@ public class AlienSt3 : MonoBehaviour
             }
         }
 
-        // Cycle 5 reuses the roof jump; this block clears goToRoof and never clears jumpCicle5
-        // itself.
+        // Cycle 5 reuses the roof jump.
         if (jumpCicle5 == true)
         {
             transform.position = Vector3.MoveTowards(transform.position, techoPosLeftOnCam.position, jumpSpeed * Time.deltaTime);
             if (transform.position == techoPosLeftOnCam.position)
             {
-                goToRoof = false;
+                jumpCicle5 = false;
                 anim.SetBool("RoofJump", false);
                 camScript.camMinShake();
             }
         }
 
-        // This block clears goToRoofRotate rather than rotJumpCicle5, so RoofRoar keeps being
-        // scheduled while the flag stays set.
         if (rotJumpCicle5 == true)
         {
             float rotStep = rotationSpeed * 100 * Time.deltaTime;
@@ -282,7 +279,7 @@ public class AlienSt3 : MonoBehaviour
             camScript.gameObject.transform.position = Vector3.MoveTowards(camScript.gameObject.transform.position, camPos, (modelYspeed * 2) * Time.deltaTime);
             if (alienModel.transform.rotation == roofRotation)
             {
-                goToRoofRotate = false;
+                rotJumpCicle5 = false;
                 Invoke("RoofRoar", 0.25f);
             }
         }

@@ -193,7 +193,7 @@ public class AlienSt3Bullet2d : MonoBehaviour
 
     /// <summary>
     /// Pool reset: flags go back to their spawn state so the next enable starts with a fresh
-    /// flight. finalTargetGo is not reset here.
+    /// flight.
     /// </summary>
     private void OnDisable()
     {
@@ -202,6 +202,7 @@ public class AlienSt3Bullet2d : MonoBehaviour
         destroyed = false;
         onFloor = false;
         firstTargetGo = true;
+        finalTargetGo = false;
         bubbleObj.SetActive(true);
         LiquidObj.SetActive(false);
     }

@@ -87,12 +87,12 @@ public class BatMovement : MonoBehaviour
                 if (target.x < transform.position.x)
                 {
                     float step = rotationSpeed * 100 * Time.deltaTime;
-                    model.transform.rotation = Quaternion.RotateTowards(transform.rotation, lookLeft, step);
+                    model.transform.rotation = Quaternion.RotateTowards(model.transform.rotation, lookLeft, step);
                 }
                 if (target.x > transform.position.x)
                 {
                     float step = rotationSpeed * 100 * Time.deltaTime;
-                    model.transform.rotation = Quaternion.RotateTowards(transform.rotation, lookRight, step);
+                    model.transform.rotation = Quaternion.RotateTowards(model.transform.rotation, lookRight, step);
                 }
             }
             Vector3 thePos = transform.position; 
@@ -137,12 +137,12 @@ public class BatMovement : MonoBehaviour
             if (target.x < transform.position.x)
             {
                 float step = rotationSpeed * 100 * Time.deltaTime;
-                model.transform.rotation = Quaternion.RotateTowards(transform.rotation, lookLeft, step);
+                model.transform.rotation = Quaternion.RotateTowards(model.transform.rotation, lookLeft, step);
             }
             if (target.x > transform.position.x)
             {
                 float step = rotationSpeed * 100 * Time.deltaTime;
-                model.transform.rotation = Quaternion.RotateTowards(transform.rotation, lookRight, step);
+                model.transform.rotation = Quaternion.RotateTowards(model.transform.rotation, lookRight, step);
             }
             attackBc.enabled = false;
             Vector3 thePos = transform.position;

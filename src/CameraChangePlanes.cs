@@ -4,8 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Freezes grounded players standing in the trigger, then after a delay moves them along waypoint
-/// paths to another depth plane while the camera follows. Only player one is released here; the
-/// two-player branch never calls a reset.
+/// paths to another depth plane while the camera follows; the players are released once they arrive.
 /// </summary>
 public class CameraChangePlanes : MonoBehaviour
 {
@@ -156,6 +155,20 @@ public class CameraChangePlanes : MonoBehaviour
                 if (DistanceToNextPathp2 < 0.2f && currentPathp2 < PathToFollowp2.Count - 1)
                 {
                     currentPathp2++;
+                }
+
+                if (CurrentPlayers[0].transform.position == PathToFollow[6].position && CurrentPlayers[1].transform.position == PathToFollowp2[6].position && !letsGo)
+                {
+                    letsGo = true;
+                    mainCamera.transform.parent = null;
+                    mainCamera.GetComponent<CamPlataforma>().StaticWave = false;
+                    Invoke("SafeReset", timeCheck);
+                    CurrentPlayers[1].GetComponent<PlayerWeapon>().enabled = true;
+                    CurrentPlayers[1].GetComponent<PlayerMovement>().enabled = true;
+                    CurrentPlayers[1].GetComponent<PlayerMovement>().anim.SetBool("Jump", false);
+                    CurrentPlayers[1].GetComponent<PlayerFixedZ>().zPos = PathToFollowp2[6].position.z;
+                    CurrentPlayers[1].GetComponent<PlayerFixedZ>().holdZ = true;
+                    ResetPlayer1();
                 }
             }
         }

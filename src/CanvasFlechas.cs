@@ -64,11 +64,9 @@ public class CanvasFlechas : MonoBehaviour
 
                     Arrows[currentArrow].SetActive(true);
                 }
-
-                // Reaching the last arrow wraps to the first on the same step, so the last arrow
-                // is never shown.
-                if (currentArrow >= Arrows.Count - 1)
+                else
                 {
+                    // After the last arrow the next step wraps to the first.
                     currentArrow = 0;
                     foreach (GameObject item in Arrows)
                     {

@@ -21,9 +21,8 @@ public class CanvasPushStage1 : MonoBehaviour
     void Start()
     {
 
-        // Uses the Xbox sprite only when the settings name exactly "Xbox" and the sprite is not
-        // fixed.
-        if(fixedSprite == false && SettingsGamemanagger.Instance.typeOfControlImages == "Xbox")
+        // Uses the Xbox sprite only when the settings name "xbox" and the sprite is not fixed.
+        if(fixedSprite == false && SettingsGamemanagger.Instance.typeOfControlImages == "xbox")
         {
             ButtonImg.sprite = xboxSprite;
         }

@@ -120,7 +120,7 @@ public class CyberMonsterMove : MonoBehaviour
                     transform.Translate(speed * Time.deltaTime, 0, 0);
                     if (transform.position.x > 7)
                     {
-                        anim.SetBool("walk", false);
+                        anim.SetBool("walkBack", false);
                         onfight = false;
                     }
                 }
@@ -130,7 +130,7 @@ public class CyberMonsterMove : MonoBehaviour
                     transform.Translate(-speed * Time.deltaTime, 0, 0);
                     if (transform.position.x < -7)
                     {
-                        anim.SetBool("walkBack", false);
+                        anim.SetBool("walk", false);
                         rotateRight = true;
                         onfight = false;
                     }

@@ -84,7 +84,7 @@ public class ElevatorManaggerStage3 : MonoBehaviour {
 	void Update()
 	{
 		//CAMERA ON POSITION CHECK
-		if(mainCamera.transform.position.x == 93.5f && !camOnpositionX)
+		if(mainCamera.transform.position.x == 93.5f && !camOnpositionX && !IsInvoking("StartElevator"))
 		{
 			//MUST PLACE THE ELEVATOR PLATAFORM ON POSITION
 			Invoke ("StartElevator", startElevatorTime);

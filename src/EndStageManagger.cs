@@ -231,7 +231,6 @@ public class EndStageManagger : MonoBehaviour {
                         }
                         explotionHitBoss.Play();
                         explotionSound.Play();
-                        // Only the solo player-one stun sets the boss health to 35.
                         levHp.CurrentHp = 35f;
                     }
 
@@ -274,6 +273,7 @@ public class EndStageManagger : MonoBehaviour {
                         }
                         explotionHitBoss.Play();
                         explotionSound.Play();
+                        levHp.CurrentHp = 35f;
                     }
 
                     if(lastHit) {
@@ -317,6 +317,7 @@ public class EndStageManagger : MonoBehaviour {
                         }
                         explotionHitBoss.Play();
                         explotionSound.Play();
+                        levHp.CurrentHp = 35f;
                     }
 
                     if(lastHit) {

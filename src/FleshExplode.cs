@@ -112,5 +112,9 @@ public class FleshExplode : MonoBehaviour
 
             this.gameObject.SetActive(false);
         }
+
+        // Cleared for the pool: the next burst shows fire or laser only if its spawner sets it again.
+        fireDeath = false;
+        laserDeath = false;
     }
 }

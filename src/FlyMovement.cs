@@ -193,9 +193,9 @@ public class FlyMovement : MonoBehaviour
                 startTime = Time.time; // Actualizamos "startTime"
                 takeOnce = true;
             }
-            // An inactive target leaves targetDead unchanged; a Health component overwrites it
-            // with its own dead flag.
-            if(target.gameObject.activeInHierarchy)
+            // An inactive target counts as dead; a Health component overwrites it with its own
+            // dead flag.
+            if(!target.gameObject.activeInHierarchy)
             {
                 targetDead = true;
             }

@@ -55,6 +55,7 @@ public class FpsControllerSound : MonoBehaviour
     }
     public void StopLoop()
     {
+        StopCoroutine("LaserSound");
         bulletSound.loop = false;
         bulletSound.Stop();
     }
@@ -65,8 +66,7 @@ public class FpsControllerSound : MonoBehaviour
         float pitodinamic = Random.Range(0.95f, 1.05f);
         bulletSound.pitch = pitodinamic;
         bulletSound.Play();
-        // After 0.5 s the sound switches to the looping clip. This continues even if StopLoop ran
-        // during the wait.
+        // After 0.5 s the sound switches to the looping clip.
         yield return new WaitForSeconds(0.5f);
         bulletSound.clip = bulletsClips[8];
 

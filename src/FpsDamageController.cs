@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Handles a player's death in the first-person segment. It plays a death scream, runs the respawn
-/// effect and updates lives, continue and game-over screens. Only playerID 0 is handled here.
+/// effect and updates lives, continue and game-over screens for player 0 or 1.
 /// </summary>
 public class FpsDamageController : MonoBehaviour
 {
@@ -42,7 +42,7 @@ public class FpsDamageController : MonoBehaviour
         if (isDead == false)
         {
             isDead = true;
-            if (playerID == 0)
+            if (playerID == 0 || playerID == 1)
             {
                 if (SettingsGamemanagger.Instance.storyMode == true)
                 {
@@ -69,8 +69,17 @@ public class FpsDamageController : MonoBehaviour
                 // Both modes can be true at once; each block checks its own flag.
                 if (SettingsGamemanagger.Instance.arcadeMode == true)
                 {
-                    SettingsGamemanagger.Instance.player1Lives = SettingsGamemanagger.Instance.player1Lives - 1;
-                    if (SettingsGamemanagger.Instance.player1Lives <= 0)
+                    if (playerID == 0)
+                    {
+                        SettingsGamemanagger.Instance.player1Lives = SettingsGamemanagger.Instance.player1Lives - 1;
+                    }
+                    if (playerID == 1)
+                    {
+                        SettingsGamemanagger.Instance.player2Lives = SettingsGamemanagger.Instance.player2Lives - 1;
+                    }
+                    int lives = playerID == 0 ? SettingsGamemanagger.Instance.player1Lives : SettingsGamemanagger.Instance.player2Lives;
+                    int continues = playerID == 0 ? SettingsGamemanagger.Instance.p1Continues : SettingsGamemanagger.Instance.p2Continues;
+                    if (lives <= 0)
                     {
                         fpsController.SetActive(false);
                         my3dCharacterAnim.SetTrigger("GroundedFireDeath");
@@ -92,7 +101,7 @@ public class FpsDamageController : MonoBehaviour
 
                         // If continues remain, the wait screen is shown. WaitCanvasController
                         // later swaps it for the continue screen.
-                        if (SettingsGamemanagger.Instance.p1Continues > 0)
+                        if (continues > 0)
                         {
                             waitCanvas.SetActive(true);
                             continueCanvas.SetActive(false);
@@ -101,25 +110,32 @@ public class FpsDamageController : MonoBehaviour
                             my2dCharacter.SetActive(false);
 
                         }
-                        if (SettingsGamemanagger.Instance.p1Continues <= 0)
+                        if (continues <= 0)
                         {
                             infoCanvas.SetActive(false);
                             continueCanvas.SetActive(false);
                             waitCanvas.SetActive(false);
                             gameOverCanvas.SetActive(true);
                             my2dCharacter.SetActive(false);
-                            SettingsGamemanagger.Instance.p1GameOver = true;
+                            if (playerID == 0)
+                            {
+                                SettingsGamemanagger.Instance.p1GameOver = true;
+                            }
+                            if (playerID == 1)
+                            {
+                                SettingsGamemanagger.Instance.p2GameOver = true;
+                            }
                             SettingsGamemanagger.Instance.CheckGameOver();
                         }
 
 
                     }
-                    if (SettingsGamemanagger.Instance.player1Lives > 0)
+                    if (lives > 0)
                     {
                         StartCoroutine("ResetPlayer");
                         // Pushes the new lives count to the HUD. This relies on fpsController
                         // having FpsControllerIxlator with dataScript already set.
-                        fpsController.GetComponent<FpsControllerIxlator>().dataScript.UpdateLives(SettingsGamemanagger.Instance.player1Lives);
+                        fpsController.GetComponent<FpsControllerIxlator>().dataScript.UpdateLives(lives);
                         if (myName == "Ray")
                         {
                             deathSound.clip = deathScreams[0];

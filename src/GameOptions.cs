@@ -360,9 +360,10 @@ public class GameOptions : MonoBehaviour
 
 
         // The "FULL"/"WINDOW" text set here is replaced by pantallaInicio below, which goes by the
-        // fullscreen field, not Screen.fullScreen.
+        // fullscreen field, kept here in step with Screen.fullScreen.
         if (Screen.fullScreen)
         {
+            fullscreen = 0;
             window = true;
             OptionsValuesText[1].text = "FULL";
             resolucionessInicio();
@@ -370,6 +371,7 @@ public class GameOptions : MonoBehaviour
 
         if (!Screen.fullScreen)
         {
+            fullscreen = 1;
             OptionsValuesText[1].text = "WINDOW";
             window = false;
             resolucionessInicio();
@@ -407,7 +409,10 @@ public class GameOptions : MonoBehaviour
         if (QualitySettings.antiAliasing == 8)
             AAQuality = 3;
 
-        // Volumes are clamped into range before the rows can show or apply them.
+        // Volumes start from the settings (loaded at launch) and are clamped into range before the
+        // rows can show or apply them.
+        CurrentMusicVol = SettingsGamemanagger.Instance.MusicVolume;
+        CurrentFxVol = SettingsGamemanagger.Instance.FxsVolume;
         LimitesVol();
         pantallaInicio();
         AAInfo();
@@ -729,6 +734,8 @@ public class GameOptions : MonoBehaviour
             }
         }
         SettingsGamemanagger.Instance.ShadowsResolution = ShadowQuality;
+        // Save and Load keep QualitySettings.shadows in ShadowsQuality: 0 All, 1 HardOnly, 2 Disable.
+        SettingsGamemanagger.Instance.ShadowsQuality = 2 - (int)QualitySettings.shadows;
     }
 
     /// <summary>

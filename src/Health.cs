@@ -316,7 +316,7 @@ public class Health : MonoBehaviour
                 if (typeOfCharacter == "Zombie")
                 {
                     CurrentHeadShots = CurrentHeadShots + 2;
-                    if (CurrentHeadShots > headBulletsNeeded)
+                    if (CurrentHeadShots > headBulletsNeeded && !headOff)
                     {
                         GetComponent<ZombieDamageSystem>().DropHead();
                         headOff = true;
@@ -350,7 +350,7 @@ public class Health : MonoBehaviour
                     if ((DamageY > neckY))
                     {
                         CurrentHeadShots = CurrentHeadShots + 2;
-                        if (CurrentHeadShots > headBulletsNeeded)
+                        if (CurrentHeadShots > headBulletsNeeded && !headOff)
                         {
                             GetComponent<ZombieDamageSystem>().DropHead();
                             headOff = true;
@@ -566,8 +566,7 @@ public class Health : MonoBehaviour
             }
 
             // Only one checkpoint advances per hit, even if the hit crosses several.
-            // currentCheckpoint would run past index 3 after a fifth crossing.
-            if (terminator && (CurrentHp <= terminatorCheckpoints[currentCheckpoint]))
+            if (terminator && currentCheckpoint < terminatorCheckpoints.Count && (CurrentHp <= terminatorCheckpoints[currentCheckpoint]))
             {
                 GetComponent<BodyPartsDestruction>().PartOff();
 
@@ -983,9 +982,9 @@ public class Health : MonoBehaviour
 			shieldfxObj.SetActive(false);
             shieldOn = false;
             dead = false;
+            shieldCoroutineRunnig = false;
         }
-
-        if (!shieldCoroutineRunnig)
+        else
         {
             shieldDuration = 7.5f;
             shieldfxObj.SetActive(true);

@@ -353,10 +353,9 @@ public class Helicoptero : MonoBehaviour
     public void AnimFires()
     {
 
-        // fire2 also reads from fireSprites, so fireSprites2 is never used here.
         fire1.sprite = fireSprites[currentSprite];
 
-        fire2.sprite= fireSprites[currentSprite];
+        fire2.sprite= fireSprites2[currentSprite];
 
         // Advances and wraps to 0 at Count, so the next call indexes within range.
         if (currentSprite < fireSprites.Count)

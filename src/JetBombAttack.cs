@@ -162,12 +162,16 @@ public class JetBombAttack : MonoBehaviour
 
             if (target != null)
             {
-                // An inactive player is dropped for a fresh search; FindTarget can keep the same
-                // player or return null, so the lines below rely on a player still being found.
+                // An inactive player is dropped for a fresh search; with none found the jet waits
+                // for the next frame's patrol.
                 if (!target.gameObject.activeInHierarchy)
                 {
                     target = null;
                     FindTarget();
+                    if (target == null)
+                    {
+                        return;
+                    }
                 }
 
                 // Bombing height follows the camera, 2.3 units above it, unlike the fixed cruise

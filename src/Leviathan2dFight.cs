@@ -111,9 +111,8 @@ public class Leviathan2dFight : MonoBehaviour
             bossSlider.value = leviathanHp.CurrentHp;
         }
 
-        // This check runs every frame while health is at or below midHp, so coroutines are stopped
-        // and a NewAttack is queued again on each frame.
-        if (leviathanHp.CurrentHp <= midHp)
+        // The phase change runs once: changeAttack latches it, so a single NewAttack is queued.
+        if (leviathanHp.CurrentHp <= midHp && !changeAttack)
         {
             changeAttack = true;
             StopAllCoroutines();

@@ -75,13 +75,12 @@ public class MutantHeadMove : MonoBehaviour
             transform.position = Vector3.MoveTowards(transform.position, circuitIdlePoints[currentIdlePoint].position, speed * Time.deltaTime);
             if (transform.position == circuitIdlePoints[currentIdlePoint].position)
             {
-                // The wrap test runs after the increment, so the last idle point is never
-                // targeted: with 4 points it cycles 0, 1, 2, then back to 0.
+                // With 4 points it cycles 0, 1, 2, 3, then back to 0.
                 if (currentIdlePoint < circuitIdlePoints.Count - 1)
                 {
                     currentIdlePoint += 1;
                 }
-                if (currentIdlePoint >= circuitIdlePoints.Count - 1)
+                else if (currentIdlePoint >= circuitIdlePoints.Count - 1)
                 {
                     currentIdlePoint = 0;
                 }
@@ -118,9 +117,8 @@ public class MutantHeadMove : MonoBehaviour
                 {
                     currentPoint += 1;
                 }
-                // Same wrap rule as idle: the loop ends on reaching the second to last point, so
-                // the final circuit point is never visited.
-                if (currentPoint >= circuitPoints.Count - 1)
+                // The loop ends on reaching the final circuit point.
+                else if (currentPoint >= circuitPoints.Count - 1)
                 {
                     normalRotBrain = Quaternion.Euler(new Vector3(90, 0, 270));
                     OnLoop = false;

@@ -111,8 +111,7 @@ public class MutantLowMovement : MonoBehaviour
             float step = rotchildSpeed * 100 * Time.deltaTime;
             model3d.transform.rotation = Quaternion.RotateTowards(model3d.transform.rotation, childRotRight, step);
         }
-        // Unlike the right turn, this still runs after death.
-        if (rotateLeft)
+        if (rotateLeft && !isDead)
         {
             float step = rotchildSpeed * 100 * Time.deltaTime;
             model3d.transform.rotation = Quaternion.RotateTowards(model3d.transform.rotation, childRotLeft, step);

@@ -262,8 +262,7 @@ public class ParabolicBulletSt8 : MonoBehaviour
             }
         }
 
-        // This gate reads currentShot, the gold counter, not currentShotW.
-        if (currentShot < 3 && scaleBigWhite)
+        if (currentShotW < 3 && scaleBigWhite)
         {
             elapsedShootW += Time.deltaTime;
             if (elapsedShootW >= nextShotW)
@@ -323,8 +322,7 @@ public class ParabolicBulletSt8 : MonoBehaviour
         {
             maxSizeW = 0.25f;
             minSizeW = 0.1f;
-            // This hides sphereChild, the gold sphere field, not sphereChildW.
-            sphereChild.SetActive(false);
+            sphereChildW.SetActive(false);
             Invoke("OffBW", 1f);
         }
     }
@@ -511,6 +509,7 @@ public class ParabolicBulletSt8 : MonoBehaviour
             elapsedShootW = 0f;
             sphereChildW.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
             currentShotW = 0;
+            scaleBigWhite = false;
             takeOnce = false;
             go = false;
             transform.position = startPoint;

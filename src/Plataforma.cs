@@ -43,11 +43,9 @@ public class Plataforma : MonoBehaviour
                 if (myChilds.Count > 0)
                 {
 
-                    // Every rider is checked against every script in the list, so with two riders
-                    // each rider is also moved by the other player's neutral state.
                     foreach(GameObject o in myChilds)
                     {
-                        foreach(PlayerMovement s in playersMovementScript)
+                        PlayerMovement s = playersMovementScript[myChilds.IndexOf(o)];
                         {
                             // While a player gives no input it is snapped to the ghost's X; once
                             // it moves, the ghost follows the player instead, so the last input
@@ -74,7 +72,7 @@ public class Plataforma : MonoBehaviour
                 {
                     foreach (GameObject o in myChilds)
                     {
-                        foreach (PlayerMovement s in playersMovementScript)
+                        PlayerMovement s = playersMovementScript[myChilds.IndexOf(o)];
                         {
                             if (s.neutral)
                             {
@@ -103,7 +101,7 @@ public class Plataforma : MonoBehaviour
                     foreach (GameObject o in myChilds)
                     {
 
-                        foreach (PlayerMovement s in playersMovementScript)
+                        PlayerMovement s = playersMovementScript[myChilds.IndexOf(o)];
                         {
                             // A player flagged breakExternalY (jumping) is left alone so the
                             // platform does not pull it back down.
@@ -135,7 +133,7 @@ public class Plataforma : MonoBehaviour
                 {
                     foreach (GameObject o in myChilds)
                     {
-                        foreach (PlayerMovement s in playersMovementScript)
+                        PlayerMovement s = playersMovementScript[myChilds.IndexOf(o)];
                         {
                             if (!s.breakExternalY)
                             {

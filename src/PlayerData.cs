@@ -267,8 +267,7 @@ public class PlayerData : MonoBehaviour {
 
             if (SlotInUse != 1 && player.GetButtonDown("WeaponB") && !player.GetButton("Shoot"))
             {
-                // The level argument is looked up with the slot A index, not slot B's.
-                ChangeWeaponSlotB(slotBweaponNumber, weaponsLevels[slotAweaponNumber], SlotBweapon);
+                ChangeWeaponSlotB(slotBweaponNumber, weaponsLevels[slotBweaponNumber], SlotBweapon);
             }
         }
     }
@@ -327,7 +326,7 @@ public class PlayerData : MonoBehaviour {
         }
         if (SlotInUse == 1)
         {
-            ChangeWeaponSlotB(weaponNumberId, weaponsLevels[slotAweaponNumber], weaponName);
+            ChangeWeaponSlotB(weaponNumberId, weaponsLevels[slotBweaponNumber], weaponName);
         }
 
     }
@@ -351,39 +350,37 @@ public class PlayerData : MonoBehaviour {
 
        
 
-        // The branch keys on slotAweaponNumber rather than weaponNumberID. It only sets the right
-        // level when the two are equal.
-        if (slotAweaponNumber == 0)
+        if (weaponNumberID == 0)
         {
             playerWeaponScript.BaseMgLevel = weaponLevel;
         }
 
-        if (slotAweaponNumber == 1)
+        if (weaponNumberID == 1)
         {
             playerWeaponScript.LasergunLevel = weaponLevel;
         }
 
-        if (slotAweaponNumber == 2)
+        if (weaponNumberID == 2)
         {
             playerWeaponScript.ChaserLevel = weaponLevel;
         }
-        if (slotAweaponNumber == 3)
+        if (weaponNumberID == 3)
         {
             playerWeaponScript.FlameshotLevel = weaponLevel;
         }
-        if (slotAweaponNumber == 4)
+        if (weaponNumberID == 4)
         {
             playerWeaponScript.SpreadLevel = weaponLevel;
         }
-        if (slotAweaponNumber == 5)
+        if (weaponNumberID == 5)
         {
             playerWeaponScript.ShotgunLevel = weaponLevel;
         }
-        if (slotAweaponNumber == 6)
+        if (weaponNumberID == 6)
         {
             playerWeaponScript.RocketLevel = weaponLevel;
         }
-        if (slotAweaponNumber == 7)
+        if (weaponNumberID == 7)
         {
             playerWeaponScript.SuperMgLevel = weaponLevel;
         }
@@ -438,39 +435,37 @@ public class PlayerData : MonoBehaviour {
         playerWeaponScript.OnResetState = true;
         playerWeaponScript.allWeapons[weaponNumberID].SetActive(true);
 
-        // Like ChangeWeapon, this branches on slot A's index, so slot B's level goes to slot A's
-        // weapon field.
-        if (slotAweaponNumber == 0)
+        if (weaponNumberID == 0)
         {
             playerWeaponScript.BaseMgLevel = weaponLevel;
         }
 
-        if (slotAweaponNumber == 1)
+        if (weaponNumberID == 1)
         {
             playerWeaponScript.LasergunLevel = weaponLevel;
         }
 
-        if (slotAweaponNumber == 2)
+        if (weaponNumberID == 2)
         {
             playerWeaponScript.ChaserLevel = weaponLevel;
         }
-        if (slotAweaponNumber == 3)
+        if (weaponNumberID == 3)
         {
             playerWeaponScript.FlameshotLevel = weaponLevel;
         }
-        if (slotAweaponNumber == 4)
+        if (weaponNumberID == 4)
         {
             playerWeaponScript.SpreadLevel = weaponLevel;
         }
-        if (slotAweaponNumber == 5)
+        if (weaponNumberID == 5)
         {
             playerWeaponScript.ShotgunLevel = weaponLevel;
         }
-        if (slotAweaponNumber == 6)
+        if (weaponNumberID == 6)
         {
             playerWeaponScript.RocketLevel = weaponLevel;
         }
-        if (slotAweaponNumber == 7)
+        if (weaponNumberID == 7)
         {
             playerWeaponScript.SuperMgLevel = weaponLevel;
         }
@@ -606,9 +601,8 @@ public class PlayerData : MonoBehaviour {
 
 
     /// <summary>
-    /// The displayed number is one less than the stored lives, so 3 shows "02". From 1 to 10 the
-    /// display is zero-padded, and 10 shows "09". Below 1 the number is hidden and the skull
-    /// replaces the heart.
+    /// The displayed number is one less than the stored lives, so 3 shows "02" and 11 shows "10".
+    /// Below 1 the number is hidden and the skull replaces the heart.
     /// </summary>
     public void UpdateLives(int numberOfLives)
     {
@@ -616,11 +610,11 @@ public class PlayerData : MonoBehaviour {
         {
             currentLifes = numberOfLives;
             int temp = currentLifes - 1;
-            if (currentLifes >=10)
+            if (temp >=10)
             {
                 currentLifeText.text = temp.ToString()+ "";
             }
-            if (currentLifes < 10)
+            if (temp < 10)
             {
                 currentLifeText.text = "0" + temp.ToString();
             }

@@ -360,8 +360,7 @@ public class PlayerMoveBike : MonoBehaviour
             
         }
 
-        // Always uses gravity2D, in both views.
-        velocity.y -= gravity2D * Time.deltaTime;
+        velocity.y -= (gameplay2D ? gravity2D : gravity3D) * Time.deltaTime;
 
         if (returnposition == false)
         {

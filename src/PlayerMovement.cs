@@ -542,7 +542,7 @@ public class PlayerMovement : MonoBehaviour
                     moveNeutralRight = true;
                 }
 
-                if (moveNeutralLeft && neutralForceHorizontal < maxForceHorizontal)
+                if (moveNeutralLeft && neutralForceHorizontal > -maxForceHorizontal)
                 {
                     neutralForceHorizontal -= AmmountNeutralForce * Time.deltaTime;
                     AmmountNeutralForce -= negativeAmmount * Time.deltaTime;

@@ -114,9 +114,6 @@ public class PlayerShipDamage : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// fakeWpns[2] and [3] spawn at the positions of trueWpns[0] and [1], not [2] and [3].
-    /// </summary>
     public void FirstHitToShip()
     {
         firstHit = true;
@@ -128,8 +125,8 @@ public class PlayerShipDamage : MonoBehaviour
         fakeWpns[2].transform.parent = null;
         fakeWpns[3].transform.parent = null;
 
-        fakeWpns[2].transform.position = trueWpns[0].transform.position;
-        fakeWpns[3].transform.position = trueWpns[1].transform.position;
+        fakeWpns[2].transform.position = trueWpns[2].transform.position;
+        fakeWpns[3].transform.position = trueWpns[3].transform.position;
 
         fakeWpns[2].SetActive(true);
         fakeWpns[3].SetActive(true);

@@ -108,14 +108,14 @@ public class PlayerShipData : MonoBehaviour
         {
             int playerLives = SettingsGamemanagger.Instance.player1Lives;
             // The counter shows reserve lives, excluding the one in play, padded to two digits;
-            // for example, 3 lives shows "02" and 10 lives shows "9".
+            // for example, 3 lives shows "02" and 10 lives shows "09".
             int displayedLifes = playerLives - 1;
 
-            if (playerLives >= 10)
+            if (displayedLifes >= 10)
             {
                 lifeText.text = displayedLifes + "";
             }
-            if (playerLives < 10)
+            if (displayedLifes < 10)
             {
                 lifeText.text = "0" + displayedLifes;
             }
@@ -141,11 +141,11 @@ public class PlayerShipData : MonoBehaviour
             int playerLives = SettingsGamemanagger.Instance.player2Lives;
             int displayedLifes = playerLives - 1;
 
-            if (playerLives >= 10)
+            if (displayedLifes >= 10)
             {
                 lifeText.text = displayedLifes + "";
             }
-            if (playerLives < 10)
+            if (displayedLifes < 10)
             {
                 lifeText.text = "0" + displayedLifes;
             }

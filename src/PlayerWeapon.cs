@@ -1557,6 +1557,8 @@ public class PlayerWeapon : MonoBehaviour
                     BackCamBullet.transform.rotation = z.transform.rotation;
                     BackCamBullet.SetActive(true);
                     BaseMgBullet basMG = BackCamBullet.GetComponent<BaseMgBullet>();
+                    basMG.hitboxOwner = gameObject;
+                    basMG.myZSpawnPos = z.transform.position.z;
                     soundScript.SpreadShot(SpreadLevel);
                     SpreadGunMuffle.Play();
                 }
@@ -1587,6 +1589,8 @@ public class PlayerWeapon : MonoBehaviour
                         BackCamBullet.transform.rotation = z.transform.rotation;
                         BackCamBullet.SetActive(true);
                         BaseMgBullet basMG = BackCamBullet.GetComponent<BaseMgBullet>();
+                        basMG.hitboxOwner = gameObject;
+                        basMG.myZSpawnPos = z.transform.position.z;
                         soundScript.SpreadShot(SpreadLevel);
                         SpreadGunMuffle.Play();
                     }

@@ -148,9 +148,7 @@ public class PreStage1Cinema : MonoBehaviour
             currentText.text = dialogsEng[currentDialogNum];
         }
        
-        // The check runs before the increment, so the last valid index still schedules one more
-        // call, and that call indexes one past the end of the lists.
-        if(currentDialogNum < dialogsEng.Count)
+        if(currentDialogNum < dialogsEng.Count - 1)
         {
             Invoke("DialogOnOff", timeNextDialog[currentDialogNum]);
             currentDialogNum = currentDialogNum + 1;

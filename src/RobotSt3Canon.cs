@@ -82,7 +82,7 @@ public class RobotSt3Canon : MonoBehaviour
                 }
                 
                 // Activation comes after target and flag are set; the bullet's OnEnable runs here
-                // and may replace target with a random poison shot.
+                // and, unless it is a last bullet, may replace target with a random poison shot.
                 plasmaBulletFpsObj.SetActive(true);
                 fireFx.Play();
                 soundScript.BigPlasmaShoot();

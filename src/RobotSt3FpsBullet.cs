@@ -24,8 +24,11 @@ public class RobotSt3FpsBullet : MonoBehaviour
 
     private void OnEnable()
     {
-        // Runs on every pool reuse, so any target assigned before activation can be replaced here.
-        FindPoisonTarget();
+        // Runs on every pool reuse; a last bullet keeps the target its cannon set before activation.
+        if(!lastBulletFps)
+        {
+            FindPoisonTarget();
+        }
     }
 
     // Update is called once per frame

@@ -451,9 +451,9 @@ public class Robotst3 : MonoBehaviour {
 			// so it never lands exactly on red. This needs at least four entries in
 			// canonsMaterials, which Start fills from canonsRenderer.
 			canonsMaterials[0].color = Color.Lerp(canonsMaterials[0].color, redCanonColor, colorSpeed *Time.deltaTime);
-			canonsMaterials[1].color = Color.Lerp(canonsMaterials[0].color, redCanonColor, colorSpeed *Time.deltaTime);
-			canonsMaterials[2].color = Color.Lerp(canonsMaterials[0].color, redCanonColor, colorSpeed *Time.deltaTime);
-			canonsMaterials[3].color = Color.Lerp(canonsMaterials[0].color, redCanonColor, colorSpeed *Time.deltaTime);
+			canonsMaterials[1].color = Color.Lerp(canonsMaterials[1].color, redCanonColor, colorSpeed *Time.deltaTime);
+			canonsMaterials[2].color = Color.Lerp(canonsMaterials[2].color, redCanonColor, colorSpeed *Time.deltaTime);
+			canonsMaterials[3].color = Color.Lerp(canonsMaterials[3].color, redCanonColor, colorSpeed *Time.deltaTime);
 		}
 		
 		if(rotHeadLastAttack)

@@ -60,7 +60,7 @@ public class SelectCharactersMaster : MonoBehaviour
         player = ReInput.players.GetPlayer(playerId);
 
         // Only Rewired player 0 activates this selector. If player one is in game over, the script
-        // disables itself, but the manager does not mark p1Ready.
+        // disables itself and the manager treats P1 as ready.
         if (playerId == 0)
         {
             if(!SettingsGamemanagger.Instance.p1GameOver)

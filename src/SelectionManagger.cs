@@ -24,7 +24,11 @@ public class SelectionManagger : MonoBehaviour
 
     private void Start()
     {
-        // A player two in game over counts as ready, so player one alone can start play.
+        // A player in game over counts as ready, so the other player alone can start play.
+        if (SettingsGamemanagger.Instance.p1GameOver)
+        {
+            p1Ready = true;
+        }
         if (SettingsGamemanagger.Instance.p2GameOver)
         {
             p2Ready = true;

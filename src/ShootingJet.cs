@@ -191,6 +191,9 @@ public class ShootingJet : MonoBehaviour {
 				if (!target.gameObject.activeInHierarchy) {
 					target = null;
 					FindTarget ();
+					if (target == null) {
+						return;
+					}
 				}
 
 				// The guns aim only while the target is below the jet.

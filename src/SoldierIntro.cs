@@ -40,10 +40,11 @@ public class SoldierIntro : MonoBehaviour
 
     void Start()
     {
-        // With the intro off this component stops, but the code below still runs in Start.
+        // With the intro off this component stops and leaves the movement on.
         if(UseIntro == false)
         {
             enabled = false;
+            return;
         }
 
         // Movement is disabled on both branches; the coin flip only decides whether the long intro

@@ -294,6 +294,7 @@ public class SoldierMovement : MonoBehaviour
             }
             if (CurrentPlayers.Count < 1) {
                 target = null;
+                return;
             }
         }
 

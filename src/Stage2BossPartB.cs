@@ -748,8 +748,8 @@ public class Stage2BossPartB : MonoBehaviour
     }
 
     /// <summary>
-    /// This undoes the per-loop changes: the shot count, fade, ball index, ball speed, and material
-    /// alpha (set to 0.7). Then the volley cycle begins again.
+    /// This undoes the per-loop changes: the shot count, fade, ball index, ball speed, and the fade
+    /// and material alpha (set to 0.7). Then the volley cycle begins again.
     /// </summary>
     private void ResetBossForLoop()
     {
@@ -758,6 +758,7 @@ public class Stage2BossPartB : MonoBehaviour
         fadeMaterials = false;
         currentEnergyBall = 0;
         eBallsSpeed = 3f;
+        alpha = 0.7f;
 
         foreach (var balMat in energyBallsMat)
         {

@@ -107,6 +107,7 @@ public class ZvsSoldierManagger : MonoBehaviour {
 				{
 					if(soldiersEnemiesPost.Count > 0)
 					{
+						soldiersEnemiesStart.Add(soldiersEnemiesPost[0]);
 						soldiersEnemiesPost[0].SetActive(true);
 						soldiersEnemiesPost.Remove(soldiersEnemiesPost[0]);
 					}
@@ -135,6 +136,7 @@ public class ZvsSoldierManagger : MonoBehaviour {
 				{
 					if(zombiesEnemiesPost.Count > 0)
 					{
+						zombiesEnemiesStart.Add(zombiesEnemiesPost[0]);
 						zombiesEnemiesPost[0].SetActive(true);
 						zombiesEnemiesPost.Remove(zombiesEnemiesPost[0]);
 					}

@@ -18,7 +18,14 @@ public static partial class Scenes
     public static void RegisterAll()
     {
         EngineHost.RegisterScene(First, BuildFirstScene);
+        RegisterMenus();
+        RegisterSelection();
+        RegisterStage();
     }
+
+    static partial void RegisterMenus();
+    static partial void RegisterSelection();
+    static partial void RegisterStage();
 
     public static string Describe()
     {

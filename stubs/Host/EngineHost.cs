@@ -75,6 +75,7 @@ namespace StandIn
         {
             Engine.Reset();
             InputDevice.ReleaseAll();
+            Application.ResetQuit();
             SceneManager.SetActive("");
         }
     }

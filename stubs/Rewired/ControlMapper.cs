@@ -1,4 +1,4 @@
-// Stand-in for Rewired's ControlMapper screen (nothing is drawn; the default maps are not editable): open/close state and its closed event.
+// Stand-in for Rewired's ControlMapper screen (nothing is drawn; the default maps are not editable): open/close state, its canvas and closed event.
 using System;
 using UnityEngine;
 
@@ -7,6 +7,10 @@ namespace Rewired.UI.ControlMapper
     public class ControlMapper : MonoBehaviour
     {
         private bool screenOpen;
+
+        // The screen's canvas (set by the scene): shown while open. The UI cancel action of any player closes the screen.
+        public GameObject canvas;
+        public string universalCancelAction = "UICancel";
 
         public event Action ScreenClosedEvent;
 
@@ -18,6 +22,18 @@ namespace Rewired.UI.ControlMapper
         public void Open()
         {
             screenOpen = true;
+            if (canvas != null)
+            {
+                canvas.SetActive(true);
+            }
+        }
+
+        private void Update()
+        {
+            if (screenOpen && (ReInput.players.GetPlayer(0).GetButtonDown(universalCancelAction) || ReInput.players.GetPlayer(1).GetButtonDown(universalCancelAction)))
+            {
+                Close(true);
+            }
         }
 
         public void Close(bool save)
@@ -27,6 +43,10 @@ namespace Rewired.UI.ControlMapper
                 return;
             }
             screenOpen = false;
+            if (canvas != null)
+            {
+                canvas.SetActive(false);
+            }
             if (ScreenClosedEvent != null)
             {
                 ScreenClosedEvent();

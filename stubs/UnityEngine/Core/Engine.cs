@@ -529,9 +529,10 @@ namespace UnityEngine
 
         static void Broadcast(string message)
         {
-            foreach (MonoBehaviour mb in Behaviours())
+            // As Unity: a behaviour enabled during this pass gets its first call in the next one.
+            foreach (MonoBehaviour mb in new List<MonoBehaviour>(Behaviours()).FindAll(b => b.m_started && b.isActiveAndEnabled))
             {
-                if (!mb.m_destroyed && mb.m_started && mb.isActiveAndEnabled && HasMethod(mb, message))
+                if (!mb.m_destroyed && mb.isActiveAndEnabled && HasMethod(mb, message))
                 {
                     CallMessage(mb, message, null, false);
                 }
@@ -544,7 +545,7 @@ namespace UnityEngine
             Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.timeAsDouble += Time.deltaTime;
             foreach (MonoBehaviour mb in Behaviours())
             {
                 if (!mb.m_started && mb.m_awoken && !mb.m_destroyed && mb.isActiveAndEnabled)
@@ -574,6 +575,17 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
+            DestroyDue();
+            if (s_pendingScene != null)
+            {
+                string scene = s_pendingScene;
+                s_pendingScene = null;
+                LoadSceneNow(scene);
+            }
+        }
+
+        static void DestroyDue()
+        {
             foreach ((Object obj, float time) entry in s_destroy.ToArray())
             {
                 if (entry.time <= Time.time)
@@ -581,12 +593,6 @@ namespace UnityEngine
                     s_destroy.Remove(entry);
                     DestroyNow(entry.obj);
                 }
-            }
-            if (s_pendingScene != null)
-            {
-                string scene = s_pendingScene;
-                s_pendingScene = null;
-                LoadSceneNow(scene);
             }
         }
 
@@ -615,10 +621,18 @@ namespace UnityEngine
             {
                 EndBuild();
             }
+            // The scene loads at the end of a frame: what its Awakes destroyed is gone before any Start.
+            DestroyDue();
         }
 
         internal static void Reset()
         {
+            // Like the player quitting: every object is gone, so static references to them compare equal to null.
+            foreach (GameObject go in s_objects)
+            {
+                go.m_destroyed = true;
+                go.m_components.ForEach(c => c.m_destroyed = true);
+            }
             s_objects.Clear();
             s_pendingAwake.Clear();
             s_coroutines.Clear();

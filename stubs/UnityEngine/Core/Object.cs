@@ -300,6 +300,8 @@ namespace UnityEngine
                     continue;
                 }
                 Component copy = go.AddComponentUnawake(c.GetType());
+                // Awake/OnEnable come when the clone's build ends (or when it is first activated).
+                Engine.ComponentAdded(copy);
                 map[c] = copy;
                 pairs.Add((c, copy));
             }

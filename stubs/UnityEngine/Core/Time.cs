@@ -10,7 +10,13 @@ namespace UnityEngine
 
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
+        // Kept as a double as Unity does, so that a tiny time scale still moves time on.
+        public static double timeAsDouble { get; internal set; }
+        public static float time
+        {
+            get { return (float)timeAsDouble; }
+            internal set { timeAsDouble = value; }
+        }
         public static float unscaledTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
