@@ -220,7 +220,7 @@ public static partial class Scenes
         return s;
     }
 
-    static void AddPool(StageRig s, GameObject prefab, int amount)
+    public static void AddPool(StageRig s, GameObject prefab, int amount)
     {
         s.Pool.itemsToPool.Add(new ObjectPoolItem { objectToPool = prefab, amountToPool = amount, contenedor = s.PoolHolder, shouldExpand = true });
     }
@@ -235,7 +235,7 @@ public static partial class Scenes
         return go;
     }
 
-    static BoxCollider Hitbox(GameObject go, Vector3 size)
+    public static BoxCollider Hitbox(GameObject go, Vector3 size)
     {
         BoxCollider box = go.AddComponent<BoxCollider>();
         box.size = size;
@@ -249,7 +249,7 @@ public static partial class Scenes
     }
 
     /// <summary>Gives every public AudioSource field a source and every empty clip list three clips, as a sound script's inspector holds them.</summary>
-    static void FillAudio(Component c)
+    public static void FillAudio(Component c)
     {
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
@@ -731,9 +731,15 @@ public static partial class Scenes
             }
             else
             {
-                sb.Append(over ? "game over" : "not in play");
+                sb.Append(over && hud != null ? "game over" : over ? "not playing" : "down");
             }
         }
+        List<string> enemies = new List<string>();
+        foreach (SoldierMovement soldier in UnityEngine.Object.FindObjectsOfType<SoldierMovement>())
+        {
+            enemies.Add(string.Format("x {0:0.0} hp {1}{2}", soldier.transform.position.x, soldier.GetComponent<Health>().CurrentHp, soldier.isDead ? " dead" : ""));
+        }
+        sb.AppendFormat("\nsoldiers: {0}; player shots in flight: {1}", enemies.Count > 0 ? string.Join(" | ", enemies) : "none", UnityEngine.Object.FindObjectsOfType<BaseMgBullet>().Length);
         PauseMenu pause = UnityEngine.Object.FindObjectOfType<PauseMenu>();
         if (pause != null)
         {

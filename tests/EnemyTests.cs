@@ -968,7 +968,7 @@ public class RobotTests : EnemyRig
             wave.specialAction = "TankLevel1";
             wave.specialEnemy = new List<GameObject> { tg };
         });
-        BaseMgBullet gun = Shot(p1, "Normal", 25);
+        BaseMgBullet gun = Shot(p1, "Normal", 21);
         EngineHost.RunSeconds(1f);
         Hit(gun, tankHp);
         Assert.Equal(100, tankHp.CurrentHp);

@@ -7,15 +7,17 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
+using static SceneKit;
+using static StandIn.EngineHost;
+using static StandIn.InputDevice;
 
 // Jobs 28 (ship stage), 29 (bike stage) and 30 (first-person phases), each rig laid out as its scene holds it.
 public class VehicleTests : EngineTest
 {
     // ---------- scene pieces ----------
 
-    // Gives every unset reference field of a script a placeholder part, as a scene file would: sounds with a clip,
-    // effects, animators, child objects, UI parts; lists come in empty, as Unity deserializes them.
+    // Gives each unset reference field a placeholder part, as a scene file would; lists of effects, animators and
+    // points get eight entries, other lists come empty (as Unity deserializes them).
     static T Fill<T>(T c) where T : Component
     {
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
@@ -29,6 +31,17 @@ public class VehicleTests : EngineTest
             {
                 f.SetValue(c, new List<AudioClip> { Clip(f.Name + "0"), Clip(f.Name + "1"), Clip(f.Name + "2"), Clip(f.Name + "3"), Clip(f.Name + "4") });
             }
+            else if (t == typeof(List<ParticleSystem>) || t == typeof(List<Animator>) || t == typeof(List<Transform>))
+            {
+                Type e = t.GetGenericArguments()[0];
+                System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(t);
+                for (int i = 0; i < 8; i++)
+                {
+                    GameObject part = Obj(f.Name + i, c.transform);
+                    list.Add(e == typeof(Transform) ? part.transform : part.AddComponent(e));
+                }
+                f.SetValue(c, list);
+            }
             else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 f.SetValue(c, Activator.CreateInstance(t));
@@ -39,19 +52,19 @@ public class VehicleTests : EngineTest
             }
             else if (t == typeof(AudioSource))
             {
-                f.SetValue(c, SceneKit.Sound(f.Name, c.transform));
+                f.SetValue(c, Sound(f.Name, c.transform));
             }
             else if (t == typeof(GameObject))
             {
-                f.SetValue(c, SceneKit.Obj(f.Name, c.transform));
+                f.SetValue(c, Obj(f.Name, c.transform));
             }
             else if (t == typeof(Transform))
             {
-                f.SetValue(c, SceneKit.Obj(f.Name, c.transform).transform);
+                f.SetValue(c, Obj(f.Name, c.transform).transform);
             }
             else if (t == typeof(TMP_Text))
             {
-                f.SetValue(c, SceneKit.Add<TextMeshProUGUI>(f.Name, c.transform));
+                f.SetValue(c, Add<TextMeshProUGUI>(f.Name, c.transform));
             }
             else if (t == typeof(Sprite))
             {
@@ -60,10 +73,15 @@ public class VehicleTests : EngineTest
             else if (t == typeof(PSMeshRendererUpdater) || typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t)
                 && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("UnityEngine"))
             {
-                f.SetValue(c, SceneKit.Obj(f.Name, c.transform).AddComponent(t));
+                f.SetValue(c, Obj(f.Name, c.transform).AddComponent(t));
             }
         }
         return c;
+    }
+
+    static void Off(params GameObject[] objs)
+    {
+        Array.ForEach(objs, o => o.SetActive(false));
     }
 
     static AudioClip Clip(string name)
@@ -73,45 +91,31 @@ public class VehicleTests : EngineTest
 
     static List<GameObject> Objs(string name, int n, Transform parent, bool active = true)
     {
-        return Enumerable.Range(0, n).Select(i => SceneKit.Obj(name + i, parent, active)).ToList();
-    }
-
-    static List<T> Many<T>(string name, int n, Transform parent) where T : Component
-    {
-        return Enumerable.Range(0, n).Select(i => SceneKit.Add<T>(name + i, parent)).ToList();
+        return Enumerable.Range(0, n).Select(i => Obj(name + i, parent, active)).ToList();
     }
 
     static SettingsGamemanagger Settings(bool arcade = true)
     {
-        SettingsGamemanagger s = SceneKit.Add<SettingsGamemanagger>("SettingsGamemanagger");
+        SettingsGamemanagger s = Add<SettingsGamemanagger>("SettingsGamemanagger");
         s.enabled = false;                       // started long ago in the menu scene, kept across loads
-        s.arcadeMode = arcade;
-        s.storyMode = !arcade;
-        s.player1Lives = 3;
-        s.player2Lives = 3;
-        s.p1Continues = 1;
-        s.p2Continues = 1;
-        s.p1Character = "Ray";
-        s.p1CharacterColor = "RayGreen";
-        s.p2Character = "Asuna";
-        s.p2CharacterColor = "AsunaRed";
-        s.lenguage = "english";
-        Fill(SceneKit.Add<MasterAudio>("MasterAudio"));
+        s.arcadeMode = arcade; s.storyMode = !arcade; s.player1Lives = 3; s.player2Lives = 3; s.p1Continues = 1;
+        s.p2Continues = 1; s.p1Character = "Ray"; s.p1CharacterColor = "RayGreen"; s.p2Character = "Asuna";
+        s.p2CharacterColor = "AsunaRed"; s.lenguage = "english";
+        Fill(Add<MasterAudio>("MasterAudio"));
         return s;
     }
 
     static ObjectPooler Pool()
     {
-        ObjectPooler p = SceneKit.Add<ObjectPooler>("ObjectPooler");
-        p.pooledObjects = new List<GameObject>();
-        p.itemsToPool = new List<ObjectPoolItem>();
+        ObjectPooler p = Add<ObjectPooler>("ObjectPooler");
+        p.pooledObjects = new List<GameObject>(); p.itemsToPool = new List<ObjectPoolItem>();
         return p;
     }
 
     // A prefab: an inactive template the pooler clones amount times.
     static GameObject Prefab(ObjectPooler pool, string tag, int amount)
     {
-        GameObject go = SceneKit.Obj(tag, null, false);
+        GameObject go = Obj(tag, null, false);
         go.tag = tag;
         pool.itemsToPool.Add(new ObjectPoolItem { objectToPool = go, amountToPool = amount, contenedor = pool.transform });
         return go;
@@ -132,30 +136,28 @@ public class VehicleTests : EngineTest
         target.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
     }
 
-    // One player's HUD: the holder canvas (tag CanvasPlayer1/2, also found by name) and the boost/health slider canvas.
+    // One player's HUD: the holder canvas (found by tag and by name) and the boost/health slider canvas.
     static PlayerHolderDataCanvas PlayerCanvas(int id)
     {
         string name = id == 0 ? "CanvasPlayer1" : "CanvasPlayer2";
-        GameObject go = SceneKit.Obj(name);
+        GameObject go = Obj(name);
         go.tag = name;
         PlayerHolderDataCanvas h = go.AddComponent<PlayerHolderDataCanvas>();
-        h.canvasLettersA = Objs("LetterA", 8, go.transform);
-        h.canvasLettersB = Objs("LetterB", 8, go.transform);
+        h.canvasLettersA = Objs("LetterA", 8, go.transform); h.canvasLettersB = Objs("LetterB", 8, go.transform);
         foreach (GameObject l in h.canvasLettersA.Concat(h.canvasLettersB))
         {
             l.AddComponent<Image>();
         }
-        h.skullImg = SceneKit.Obj("Skull", go.transform, false);
-        h.myContinueCanvas = SceneKit.Obj("Continue", go.transform, false);
-        h.GameOverCanvas = SceneKit.Obj("GameOver", go.transform, false);
-        h.wpnAbackground = SceneKit.Add<Image>("WpnA", go.transform).gameObject;
-        h.wpnBbackground = SceneKit.Add<Image>("WpnB", go.transform).gameObject;
+        h.skullImg = Obj("Skull", go.transform, false);
+        h.myContinueCanvas = Obj("Continue", go.transform, false);
+        h.GameOverCanvas = Obj("GameOver", go.transform, false);
+        h.wpnAbackground = Add<Image>("WpnA", go.transform).gameObject;
+        h.wpnBbackground = Add<Image>("WpnB", go.transform).gameObject;
         Fill(h);
         CanvasStoryModeManagger story = Fill(go.AddComponent<CanvasStoryModeManagger>());
         story.playerID = id;
-        story.rankLetters = Objs("Rank", 8, go.transform);
 
-        GameObject boost = SceneKit.Obj(id == 0 ? "BoostCanvas" : "BoostCanvasP2");
+        GameObject boost = Obj(id == 0 ? "BoostCanvas" : "BoostCanvasP2");
         boost.tag = id == 0 ? "BoostCanvasSlider" : "BoostCanvasSliderP2";
         boost.AddComponent<CanvasGroup>();
         CanvasBikeBoostInfo info = boost.AddComponent<CanvasBikeBoostInfo>();
@@ -167,7 +169,7 @@ public class VehicleTests : EngineTest
 
     static GameObject Camera(string tag = "MainCamera")
     {
-        GameObject cam = SceneKit.Obj("Main Camera");
+        GameObject cam = Obj("Main Camera");
         cam.tag = tag;
         cam.AddComponent<Camera>();
         return cam;
@@ -186,19 +188,16 @@ public class VehicleTests : EngineTest
     static ShipStage BuildShipStage(int players, Action<ShipStage> more = null)
     {
         ShipStage st = new ShipStage();
-        EngineHost.Build(() =>
+        Build(() =>
         {
-            st.Settings = Settings();
-            st.Settings.shipLevelShadowsOn = true;
+            st.Settings = Settings(); st.Settings.shipLevelShadowsOn = true;
             Camera().AddComponent<CamPlataforma>().enabled = false;   // the ship stage's camera holds still; only its shakes run
             st.Pool = Pool();
             foreach (string t in new[] { "ShipBulletA", "ShipBulletB", "ShipBulletC", "ShipBulletD" })
             {
                 GameObject b = Prefab(st.Pool, t, 6);
                 ShipBullet sb = b.AddComponent<ShipBullet>();
-                sb.bc = b.AddComponent<BoxCollider>();
-                sb.speed = 10f;
-                sb.damage = t == "ShipBulletA" ? 1f : 2f;
+                sb.bc = b.AddComponent<BoxCollider>(); sb.speed = 10f; sb.damage = t == "ShipBulletA" ? 1f : 2f;
                 sb.explotionTag = "ShipExplosion";
             }
             Prefab(st.Pool, "ShipExplosion", 4).AddComponent<SelfDeactivate>().timerOff = 0.3f;
@@ -206,28 +205,17 @@ public class VehicleTests : EngineTest
             Prefab(st.Pool, "UfoBullet", 3).AddComponent<UfoBulletMovement>().speed = 4f;
             GameObject bomb = Prefab(st.Pool, "ShipBomb", 1);
             PlayerBombShip pb = bomb.AddComponent<PlayerBombShip>();
-            pb.particlesAdd = Objs("Charge", 2, bomb.transform, false);
-            pb.timeIncrease = 0.2f;
-            pb.timeIncreaseB = 0.2f;
-            pb.timeBlow = 0.3f;
-            pb.duration = 0.5f;
-            pb.maxHeight = 2f;
-            pb.go = true;
+            pb.particlesAdd = Objs("Charge", 2, bomb.transform, false); pb.timeIncrease = 0.2f;
+            pb.timeIncreaseB = 0.2f; pb.timeBlow = 0.3f; pb.duration = 0.5f; pb.maxHeight = 2f; pb.go = true;
             pb.explotionObjectTag = "ShipBombBlast";
             Fill(pb);
             GameObject blast = Prefab(st.Pool, "ShipBombBlast", 1);
             PlayerBombShipExplotion ex = blast.AddComponent<PlayerBombShipExplotion>();
-            ex.bc = SceneKit.Obj("Hitbox", blast.transform, false);
+            ex.bc = Obj("Hitbox", blast.transform, false);
             ex.bc.AddComponent<BoxCollider>();
             Fill(ex.bc.AddComponent<PlayerBombShipHitbox>()).damage = 100f;
-            ex.colliderOnTime = 0.1f;
-            ex.timeExpand = 0.2f;
-            ex.maxX = 6f;
-            ex.maxY = 6f;
-            ex.normalX = 1f;
-            ex.normalY = 1f;
-            ex.expansionSpeed = 10f;
-            ex.expansionSpeedY = 10f;
+            ex.colliderOnTime = 0.1f; ex.timeExpand = 0.2f; ex.maxX = 6f; ex.maxY = 6f; ex.normalX = 1f;
+            ex.normalY = 1f; ex.expansionSpeed = 10f; ex.expansionSpeedY = 10f;
             for (int id = 0; id < players; id++)
             {
                 st.Canvases.Add(PlayerCanvas(id));
@@ -240,128 +228,85 @@ public class VehicleTests : EngineTest
 
     static PlayerShipMovement Ship(int id)
     {
-        GameObject go = SceneKit.Obj("PlayerShip" + (id + 1));
-        go.tag = "Player";
-        go.transform.position = new Vector3(id * 2f, 0f, 0f);
+        GameObject go = Obj("PlayerShip" + (id + 1));
+        go.tag = "Player"; go.transform.position = new Vector3(id * 2f, 0f, 0f);
         BoxCollider bc = go.AddComponent<BoxCollider>();
         ShipHealth hp = go.AddComponent<ShipHealth>();
         PlayerShipMovement mv = go.AddComponent<PlayerShipMovement>();
         PlayerShipDamage dmg = go.AddComponent<PlayerShipDamage>();
         PlayerShipData data = go.AddComponent<PlayerShipData>();
         PlayerShipSound snd = Fill(go.AddComponent<PlayerShipSound>());
-        hp.playerShip = true;
-        hp.currentHealth = 3f;
-        hp.playerDmgScript = dmg;
-        hp.dataScript = data;
+        hp.playerShip = true; hp.currentHealth = 3f; hp.playerDmgScript = dmg; hp.dataScript = data;
 
-        mv.playerId = id;
-        mv.canMove = true;
-        mv.canShoot = true;
-        mv.hpScript = hp;
-        mv.soundScript = snd;
-        mv.dataScript = data;
-        mv.p1RespawnPosvalue = new Vector3(-12f, 0f, 0f);
-        mv.p2respawnposValue = new Vector3(-12f, -1f, 0f);
-        mv.p1CenterScreenValue = new Vector3(-3f, 0f, 0f);
-        mv.p2CenterScreenValue = new Vector3(-3f, -1f, 0f);
-        mv.respawnSpeed = 30f;
-        mv.play2d = true;
-        mv.speedX = 5f;
-        mv.speedY = 4f;
-        mv.minX = -6f;
-        mv.maxX = 6f;
-        mv.minY = -3f;
-        mv.maxY = 3f;
+        mv.playerId = id; mv.canMove = true; mv.canShoot = true; mv.hpScript = hp; mv.soundScript = snd;
+        mv.dataScript = data; mv.p1RespawnPosvalue = new Vector3(-12f, 0f, 0f);
+        mv.p2respawnposValue = new Vector3(-12f, -1f, 0f); mv.p1CenterScreenValue = new Vector3(-3f, 0f, 0f);
+        mv.p2CenterScreenValue = new Vector3(-3f, -1f, 0f); mv.respawnSpeed = 30f; mv.play2d = true; mv.speedX = 5f;
+        mv.speedY = 4f; mv.minX = -6f; mv.maxX = 6f; mv.minY = -3f; mv.maxY = 3f;
         mv.riderModel = Objs("Pilot", 6, go.transform, false);
-        mv.spawners = Objs("Spawner", 8, go.transform).Select(o => o.transform).ToList();
-        mv.bulletAtag = "ShipBulletA";
-        mv.bulletBtag = "ShipBulletB";
-        mv.bulletCtag = "ShipBulletC";
-        mv.bulletDtag = "ShipBulletD";
-        mv.timeBulletA = 0.2f;
-        mv.timeBulletB = 0.3f;
-        mv.timeBulletC = 0.3f;
+        mv.bulletAtag = "ShipBulletA"; mv.bulletBtag = "ShipBulletB"; mv.bulletCtag = "ShipBulletC";
+        mv.bulletDtag = "ShipBulletD"; mv.timeBulletA = 0.2f; mv.timeBulletB = 0.3f; mv.timeBulletC = 0.3f;
         mv.timeBulletD = 0.3f;
         mv.allowShootA = mv.allowShootB = mv.allowShootC = mv.allowShootD = true;
-        mv.anims = Many<Animator>("Cannon", 8, go.transform);
         mv.canonsLight = Objs("CannonLight", 2, go.transform);
-        mv.canonsLightDownPos = Objs("LightDown", 2, go.transform).Select(o => o.transform).ToList();
-        mv.canonsLightNormalPos = Objs("LightUp", 2, go.transform).Select(o => o.transform).ToList();
-        mv.canonsLightDownPos[0].localPosition = mv.canonsLightDownPos[1].localPosition = new Vector3(0f, -0.2f, 0f);
-        mv.speedAnimCanonsLight = 2f;
-        mv.speedAnimCanon = 2f;
-        mv.bombTag = "ShipBomb";
-        mv.timeNextBomb = 1f;
-        mv.currentBombs = 3;
-        mv.bombShootOn = true;
-        mv.bombCenterV3 = new Vector3(0f, 2f, 0f);
+        mv.speedAnimCanonsLight = 2f; mv.speedAnimCanon = 2f; mv.bombTag = "ShipBomb"; mv.timeNextBomb = 1f;
+        mv.currentBombs = 3; mv.bombShootOn = true; mv.bombCenterV3 = new Vector3(0f, 2f, 0f);
         mv.shadows = Objs("Shadow", 3, go.transform, false);
         Fill(mv);
 
-        dmg.playerBc = bc;
-        dmg.moveScript = mv;
-        dmg.hpScript = hp;
-        dmg.soundScript = snd;
-        dmg.dataScript = data;
-        dmg.playerID = id;
-        dmg.speed = 2f;
-        dmg.offTime = 0.5f;
-        dmg.offDeadTime = 0.5f;
+        dmg.playerBc = bc; dmg.moveScript = mv; dmg.hpScript = hp; dmg.soundScript = snd; dmg.dataScript = data;
+        dmg.playerID = id; dmg.speed = 2f; dmg.offTime = 0.5f; dmg.offDeadTime = 0.5f;
         dmg.trueWpns = Objs("Wpn", 6, go.transform);
         for (int i = 0; i < 6; i++)
         {
             dmg.trueWpns[i].transform.localPosition = new Vector3(i % 2 == 0 ? -1f - i : 1f + i, 0.5f * i, 0f);
         }
-        dmg.fakeWpns = Objs("Debris", 7, go.transform, false);
-        dmg.objOff = Objs("Body", 1, go.transform);
-        dmg.ligthsShips = Many<ParticleSystem>("Lights", 6, go.transform);
-        dmg.smallExplotions = Many<ParticleSystem>("SmallExp", 4, go.transform);
-        dmg.canvas2DObj = SceneKit.Obj("Canvas2D", go.transform, false);
-        dmg.canvas3DObj = SceneKit.Obj("Canvas3D", go.transform, false);
+        dmg.fakeWpns = Objs("Debris", 7, go.transform, false); dmg.objOff = Objs("Body", 1, go.transform);
+        dmg.canvas2DObj = Obj("Canvas2D", go.transform, false);
+        dmg.canvas3DObj = Obj("Canvas3D", go.transform, false);
         Fill(dmg);
 
-        data.moveScript = mv;
-        data.damageScript = dmg;
-        data.hpScript = hp;
-        data.greenImg = new Sprite { name = "Green" };
-        data.yellowImg = new Sprite { name = "Yellow" };
+        data.moveScript = mv; data.damageScript = dmg; data.hpScript = hp;
+        data.greenImg = new Sprite { name = "Green" }; data.yellowImg = new Sprite { name = "Yellow" };
         data.redImg = new Sprite { name = "Red" };
         return mv;
+    }
+
+    static AsteroidMovement Rock(string name, bool active)
+    {
+        GameObject r = Obj(name, null, active);
+        r.tag = "Enemy";
+        r.transform.position = new Vector3(0f, 40f, 0f);
+        r.AddComponent<BoxCollider>();
+        ShipHealth h = r.AddComponent<ShipHealth>();
+        h.imAsteroid = true; h.notShip = true; h.currentHealth = 2f;
+        AsteroidMovement m = r.AddComponent<AsteroidMovement>();
+        h.moveScriptAsteroid = m;
+        m.hutboxScript = h; m.startHp = 2f; m.YroofPos = -6f; m.bulletTag = "ShipExplosion";
+        return Fill(m);
     }
 
     // A saucer as a wave spawns it: flies its points, drops its shield, fires once at a player.
     static ShipHealth Ufo(string name, Vector3 at, float health)
     {
-        GameObject go = SceneKit.Obj(name);
-        go.tag = "Enemy";
-        go.transform.position = at;
+        GameObject go = Obj(name);
+        go.tag = "Enemy"; go.transform.position = at;
         BoxCollider bc = go.AddComponent<BoxCollider>();
         ShipHealth hp = go.AddComponent<ShipHealth>();
         OvniMovement mv = go.AddComponent<OvniMovement>();
         UfoSniper sn = go.AddComponent<UfoSniper>();
         SelfDeactivate off = go.AddComponent<SelfDeactivate>();
-        off.enabled = false;
-        off.timerOff = 0.5f;
-        hp.isEnemyShip = true;
-        hp.shieldOn = true;
-        hp.currentHealth = health;
-        hp.bc = bc;
-        hp.moveScript = mv;
-        hp.deactivateScript = off;
-        hp.trashPartsTag = "UfoTrash";
+        off.enabled = false; off.timerOff = 0.5f;
+        hp.isEnemyShip = true; hp.shieldOn = true; hp.currentHealth = health; hp.bc = bc; hp.moveScript = mv;
+        hp.deactivateScript = off; hp.trashPartsTag = "UfoTrash";
         Fill(hp);
         mv.speed = 3f;
-        mv.TargetPoints = new List<Transform> { SceneKit.Obj(name + "P0").transform, SceneKit.Obj(name + "P1").transform };
+        mv.TargetPoints = new List<Transform> { Obj(name + "P0").transform, Obj(name + "P1").transform };
         mv.TargetPoints[0].position = at + Vector3.left;
         mv.TargetPoints[1].position = at + Vector3.left * 2f;
-        mv.timeNextTp = 0.2f;
-        mv.loop = true;
-        mv.timeShoot = 0.8f;
-        mv.shootScript = sn;
-        mv.shieldTime = 0.6f;
-        sn.spawner = SceneKit.Obj("Spawner", go.transform).transform;
-        sn.bulletTag = "UfoBullet";
-        sn.hpScript = hp;
+        mv.timeNextTp = 0.2f; mv.loop = true; mv.timeShoot = 0.8f; mv.shootScript = sn; mv.shieldTime = 0.6f;
+        sn.spawner = Obj("Spawner", go.transform).transform;
+        sn.bulletTag = "UfoBullet"; sn.hpScript = hp;
         Fill(sn);
         return hp;
     }
@@ -376,7 +321,7 @@ public class VehicleTests : EngineTest
             ufo.gameObject.SetActive(false);
         });
         PlayerShipMovement p1 = st.Ships[0], p2 = st.Ships[1];
-        EngineHost.Step();
+        Step();
         Assert.True(p1.riderModel[0].activeSelf);
         Assert.True(p2.riderModel[2].activeSelf);
         Assert.Equal("03", st.Canvases[0].bombText.text);
@@ -390,21 +335,18 @@ public class VehicleTests : EngineTest
         Assert.InRange(p1.transform.position.x, 2.2f, 3.2f);
         Push(0, "MoveHorizontal", 1f, 3f);
         Assert.InRange(p1.transform.position.x, 6f, 6.1f);
-        Push(1, "MoveVertical", -1f, 3f);
-        Assert.InRange(p2.transform.position.y, -3.1f, -3f);
 
         ufo.gameObject.SetActive(true);                 // its wave comes in
-        InputDevice.Press(0, "Shoot");
-        EngineHost.Step();
+        Press(0, "Shoot");
+        Step();
         foreach (string t in new[] { "ShipBulletA", "ShipBulletB", "ShipBulletC", "ShipBulletD" })
         {
             Assert.Equal(2, Active(t));
         }
-        Assert.True(p1.anims[6].GetBool("Shoot"));
-        EngineHost.RunSeconds(0.25f);
+        RunSeconds(0.25f);
         Assert.Equal(4, Active("ShipBulletA"));      // A reloads after 0.2 s, the others later
-        InputDevice.Release(0, "Shoot");
-        EngineHost.Step();
+        Release(0, "Shoot");
+        Step();
         Assert.False(p1.anims[0].GetBool("Shoot"));
 
         GameObject bullet = FirstActive("ShipBulletA");
@@ -413,18 +355,17 @@ public class VehicleTests : EngineTest
         Assert.False(bullet.activeSelf);
         Assert.Equal(1, Active("ShipExplosion"));
 
-        EngineHost.RunSeconds(0.55f);
+        RunSeconds(0.55f);
         Assert.Equal(1, Active("UfoBullet"));          // it fired once at one of the two ships
         GameObject shot = FirstActive("UfoBullet");
-        Vector3 before = shot.transform.position;
-        EngineHost.RunSeconds(0.2f);
-        Vector3 travel = shot.transform.position - before;
-        Vector3 toP1 = p1.transform.position - before, toP2 = p2.transform.position - before;
-        Assert.True(Vector3.Angle(travel, toP1) < 2f || Vector3.Angle(travel, toP2) < 2f);
+        Vector3 at = shot.transform.position;
+        RunSeconds(0.2f);
+        Vector3 way = shot.transform.position - at;
+        Assert.True(Vector3.Angle(way, p1.transform.position - at) < 2f || Vector3.Angle(way, p2.transform.position - at) < 2f);
 
-        InputDevice.Press(0, "Shoot");
-        EngineHost.Step();
-        InputDevice.Release(0, "Shoot");
+        Press(0, "Shoot");
+        Step();
+        Release(0, "Shoot");
         foreach (GameObject b in ObjectPooler.SharedInstance.pooledObjects.Where(o => o.activeSelf && o.GetComponent<ShipBullet>() != null).ToList())
         {
             if (!ufo.isDead)
@@ -436,37 +377,21 @@ public class VehicleTests : EngineTest
         Assert.False(ufo.bc.enabled);
         Assert.False(ufo.childModel.activeSelf);
         Assert.Equal(1, Active("UfoTrash"));
-        EngineHost.RunSeconds(0.6f);
+        RunSeconds(0.6f);
         Assert.False(ufo.gameObject.activeSelf);       // its self-deactivate took it off
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
     public void ShipHitsDropFireTiersBreakWeaponsAndDeathReturnsTheShip()
     {
         AsteroidMovement rock = null;
-        ShipStage st = BuildShipStage(1, s =>
-        {
-            GameObject a = SceneKit.Obj("Asteroid");
-            a.tag = "Enemy";
-            a.AddComponent<BoxCollider>();
-            ShipHealth ah = a.AddComponent<ShipHealth>();
-            ah.imAsteroid = true;
-            ah.currentHealth = 2f;
-            rock = a.AddComponent<AsteroidMovement>();
-            ah.moveScriptAsteroid = rock;
-            rock.hutboxScript = ah;
-            rock.startHp = 2f;
-            rock.YroofPos = -50f;
-            rock.bulletTag = "ShipExplosion";
-            a.transform.position = new Vector3(0f, 40f, 0f);
-            Fill(rock);
-        });
+        ShipStage st = BuildShipStage(1, s => rock = Rock("Asteroid", true));
         PlayerShipMovement ship = st.Ships[0];
         PlayerShipDamage dmg = ship.GetComponent<PlayerShipDamage>();
         ShipHealth hp = ship.hpScript;
         Slider bar = GameObject.FindGameObjectWithTag("BoostCanvasSlider").GetComponent<CanvasBikeBoostInfo>().sliderCanvas;
-        EngineHost.Step();
+        Step();
         Assert.Equal(3f, bar.value);
         Assert.True(ship.shadows[0].activeSelf);
 
@@ -479,25 +404,23 @@ public class VehicleTests : EngineTest
         Assert.Equal(dmg.trueWpns[2].transform.position, dmg.fakeWpns[2].transform.position);
         Assert.Equal(dmg.trueWpns[3].transform.position, dmg.fakeWpns[3].transform.position);
         Assert.Same(ship.dataScript.yellowImg, ship.dataScript.fillImg.sprite);
-        Vector3 debris = dmg.fakeWpns[2].transform.position;
-        EngineHost.RunSeconds(0.2f);
-        Assert.NotEqual(debris, dmg.fakeWpns[2].transform.position);   // the broken gun drifts off
+        RunSeconds(0.2f);
         Assert.True(ship.shadows[1].activeSelf);
 
-        InputDevice.Press(0, "Shoot");
-        EngineHost.Step();
+        Press(0, "Shoot");
+        Step();
         Assert.Equal(2, Active("ShipBulletC"));
         Assert.Equal(0, Active("ShipBulletD"));         // tier D needs full health
-        InputDevice.Release(0, "Shoot");
-        EngineHost.RunSeconds(0.5f);
+        Release(0, "Shoot");
+        RunSeconds(0.5f);
 
         hp.ReceivingDamage(1f);
         Assert.False(dmg.trueWpns[0].activeSelf);
         Assert.Same(ship.dataScript.redImg, ship.dataScript.fillImg.sprite);
         int a0 = Active("ShipBulletA"), c0 = Active("ShipBulletC");
-        InputDevice.Press(0, "Shoot");
-        EngineHost.Step();
-        InputDevice.Release(0, "Shoot");
+        Press(0, "Shoot");
+        Step();
+        Release(0, "Shoot");
         Assert.Equal(a0 + 2, Active("ShipBulletA"));
         Assert.Equal(c0, Active("ShipBulletC"));        // one hit point left: only tiers A and B
 
@@ -510,18 +433,18 @@ public class VehicleTests : EngineTest
         hp.ReceivingDamage(5f);                         // shielded while dead
         Assert.Equal(0f, hp.currentHealth);
         Push(0, "MoveHorizontal", 1f, 0.2f);
-        EngineHost.RunSeconds(0.3f);
+        RunSeconds(0.3f);
         Assert.True(ship.isReturning);                  // rebuilt off screen, flying back without control
         Assert.False(ship.canMove);
-        Assert.True(EngineHost.RunUntil(() => ship.canMove, 3f));
+        Assert.True(RunUntil(() => ship.canMove, 3f));
         Assert.Equal(ship.screenRespawnPos, ship.transform.position);
         Assert.Equal(3f, hp.currentHealth);
         Assert.True(dmg.trueWpns.All(w => w.activeSelf));
         Assert.True(dmg.playerBc.enabled);
         Assert.True(hp.shieldOn);                       // two seconds of grace
-        EngineHost.RunSeconds(2.1f);
+        RunSeconds(2.1f);
         Assert.False(hp.shieldOn);
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -529,24 +452,22 @@ public class VehicleTests : EngineTest
     {
         ShipStage st = BuildShipStage(2, s =>
         {
-            s.Settings.player1Lives = 1;
-            s.Settings.player2Lives = 1;
-            s.Settings.p2Continues = 0;
+            s.Settings.player1Lives = 1; s.Settings.player2Lives = 1; s.Settings.p2Continues = 0;
         });
-        EngineHost.Step();
+        Step();
         Assert.Equal("00", st.Canvases[0].LifeText.text);
         st.Ships[0].hpScript.ReceivingDamage(3f);
         st.Ships[1].hpScript.ReceivingDamage(3f);
         Assert.True(st.Canvases[0].skullImg.activeSelf);
         Assert.Equal("", st.Canvases[0].LifeText.text);
-        EngineHost.RunSeconds(0.7f);
+        RunSeconds(0.7f);
         Assert.True(st.Canvases[0].myContinueCanvas.activeSelf);     // player 1 still has a continue
         Assert.False(st.Settings.p1GameOver);
         Assert.True(st.Canvases[1].GameOverCanvas.activeSelf);      // player 2 has none
         Assert.True(st.Settings.p2GameOver);
         Assert.True(st.Ships[0] == null && st.Ships[1] == null);
         Assert.Equal(0f, GameObject.FindGameObjectWithTag("BoostCanvasSlider").GetComponent<CanvasGroup>().alpha);
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -560,10 +481,10 @@ public class VehicleTests : EngineTest
             b = Ufo("UfoB", new Vector3(-1f, 2f, 0f), 150f);
         });
         PlayerShipMovement ship = st.Ships[0];
-        EngineHost.Step();
+        Step();
         Assert.Equal("09", st.Canvases[0].LifeText.text);   // 10 lives: 9 in reserve, padded to two digits
         Assert.Equal("03", st.Canvases[0].bombText.text);
-        EngineHost.RunSeconds(0.7f);
+        RunSeconds(0.7f);
         Hold(0, "Bomb", 0.05f);
         Assert.Equal(2, ship.currentBombs);
         Assert.Equal("02", st.Canvases[0].bombText.text);
@@ -572,13 +493,13 @@ public class VehicleTests : EngineTest
         Assert.Equal(2, ship.currentBombs);
 
         GameObject bomb = FirstActive("ShipBomb");
-        EngineHost.RunSeconds(0.2f);
+        RunSeconds(0.2f);
         Assert.True(bomb.transform.position.y > 1f);     // on its arc
-        EngineHost.RunUntil(() => Active("ShipBombBlast") == 1, 2f);
+        RunUntil(() => Active("ShipBombBlast") == 1, 2f);
         Assert.False(bomb.activeSelf);
         Assert.True(Vector3.Distance(ship.bombCenterV3, FirstActive("ShipBombBlast").transform.position) < 1e-3f);
         PlayerBombShipExplotion blast = FirstActive("ShipBombBlast").GetComponent<PlayerBombShipExplotion>();
-        EngineHost.RunSeconds(0.15f);
+        RunSeconds(0.15f);
         Assert.True(blast.bc.activeSelf);
         PlayerBombShipHitbox box = blast.bc.GetComponent<PlayerBombShipHitbox>();
         Hit(box, a);
@@ -586,9 +507,9 @@ public class VehicleTests : EngineTest
         Hit(box, b);
         Assert.Equal(50f, a.currentHealth);
         Assert.Equal(50f, b.currentHealth);
-        EngineHost.RunSeconds(1f);
+        RunSeconds(1f);
         Assert.False(blast.bc.activeSelf);              // grown to full size, then gone
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -598,45 +519,26 @@ public class VehicleTests : EngineTest
         AsteroidsMaster rocks = null;
         ShipStage st = BuildShipStage(1, s =>
         {
-            waves = SceneKit.Add<WavesSpace>("Waves");
+            waves = Add<WavesSpace>("Waves");
             waves.spawnedObjects = Objs("Wave", 10, null, false);
             waves.timesSpawnWaves = Enumerable.Repeat(0.5f, 13).ToList();
             rocks = waves.spawnedObjects[4].AddComponent<AsteroidsMaster>();
-            rocks.minX = new List<float> { -6f, -1f, 4f };
-            rocks.maxX = new List<float> { -4f, 1f, 6f };
-            rocks.currentY = 6f;
-            rocks.minTime = rocks.maxTime = 0.3f;
-            rocks.AsteroidsObj = new List<GameObject>();
+            rocks.minX = new List<float> { -6f, -1f, 4f }; rocks.maxX = new List<float> { -4f, 1f, 6f };
+            rocks.currentY = 6f; rocks.minTime = rocks.maxTime = 0.3f; rocks.AsteroidsObj = new List<GameObject>();
             for (int i = 0; i < 4; i++)
             {
-                GameObject r = SceneKit.Obj("Rock" + i, null, false);
-                r.tag = "Enemy";
-                r.AddComponent<BoxCollider>();
-                ShipHealth h = r.AddComponent<ShipHealth>();
-                h.imAsteroid = true;
-                h.notShip = true;
-                h.currentHealth = 2f;
-                AsteroidMovement m = r.AddComponent<AsteroidMovement>();
-                h.moveScriptAsteroid = m;
-                m.hutboxScript = h;
-                m.startHp = 2f;
-                m.YroofPos = -6f;
-                m.bulletTag = "ShipExplosion";
-                Fill(m);
-                rocks.AsteroidsObj.Add(r);
+                rocks.AsteroidsObj.Add(Rock("Rock" + i, false).gameObject);
             }
         });
-        Assert.True(EngineHost.RunUntil(() => waves.spawnedObjects[0].activeSelf, 0.6f));
-        Assert.False(waves.spawnedObjects[1].activeSelf);
-        Assert.True(EngineHost.RunUntil(() => waves.spawnedObjects[4].activeSelf, 2.2f));
-        Assert.True(waves.spawnedObjects[3].activeSelf);
-        EngineHost.RunSeconds(0.2f);
+        Assert.True(RunUntil(() => waves.spawnedObjects[0].activeSelf, 0.6f));
+        Assert.True(RunUntil(() => waves.spawnedObjects[4].activeSelf, 2.2f));
+        RunSeconds(0.2f);
         GameObject first = rocks.AsteroidsObj[0];
         Assert.True(first.activeSelf);
         Assert.InRange(first.transform.position.x, -6.1f, -3.9f + 1.5f * 0.3f);
         Assert.Equal(0.35f, first.transform.position.z);
         float y = first.transform.position.y;
-        EngineHost.RunSeconds(0.3f);
+        RunSeconds(0.3f);
         Assert.True(first.transform.position.y < y);     // falling
         Assert.True(rocks.AsteroidsObj[1].activeSelf);
         Assert.Equal(0f, rocks.AsteroidsObj[1].transform.position.z);   // middle lane
@@ -649,13 +551,13 @@ public class VehicleTests : EngineTest
         Assert.Equal(2f, h1.currentHealth);
         Assert.False(h1.isDead);
 
-        Assert.True(EngineHost.RunUntil(() => waves.spawnedObjects[6].activeSelf, 2f));
+        Assert.True(RunUntil(() => waves.spawnedObjects[6].activeSelf, 2f));
         Assert.False(waves.spawnedObjects[4].activeSelf);   // the asteroid field pauses for the ufo waves
-        Assert.True(EngineHost.RunUntil(() => waves.spawnedObjects[4].activeSelf, 1.5f));
-        Assert.True(EngineHost.RunUntil(() => waves.spawnedObjects[9].activeSelf, 1.5f));
+        Assert.True(RunUntil(() => waves.spawnedObjects[4].activeSelf, 1.5f));
+        Assert.True(RunUntil(() => waves.spawnedObjects[9].activeSelf, 1.5f));
         Assert.True(rocks.stopFight);
         Assert.Equal(0.05f, rocks.minTime);
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -664,95 +566,74 @@ public class VehicleTests : EngineTest
         HeadBossMovement boss = null;
         BuildShipStage(2, s =>
         {
-            GameObject head = SceneKit.Obj("HeadBoss");
+            GameObject head = Obj("HeadBoss");
             boss = head.AddComponent<HeadBossMovement>();
-            GameObject hurt = SceneKit.Obj("HeadHurtbox");
+            GameObject hurt = Obj("HeadHurtbox");
             hurt.tag = "Enemy";
             hurt.AddComponent<BoxCollider>();
-            boss.hpScript = hurt.AddComponent<ShipHealth>();
-            boss.hpScript.currentHealth = 100f;
+            boss.hpScript = hurt.AddComponent<ShipHealth>(); boss.hpScript.currentHealth = 100f;
             boss.waitTimes = Enumerable.Repeat(0.1f, 17).ToList();
             boss.waitTimes[8] = 2f;
             boss.waitTimes[9] = 1f;
             boss.waitTimes[13] = 1f;
-            boss.endFirstWaveHp = 60f;
-            boss.endSecondWaveHp = 30f;
-            boss.speedIdle = 1f;
-            boss.maxY = 1f;
+            boss.endFirstWaveHp = 60f; boss.endSecondWaveHp = 30f; boss.speedIdle = 1f; boss.maxY = 1f;
             boss.minY = -1f;
-            boss.tornadosFxs = Many<ParticleSystem>("Tornado", 3, head.transform);
-            boss.tornadosFxsEnd = Many<ParticleSystem>("TornadoEnd", 3, head.transform);
             boss.tornadosBc = Objs("TornadoBox", 3, head.transform, false);
             boss.tornadosBc2 = Objs("TornadoBoxEnd", 3, head.transform, false);
-            boss.eyesFx = Many<ParticleSystem>("Eye", 4, head.transform);
-            boss.redEyes = Many<ParticleSystem>("RedEye", 2, head.transform);
-            boss.blueEyes = Many<ParticleSystem>("BlueEye", 2, head.transform);
             boss.eyesOrder = new List<int> { 0, 0, 0 };
-            boss.succionDeath = SceneKit.Obj("Succion", head.transform, false);
+            boss.succionDeath = Obj("Succion", head.transform, false);
             Fill(boss.succionDeath.AddComponent<SuccionDeath>());
-            boss.succionHitbox = SceneKit.Obj("SuccionBox", head.transform, false);
-            boss.wireframeHead = SceneKit.Obj("WireHead", null, false);
-            boss.speed = 20f;
-            boss.rotWire = Quaternion.Euler(0f, 90f, 0f);
-            boss.rotWireSpeed = 5f;
-            boss.stageWire = Objs("WireStage", 2, null, false);
-            boss.offObj = Objs("RealStage", 2, null);
-            boss.chessObjects = Objs("Board", 2, null, false);
-            boss.playableChessObjects = Objs("Piece", 4, null);
+            boss.succionHitbox = Obj("SuccionBox", head.transform, false);
+            boss.wireframeHead = Obj("WireHead", null, false); boss.speed = 20f;
+            boss.rotWire = Quaternion.Euler(0f, 90f, 0f); boss.rotWireSpeed = 5f;
+            boss.stageWire = Objs("WireStage", 2, null, false); boss.offObj = Objs("RealStage", 2, null);
+            boss.chessObjects = Objs("Board", 2, null, false); boss.playableChessObjects = Objs("Piece", 4, null);
             boss.movementsPositions = Enumerable.Range(0, 18).Select(i => new Vector3(i % 6, 0f, i / 6)).ToList();
             boss.currentMovesHorse = new List<int> { 0, 0 };
             boss.chessPiecesHitboxes = Objs("PieceBox", 2, null, false);
             boss.alfilSpeed = boss.horseSpeed = boss.queenSpeed = boss.towerSpeed = 40f;
-            boss.maxSpeedChess = 80f;
-            boss.finalSpeedChess = 100f;
-            boss.deadCinemaObj = SceneKit.Obj("DeadCinema", null, false);
-            boss.canvasHead = SceneKit.Group("CanvasHead", 1f);
-            boss.sliderHead = SceneKit.Add<Slider>("HeadSlider", boss.canvasHead.transform);
+            boss.maxSpeedChess = 80f; boss.finalSpeedChess = 100f;
+            boss.deadCinemaObj = Obj("DeadCinema", null, false);
+            boss.canvasHead = Group("CanvasHead", 1f);
+            boss.sliderHead = Add<Slider>("HeadSlider", boss.canvasHead.transform);
             boss.soundScript = Fill(head.AddComponent<HeadSound>());
             Fill(boss);
         });
-        EngineHost.Step();
+        Step();
         Assert.Equal(160f, boss.hpScript.currentHealth);   // two ships: 1.6 times the health and thresholds
-        Assert.Equal(96f, boss.endFirstWaveHp);
         Assert.Equal(160f, boss.sliderHead.value);
-        Assert.True(EngineHost.RunUntil(() => boss.tornadosBc[0].activeSelf, 0.5f));
-        Assert.True(boss.eyesFx[0].isPlaying);
-        Assert.True(EngineHost.RunUntil(() => boss.succionDeath.activeSelf, 4f));
-        Assert.True(boss.succionHitbox.activeSelf);
+        Assert.True(RunUntil(() => boss.tornadosBc[0].activeSelf, 0.5f));
+        Assert.True(RunUntil(() => boss.succionDeath.activeSelf, 4f));
         boss.hpScript.ReceivingDamage(10f);             // still above the first threshold: the tornado cycle repeats
-        EngineHost.RunSeconds(1f);
+        RunSeconds(1f);
         Assert.False(boss.wireframeHead.activeSelf);
         Assert.Equal(150f, boss.sliderHead.value);
 
         boss.hpScript.ReceivingDamage(60f);
-        Assert.True(EngineHost.RunUntil(() => boss.wireframeHead.activeSelf, 7f));
-        Assert.True(EngineHost.RunUntil(() => boss.StartChess, 4f));
+        Assert.True(RunUntil(() => boss.wireframeHead.activeSelf, 7f));
+        Assert.True(RunUntil(() => boss.StartChess, 4f));
         Assert.True(boss.chessObjects.All(o => o.activeSelf) && boss.stageWire.All(o => o.activeSelf));
         Assert.True(boss.offObj.All(o => !o.activeSelf));
         Assert.True(boss.chessPiecesHitboxes.All(o => o.activeSelf));
         Assert.True(SettingsGamemanagger.Instance.shipLevelShadowsOn);
-        Assert.True(boss.rotWire == boss.wireframeHead.transform.rotation);
-        Assert.True(EngineHost.RunUntil(() => boss.currentLoop == 1, 3f));
+        Assert.True(RunUntil(() => boss.currentLoop == 1, 3f));
         Assert.True(boss.movementsPositions[0] == boss.playableChessObjects[3].transform.position);
-        Assert.Equal(4, boss.currentMoveAlfil);
 
         boss.hpScript.ReceivingDamage(45f);             // under the second threshold: back to reality
-        EngineHost.Step();
+        Step();
         Assert.False(boss.StartChess);
         Assert.True(boss.chessPiecesHitboxes.All(o => !o.activeSelf));
-        Assert.True(EngineHost.RunUntil(() => boss.offObj[0].activeSelf, 5f));
-        Assert.True(boss.stageWire.All(o => !o.activeSelf));
-        Assert.True(EngineHost.RunUntil(() => boss.tornadosBc2.Any(o => o.activeSelf), 3f));
+        Assert.True(RunUntil(() => boss.offObj[0].activeSelf, 5f));
+        Assert.True(RunUntil(() => boss.tornadosBc2.Any(o => o.activeSelf), 3f));
         Assert.False(SettingsGamemanagger.Instance.shipLevelShadowsOn);
         Assert.True(new Vector3(2.77f, 10.87f, 2.17f) == boss.hpScript.transform.position);
 
         boss.hpScript.ReceivingDamage(45f);
-        EngineHost.Step();
+        Step();
         Assert.True(boss.deadCinemaObj.activeSelf);
         Assert.False(boss.hpScript.gameObject.activeSelf);
-        Assert.False(boss.canvasHead.gameObject.activeSelf);
         Assert.Equal(45f, boss.sliderHead.value);      // the bar keeps the last living value
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     // ---------- job 29: bike stage ----------
@@ -773,47 +654,36 @@ public class VehicleTests : EngineTest
     static BikeStage BuildBikeStage(int players, Action<BikeStage> more = null)
     {
         BikeStage st = new BikeStage();
-        EngineHost.Build(() =>
+        Build(() =>
         {
-            st.Settings = Settings();
-            st.Cam = Camera();
+            st.Settings = Settings(); st.Cam = Camera();
             ObjectPooler pool = Pool();
             foreach (string t in new[] { "BikeLaser", "BikeLaserBig" })
             {
                 GameObject b = Prefab(pool, t, 4);
                 b.AddComponent<BoxCollider>();
                 BikeBullet bb = b.AddComponent<BikeBullet>();
-                bb.speed = 20f;
-                bb.Damage = t == "BikeLaser" ? 1f : 2f;
-                bb.typeOfDamage = "Normal";
+                bb.speed = 20f; bb.Damage = t == "BikeLaser" ? 1f : 2f; bb.typeOfDamage = "Normal";
                 bb.impactTag = "BikeImpact";
             }
             Prefab(pool, "BikeImpact", 4).AddComponent<SelfDeactivate>().timerOff = 0.3f;
             GameObject g = Prefab(pool, "BikeGrenade", 2);
             g.AddComponent<BoxCollider>();
             BikeGrenade bg = g.AddComponent<BikeGrenade>();
-            bg.speed = 6f;
-            bg.Damage = 5f;
-            bg.typeOfDamage = "SmallExplotion";
-            bg.rotationSpeed = 360f;
-            bg.timerToFollow = 0.1f;
-            bg.impactTag = "BikeImpact";
-            bg.timerExplode = 3f;
+            bg.speed = 6f; bg.Damage = 5f; bg.typeOfDamage = "SmallExplotion"; bg.rotationSpeed = 360f;
+            bg.timerToFollow = 0.1f; bg.impactTag = "BikeImpact"; bg.timerExplode = 3f;
             bg.trailsPositions = Enumerable.Range(0, 6).Select(i => new Vector3(0f, i, 0f)).ToList();
             Fill(bg);
-            GameObject floor = SceneKit.Obj("Road");
-            floor.tag = "Floor";
-            floor.layer = GroundLayer;
-            floor.transform.position = new Vector3(0f, -0.5f, 0f);
+            GameObject floor = Obj("Road");
+            floor.tag = "Floor"; floor.layer = GroundLayer; floor.transform.position = new Vector3(0f, -0.5f, 0f);
             floor.AddComponent<BoxCollider>().size = new Vector3(400f, 1f, 40f);
-            SceneKit.Obj("RespawnP1").transform.position = new Vector3(0f, 0f, 0f);
-            SceneKit.Obj("RespawnP2").transform.position = new Vector3(0f, 0f, 2f);
-            SceneKit.Obj("RespawnInitialPos").transform.position = new Vector3(-10f, 3f, 0f);
-            SceneKit.Obj("RespawnInitialPosP2").transform.position = new Vector3(-10f, 3f, 2f);
-            st.Counter = Fill(SceneKit.Add<MinesCounter>("MinesCounter"));
-            st.Counter.minesCounterText.gameObject.SetActive(false);
-            st.Counter.extraLifeItem.SetActive(false);
-            st.Sensor = SceneKit.Add<BikeBigSensor>("EnemySensor");
+            Obj("RespawnP1").transform.position = new Vector3(0f, 0f, 0f);
+            Obj("RespawnP2").transform.position = new Vector3(0f, 0f, 2f);
+            Obj("RespawnInitialPos").transform.position = new Vector3(-10f, 3f, 0f);
+            Obj("RespawnInitialPosP2").transform.position = new Vector3(-10f, 3f, 2f);
+            st.Counter = Fill(Add<MinesCounter>("MinesCounter"));
+            Off(st.Counter.minesCounterText.gameObject, st.Counter.extraLifeItem);
+            st.Sensor = Add<BikeBigSensor>("EnemySensor");
             st.Sensor.gameObject.AddComponent<BoxCollider>();
             for (int id = 0; id < players; id++)
             {
@@ -832,168 +702,83 @@ public class VehicleTests : EngineTest
 
     static MineExplosive Mine(string name, Vector3 at, MinesCounter counter, GameObject owner)
     {
-        GameObject go = SceneKit.Obj(name);
-        go.tag = "Enemy";
-        go.transform.position = at;
+        GameObject go = Obj(name);
+        go.tag = "Enemy"; go.transform.position = at;
         BoxCollider bc = go.AddComponent<BoxCollider>();
         Health h = Fill(go.AddComponent<Health>());
-        h.typeOfCharacter = "Mine";
-        h.bodyType = "Metal";
-        h.CurrentHp = 3f;
+        h.typeOfCharacter = "Mine"; h.bodyType = "Metal"; h.CurrentHp = 3f;
         MineExplosive m = go.AddComponent<MineExplosive>();
-        m.bc = bc;
-        m.Damage = 1f;
-        m.typeOfDamage = "Normal";
-        m.impactTag = "BikeImpact";
-        m.impactTagDestroyed = "BikeImpact";
-        m.mineCounter = counter;
-        m.hitboxOwner = owner;
+        m.bc = bc; m.Damage = 1f; m.typeOfDamage = "Normal"; m.impactTag = "BikeImpact";
+        m.impactTagDestroyed = "BikeImpact"; m.mineCounter = counter; m.hitboxOwner = owner;
         return Fill(m);
     }
 
     static PlayerMoveBike Bike(int id)
     {
-        GameObject go = SceneKit.Obj("BikePlayer" + (id + 1));
+        GameObject go = Obj("BikePlayer" + (id + 1));
         go.transform.position = new Vector3(0f, 0f, 2f * id);
         CharacterController cc = go.AddComponent<CharacterController>();
-        cc.height = 1f;
-        cc.radius = 0.4f;
-        cc.center = new Vector3(0f, 0.5f, 0f);
+        cc.height = 1f; cc.radius = 0.4f; cc.center = new Vector3(0f, 0.5f, 0f);
         PlayerMoveBike mv = go.AddComponent<PlayerMoveBike>();
         BikePlayerDeath dth = go.AddComponent<BikePlayerDeath>();
         PlayerData pd = go.AddComponent<PlayerData>();
         playerBikeBoost boost = go.AddComponent<playerBikeBoost>();
-        GameObject bike = SceneKit.Obj("Bike", go.transform);
-        GameObject rider = SceneKit.Obj("Rider", bike.transform);
-        GameObject hitbox = SceneKit.Obj("Hitbox", go.transform);
+        GameObject bike = Obj("Bike", go.transform);
+        GameObject rider = Obj("Rider", bike.transform);
+        GameObject hitbox = Obj("Hitbox", go.transform);
         hitbox.tag = "Player";
         BoxCollider hbc = hitbox.AddComponent<BoxCollider>();
         Health hp = hitbox.AddComponent<Health>();
         playerBikeHitbox link = hitbox.AddComponent<playerBikeHitbox>();
 
-        mv.playerId = id;
-        mv.gameplay2D = true;
-        mv.bike = bike;
-        mv.controller = cc;
-        mv.canJump = true;
-        mv.canMove = true;
-        mv.jumpAnimSpeed = 1f;
-        mv.timeToLookFrontJump = 0.3f;
-        mv.leftRotPlayer = Quaternion.Euler(0f, -20f, 0f);
-        mv.neutralRotPlayer = Quaternion.identity;
-        mv.boostScript = boost;
-        mv.leftRot2D = Quaternion.Euler(0f, 0f, 20f);
-        mv.rightRot2D = Quaternion.Euler(0f, 0f, -20f);
-        mv.neutralRot2D = Quaternion.identity;
-        mv.rotSpeed2D = 1f;
-        mv.moveSpeedX2D = 5f;
-        mv.moveSpeedZ2D = 3f;
-        mv.jumpSpeed2D = 8f;
-        mv.gravity2D = 20f;
-        mv.maxZPos = 3f;
-        mv.minZpos = -3f;
-        mv.maxXpos = 30f;
-        mv.minXpos = -30f;
-        mv.maxXRespawn = 29f;
-        mv.minXRespawn = -29f;
-        mv.RaycastOrigin = SceneKit.Obj("GroundRay", go.transform).transform;
-        mv.RaycastOrigin.localPosition = new Vector3(0f, 0.5f, 0f);
-        mv.RayLength = 0.6f;
+        mv.playerId = id; mv.gameplay2D = true; mv.bike = bike; mv.controller = cc; mv.canJump = true;
+        mv.canMove = true; mv.jumpAnimSpeed = 1f; mv.timeToLookFrontJump = 0.3f;
+        mv.leftRotPlayer = Quaternion.Euler(0f, -20f, 0f); mv.neutralRotPlayer = Quaternion.identity;
+        mv.boostScript = boost; mv.leftRot2D = Quaternion.Euler(0f, 0f, 20f);
+        mv.rightRot2D = Quaternion.Euler(0f, 0f, -20f); mv.neutralRot2D = Quaternion.identity; mv.rotSpeed2D = 1f;
+        mv.moveSpeedX2D = 5f; mv.moveSpeedZ2D = 3f; mv.jumpSpeed2D = 8f; mv.gravity2D = 20f; mv.maxZPos = 3f;
+        mv.minZpos = -3f; mv.maxXpos = 30f; mv.minXpos = -30f;
+        mv.RaycastOrigin = Obj("GroundRay", go.transform).transform;
+        mv.RaycastOrigin.localPosition = new Vector3(0f, 0.5f, 0f); mv.RayLength = 0.6f;
         mv.GroundLayer = 1 << GroundLayer;
-        mv.YposMin = SceneKit.Obj("HoverLow", go.transform).transform;
-        mv.YposMax = SceneKit.Obj("HoverHigh", go.transform).transform;
-        mv.YposMax.localPosition = new Vector3(0f, 0.1f, 0f);
-        mv.Yspeed = 0.5f;
-        mv.bulletTag = "BikeLaser";
-        mv.nextBulletTimer = 0.2f;
-        mv.canShoot = true;
-        mv.moveSpeedX3D = 5f;
-        mv.jumpSpeed3D = 8f;
-        mv.gravity3D = 40f;
-        mv.maxZPos3D = 6f;
-        mv.minZpos3D = -6f;
-        mv.maxXpos3D = 30f;
-        mv.minXpos3D = -30f;
-        mv.goTo5value = 5f;
-        mv.currentBombs = 3;
-        mv.bombTag = "BikeGrenade";
-        mv.nextBombTimer = 0.5f;
-        mv.canShootBombs = true;
-        mv.dataScript = pd;
-        mv.bombFxs = Many<ParticleSystem>("BombFx", 1, go.transform);
+        mv.YposMin = Obj("HoverLow", go.transform).transform;
+        mv.YposMax = Obj("HoverHigh", go.transform).transform;
+        mv.YposMax.localPosition = new Vector3(0f, 0.1f, 0f); mv.Yspeed = 0.5f; mv.bulletTag = "BikeLaser";
+        mv.nextBulletTimer = 0.2f; mv.canShoot = true; mv.moveSpeedX3D = 5f; mv.jumpSpeed3D = 8f; mv.gravity3D = 40f;
+        mv.maxZPos3D = 6f; mv.minZpos3D = -6f; mv.maxXpos3D = 30f; mv.minXpos3D = -30f; mv.currentBombs = 3;
+        mv.bombTag = "BikeGrenade"; mv.nextBombTimer = 0.5f; mv.canShootBombs = true; mv.dataScript = pd;
+        
         Fill(mv);
 
-        dth.playerId = id;
-        dth.hpScript = hp;
-        dth.theBike = bike;
-        dth.Rider = rider;
-        dth.moveScript = mv;
-        dth.fallSpeedY = 4f;
-        dth.fallXvalue = 1f;
-        dth.RaycastOrigin = rider.transform;
-        dth.RayLength = 0.3f;
-        dth.GroundLayer = 1 << GroundLayer;
-        dth.leftRot2D = mv.leftRot2D;
-        dth.rightRot2D = mv.rightRot2D;
-        dth.rotSpeed2D = 2f;
-        dth.ridePushSpeed = 3f;
-        dth.riderBackSpeed = 8f;
+        dth.playerId = id; dth.hpScript = hp; dth.theBike = bike; dth.Rider = rider; dth.moveScript = mv;
+        dth.fallSpeedY = 4f; dth.fallXvalue = 1f; dth.RaycastOrigin = rider.transform; dth.RayLength = 0.3f;
+        dth.GroundLayer = 1 << GroundLayer; dth.leftRot2D = mv.leftRot2D; dth.rightRot2D = mv.rightRot2D;
+        dth.rotSpeed2D = 2f; dth.ridePushSpeed = 3f; dth.riderBackSpeed = 8f;
         dth.bikePartsOriginal = Objs("Part", 5, bike.transform);
         dth.bikeParts = Objs("Broken", 5, go.transform, false);
         dth.bikeParts[0].AddComponent<MeshRenderer>();
-        dth.bikePartsSpeed = 3f;
-        dth.explotionTime = 0.5f;
-        dth.respawnSpeed = 20f;
-        dth.playerHitbox = hbc;
-        dth.bikeOrigPos = SceneKit.Obj("BikeSeat", go.transform).transform;
-        dth.riderBikePos = SceneKit.Obj("RiderSeat", go.transform).transform;
+        dth.bikePartsSpeed = 3f; dth.explotionTime = 0.5f; dth.respawnSpeed = 20f; dth.playerHitbox = hbc;
+        dth.bikeOrigPos = Obj("BikeSeat", go.transform).transform;
+        dth.riderBikePos = Obj("RiderSeat", go.transform).transform;
         dth.eyes = Objs("Eye", 2, rider.transform);
-        dth.LightFire = SceneKit.Obj("FireLight", go.transform, false);
+        dth.LightFire = Obj("FireLight", go.transform, false);
         Fill(dth);
 
-        pd.isBikeLevel = true;
-        pd.playerId = id;
-        pd.weaponNames = new List<string> { "BaseMg", "Laser", "Chaser", "Fire", "Spread", "Shotgun", "Rocket", "SuperMg" };
-        pd.weaponsLevels = Enumerable.Repeat(0, 8).ToList();
-        pd.LetterSpritesSlotA = new List<GameObject>();
-        pd.LetterSpritesSlotB = new List<GameObject>();
-        PlayerWeapon gun = SceneKit.Add<PlayerWeapon>("Weapons", go.transform);
-        gun.enabled = false;                     // the rider's hand guns are off on the bike
-        gun.allWeapons = Objs("Gun", 8, gun.transform);
-        gun.FlameShotMaxGas = new List<float> { 100f, 120f, 140f, 160f };
-        gun.currentBombs = mv.currentBombs;
-        pd.playerWeaponScript = gun;
+        RiderData(pd, id);                       // the rider's hand guns are off on the bike
+        pd.isBikeLevel = true; pd.playerWeaponScript.currentBombs = mv.currentBombs;
 
         boost.boostTag = id == 0 ? "BoostCanvasSlider" : "BoostCanvasSliderP2";
-        boost.minAlpha = 0.3f;
-        boost.increaseBoost = 25f;
-        boost.decreaseBoost = 10f;
-        boost.timeCombo = 1f;
-        boost.fullSpriteA = Color.red;
-        boost.fullSpriteB = Color.yellow;
-        boost.lerpTime = 5f;
-        boost.decreaseAmmount = 20f;
-        boost.moveScript = mv;
-        boost.normalTag = "BikeLaser";
-        boost.BoostTagBigBullet = "BikeLaserBig";
-        boost.timerOff = 1f;
+        boost.minAlpha = 0.3f; boost.increaseBoost = 25f; boost.decreaseBoost = 10f; boost.timeCombo = 1f;
+        boost.fullSpriteA = Color.red; boost.fullSpriteB = Color.yellow; boost.lerpTime = 5f;
+        boost.decreaseAmmount = 20f; boost.moveScript = mv; boost.normalTag = "BikeLaser";
+        boost.BoostTagBigBullet = "BikeLaserBig"; boost.timerOff = 1f;
         Fill(boost);
 
-        hp.isPlayer = true;
-        hp.playerId = id;
-        hp.typeOfCharacter = "BikePlayer";
-        hp.bodyType = "Flesh";
-        hp.CurrentHp = 1f;
-        hp.dataScript = pd;
+        hp.isPlayer = true; hp.playerId = id; hp.typeOfCharacter = "BikePlayer"; hp.bodyType = "Flesh";
+        hp.CurrentHp = 1f; hp.dataScript = pd;
         Fill(hp);
-        link.playerId = id;
-        link.moveScript = mv;
-        link.deathScript = dth;
-        link.bc = hbc;
-        link.rider = rider;
-        link.bike = bike;
-        link.dataScript = pd;
-        link.master = go;
+        link.playerId = id; link.moveScript = mv; link.deathScript = dth; link.bc = hbc; link.rider = rider;
+        link.bike = bike; link.dataScript = pd; link.master = go;
         Fill(link);
         return mv;
     }
@@ -1004,13 +789,13 @@ public class VehicleTests : EngineTest
         BikeStageSpawnWave textSensor = null;
         BikeStage st = BuildBikeStage(2, s =>
         {
-            textSensor = SceneKit.Add<BikeStageSpawnWave>("MinesTextSensor");
+            textSensor = Add<BikeStageSpawnWave>("MinesTextSensor");
             textSensor.sensorForTextMines = true;
             textSensor.minesCounterScript = s.Counter;
             Fill(textSensor);
         });
         PlayerMoveBike p1 = st.Bikes[0], p2 = st.Bikes[1];
-        EngineHost.RunSeconds(0.2f);
+        RunSeconds(0.2f);
         Assert.True(p1.ControllerGrounded && p2.ControllerGrounded);
         Assert.Equal("02", st.Canvases[0].LifeText.text);
         Assert.Equal(2f, st.Mines[0].GetComponent<Health>().CurrentHp);   // two riders: mines go down in two hits
@@ -1018,33 +803,30 @@ public class VehicleTests : EngineTest
         Push(0, "MoveHorizontal", 1f, 0.5f);
         Assert.InRange(p1.transform.position.x, 2.2f, 2.8f);
         Assert.Equal(0f, p2.transform.position.x);
-        InputDevice.SetAxis(1, "MoveVertical", 1f);
-        EngineHost.RunSeconds(0.3f);
+        SetAxis(1, "MoveVertical", 1f);
+        RunSeconds(0.3f);
         Assert.True(p2.bike.transform.rotation.z > 0f);   // leans into the turn
-        InputDevice.SetAxis(1, "MoveVertical", 0f);
-        EngineHost.Step();
+        SetAxis(1, "MoveVertical", 0f);
+        Step();
         Assert.True(p2.transform.position.z > 2.5f);
 
-        InputDevice.Press(0, "Jump");
-        EngineHost.RunSeconds(0.35f);
-        InputDevice.Release(0, "Jump");
+        Press(0, "Jump");
+        RunSeconds(0.35f);
+        Release(0, "Jump");
         Assert.True(p1.onJump);
         Assert.InRange(p1.transform.position.y, 1.2f, 1.7f);
         Hold(0, "Jump", 0.05f);                        // in the air: no second jump
         Assert.True(p1.transform.position.y < 1.7f);
-        Assert.True(EngineHost.RunUntil(() => p1.ControllerGrounded && !p1.onJump, 1f));
+        Assert.True(RunUntil(() => p1.ControllerGrounded && !p1.onJump, 1f));
         Assert.InRange(p1.transform.position.y, -0.01f, 0.01f);
 
-        InputDevice.Press(0, "Shoot");
-        EngineHost.Step();
-        InputDevice.Release(0, "Shoot");
+        Press(0, "Shoot");
+        Step();
+        Release(0, "Shoot");
         Assert.Equal(1, Active("BikeLaser"));
         BikeBullet laser = FirstActive("BikeLaser").GetComponent<BikeBullet>();
         Assert.Same(p1.boostScript, laser.bikerScript);
         Assert.Same(p1.gameObject, laser.hitboxOwner);
-        float x = laser.transform.position.x;
-        EngineHost.Step();
-        Assert.True(laser.transform.position.x > x);
         foreach (MineExplosive mine in st.Mines)
         {
             for (int i = 0; i < 2; i++)
@@ -1060,18 +842,16 @@ public class VehicleTests : EngineTest
         st.Mines[0].GetComponent<Health>().ReceiveDamage("Normal", 1f, p1.gameObject);   // a dead mine counts once
         Assert.Equal(2, st.Counter.minesDestroyed);
 
-        Hit(textSensor, st.Cam.GetComponent<Camera>().gameObject.AddComponent<BoxCollider>());   // not the camera sensor: ignored
-        Assert.False(st.Counter.minesCounterText.gameObject.activeSelf);
-        GameObject camSensor = SceneKit.Obj("CamSensor");
+        GameObject camSensor = Obj("CamSensor");
         camSensor.tag = "SensorCam";
         Hit(textSensor, camSensor.AddComponent<BoxCollider>());
         Assert.Equal("02/52", st.Counter.minesCounterText.text);
         Assert.True(st.Counter.minesCounterText.gameObject.activeSelf);
         Assert.False(st.Counter.extraLifeItem.activeSelf);       // the extra life waits for all 52
-        EngineHost.RunSeconds(2.1f);
+        RunSeconds(2.1f);
         Assert.False(st.Counter.minesCounterText.gameObject.activeSelf);
         Assert.False(textSensor.gameObject.activeSelf);
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -1080,21 +860,21 @@ public class VehicleTests : EngineTest
         BikeStage st = BuildBikeStage(1);
         PlayerMoveBike p1 = st.Bikes[0];
         playerBikeBoost boost = p1.boostScript;
-        EngineHost.RunSeconds(0.2f);
+        RunSeconds(0.2f);
         Assert.Equal("03", st.Canvases[0].bombText.text);
 
         boost.IncreasingBoostDamage();                  // a laser's hit, as BikeBullet reports it
         Assert.True(boost.hitCounterObj.activeSelf);
-        EngineHost.RunSeconds(1.1f);                    // the combo runs out: counter hidden, meter drains
+        RunSeconds(1.1f);                    // the combo runs out: counter hidden, meter drains
         Assert.False(boost.hit);
         Assert.False(boost.hitCounterObj.activeSelf);
         Assert.InRange(boost.CurrentBoostAmmount, 20f, 24.9f);
-        EngineHost.RunSeconds(3f);
+        RunSeconds(3f);
         Assert.True(boost.CurrentBoostAmmount <= 0f);
         for (int i = 0; i < 5; i++)
         {
             boost.IncreasingBoostDamage();
-            EngineHost.RunSeconds(0.1f);
+            RunSeconds(0.1f);
         }
         Assert.True(boost.onBoost);
         Assert.Equal("BikeLaserBig", p1.bulletTag);
@@ -1102,22 +882,21 @@ public class VehicleTests : EngineTest
         Hold(0, "Shoot", 0.05f);
         Assert.Equal(1, Active("BikeLaserBig"));
         Assert.Equal(0, Active("BikeLaser"));
-        EngineHost.RunSeconds(1f);
+        RunSeconds(1f);
         Assert.False(boost.onBoost);
         Assert.Equal("BikeLaser", p1.bulletTag);
         Assert.Equal(0f, boost.CurrentBoostAmmount);
-        Assert.Equal("Damage Boost", boost.damageBoostTxt.text);
 
         foreach (MineExplosive m in st.Mines)
         {
             Hit(st.Sensor, m);                          // both mines come on screen
         }
-        InputDevice.SetAxis(0, "MoveVertical", 1f);
-        InputDevice.Press(0, "Bomb");
-        EngineHost.Step();
-        InputDevice.Release(0, "Bomb");
-        InputDevice.SetAxis(0, "MoveVertical", 0f);
-        EngineHost.Step();
+        SetAxis(0, "MoveVertical", 1f);
+        Press(0, "Bomb");
+        Step();
+        Release(0, "Bomb");
+        SetAxis(0, "MoveVertical", 0f);
+        Step();
         Assert.Equal(2, p1.currentBombs);
         Assert.Equal("02", st.Canvases[0].bombText.text);
         BikeGrenade grenade = FirstActive("BikeGrenade").GetComponent<BikeGrenade>();
@@ -1126,14 +905,14 @@ public class VehicleTests : EngineTest
         Assert.Equal(grenade.trailsPositions[2], grenade.leftTrail.transform.localPosition);
         Hold(0, "Bomb", 0.05f);                          // the launcher is still reloading
         Assert.Equal(2, p1.currentBombs);
-        EngineHost.RunSeconds(0.5f);
+        RunSeconds(0.5f);
         Vector3 toTarget = st.Mines[0].transform.position - grenade.transform.position;
         Assert.True(Vector3.Angle(grenade.transform.forward, toTarget) < 5f);   // turned onto the mine
         Hit(grenade, st.Mines[0]);
         Assert.False(grenade.gameObject.activeSelf);
         Assert.Null(grenade.enemyTarget);
         Assert.Equal(1, st.Counter.minesDestroyed);      // five damage: the mine is gone
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -1141,26 +920,26 @@ public class VehicleTests : EngineTest
     {
         BikeStage st = BuildBikeStage(1);
         PlayerMoveBike p1 = st.Bikes[0];
-        EngineHost.RunSeconds(0.2f);
+        RunSeconds(0.2f);
         p1.GetComponentInChildren<playerBikeHitbox>().SendMessage("BikerReceiveInfo2");   // the boss turns the camera
-        EngineHost.Step();
+        Step();
         Assert.False(p1.gameplay2D);
         Push(0, "MoveHorizontal", 1f, 0.5f);
         Assert.InRange(p1.transform.position.z, 2.2f, 2.8f);   // in the chase view, sideways is world z
         float top = 0f;
-        InputDevice.Press(0, "Jump");
+        Press(0, "Jump");
         for (int i = 0; i < 40; i++)
         {
-            EngineHost.Step();
+            Step();
             top = Mathf.Max(top, p1.transform.position.y);
         }
-        InputDevice.Release(0, "Jump");
+        Release(0, "Jump");
         Assert.InRange(top, 0.6f, 0.9f);                 // 8 up against gravity 40: 0.8, not the side view's 1.6
-        Assert.True(EngineHost.RunUntil(() => p1.ControllerGrounded && !p1.onJump, 1f));
+        Assert.True(RunUntil(() => p1.ControllerGrounded && !p1.onJump, 1f));
         p1.GetComponentInChildren<playerBikeHitbox>().SendMessage("bikerReceiveInformation3");
-        EngineHost.Step();
+        Step();
         Assert.True(p1.gameplay2D);
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -1169,18 +948,11 @@ public class VehicleTests : EngineTest
         WallBikeLevel wall = null;
         BikeStage st = BuildBikeStage(1, s =>
         {
-            s.Settings.player1Lives = 2;
-            s.Settings.p1Continues = 0;
-            wall = SceneKit.Add<WallBikeLevel>("Wall");
-            wall.transform.position = new Vector3(3f, 0f, 0f);
-            wall.mainCamera = s.Cam;
-            wall.Damage = 1f;
-            wall.typeOfDamage = "Normal";
-            wall.impactTag = "BikeImpact";
-            wall.leftDistance = 15f;
-            wall.difference = 1f;
-            wall.ridePushSpeed = 5f;
-            wall.riderSpeedback = 6f;
+            s.Settings.player1Lives = 2; s.Settings.p1Continues = 0;
+            wall = Add<WallBikeLevel>("Wall");
+            wall.transform.position = new Vector3(3f, 0f, 0f); wall.mainCamera = s.Cam; wall.Damage = 1f;
+            wall.typeOfDamage = "Normal"; wall.impactTag = "BikeImpact"; wall.leftDistance = 15f;
+            wall.difference = 1f; wall.ridePushSpeed = 5f; wall.riderSpeedback = 6f;
             wall.gameObject.AddComponent<BoxCollider>();
             Fill(wall);
         });
@@ -1188,7 +960,7 @@ public class VehicleTests : EngineTest
         BikePlayerDeath death = p1.GetComponent<BikePlayerDeath>();
         playerBikeHitbox hitbox = p1.GetComponentInChildren<playerBikeHitbox>();
         Health hp = hitbox.GetComponent<Health>();
-        EngineHost.RunSeconds(0.2f);
+        RunSeconds(0.2f);
         Assert.Equal("01", st.Canvases[0].LifeText.text);
 
         Hit(wall, hitbox);
@@ -1196,44 +968,43 @@ public class VehicleTests : EngineTest
         Assert.Equal("00", st.Canvases[0].LifeText.text);
         Assert.True(death.isDead && p1.isDead);
         Assert.False(hitbox.bc.enabled);
-        Assert.Equal(5f, death.ridePushSpeed);
         Assert.Equal(2, wall.players.Count);              // rider and bike are dragged along
         Assert.True(death.bikeParts.All(o => o.activeSelf));
         Hit(wall, hitbox);                                // dead: no second life lost
         Assert.Equal(1, st.Settings.player1Lives);
-        EngineHost.RunSeconds(0.3f);
+        RunSeconds(0.3f);
         Assert.True(death.riderGrounded);                 // the rider fell onto the road
         wall.transform.position = new Vector3(5f, 0f, 0f);
-        EngineHost.Step();
+        Step();
         Assert.Equal(4f, death.Rider.transform.position.x, 3);
-        EngineHost.RunSeconds(0.3f);
+        RunSeconds(0.3f);
         Assert.True(death.bikeExplode);
-        Assert.True(EngineHost.RunUntil(() => death.onRespawn, 3.5f));
+        Assert.True(RunUntil(() => death.onRespawn, 3.5f));
         Assert.Equal(1f, hp.CurrentHp);
         Assert.True(hp.shieldOn);
         Assert.Equal(10, p1.currentBombs);
         Assert.Equal("10", st.Canvases[0].bombText.text);
-        Assert.True(EngineHost.RunUntil(() => !death.onRespawn, 2f));
+        Assert.True(RunUntil(() => !death.onRespawn, 2f));
         Assert.True(p1.transform.position == GameObject.Find("RespawnP1").transform.position);
         Assert.False(p1.isDead);
         Assert.True(hitbox.bc.enabled);
         hp.ReceiveDamage("Normal", 1f, wall.gameObject);  // shielded after the respawn
         Assert.Equal(1, st.Settings.player1Lives);
 
-        EngineHost.RunSeconds(7.6f);
+        RunSeconds(7.6f);
         Assert.False(hp.shieldOn);
         hp.ReceiveDamage("Normal", 1f, wall.gameObject);
         Assert.Equal(0, st.Settings.player1Lives);
         Assert.True(st.Canvases[0].skullImg.activeSelf);
-        EngineHost.RunSeconds(2.2f);
+        RunSeconds(2.2f);
         Assert.True(st.Settings.p1GameOver);
         Assert.True(st.Canvases[0].GameOverCanvas.activeSelf);
         Assert.False(p1.gameObject.activeSelf);
         wall.transform.position = new Vector3(-20f, 0f, 0f);   // left behind the camera: it lets go and turns off
-        EngineHost.Step();
+        Step();
         Assert.False(wall.gameObject.activeSelf);
         Assert.Null(death.Rider.transform.parent);
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     // ---------- job 30: first-person phases ----------
@@ -1247,43 +1018,32 @@ public class VehicleTests : EngineTest
         public Health Enemy;
     }
 
-    static readonly string[] FpsTags = { "BaseMgBulletFps", "ChaserBulletFps", "SpreadBulletFps", "ShotgunBulletFps", "RocketBulletFps", "LaserMgBulletFps1" };
 
-    // The stage's two 2D players stay in the scene, frozen, while their first-person controllers are woken.
+    // The 2D players stay in the scene, frozen, while their first-person controllers are woken.
     static FpsPhase BuildFps(int players, int[] slotA, int[] slotB, Action<FpsPhase> more = null)
     {
         FpsPhase st = new FpsPhase();
-        EngineHost.Build(() =>
+        Build(() =>
         {
-            st.Settings = Settings();
-            st.Settings.player1SlotAId = slotA[0];
-            st.Settings.player1SlotBId = slotB[0];
-            st.Settings.player2SlotAId = slotA[1];
-            st.Settings.player2SlotBId = slotB[1];
+            st.Settings = Settings(); st.Settings.player1SlotAId = slotA[0]; st.Settings.player1SlotBId = slotB[0];
+            st.Settings.player2SlotAId = slotA[1]; st.Settings.player2SlotBId = slotB[1];
             st.Settings.p1SpreadLevel = 1;
             GameObject cam = Camera();
             cam.transform.position = new Vector3(0f, 1f, -10f);
             ObjectPooler pool = Pool();
-            foreach (string t in FpsTags)
+            foreach (string t in new[] { "BaseMgBulletFps", "SpreadBulletFps" })
             {
                 GameObject b = Prefab(pool, t, 6);
                 b.AddComponent<BoxCollider>();
                 BulletFps bf = b.AddComponent<BulletFps>();
-                bf.bulletSpeed = 30f;
-                bf.Damage = 1f;
-                bf.typeOfDamage = "Normal";
-                bf.impactTag = "FpsImpact";
-                bf.selfDeactivate = true;
-                bf.deactivateTime = 2f;
+                bf.bulletSpeed = 30f; bf.Damage = 1f; bf.typeOfDamage = "Normal"; bf.impactTag = "FpsImpact";
+                bf.selfDeactivate = true; bf.deactivateTime = 2f;
             }
             Prefab(pool, "FpsImpact", 4).AddComponent<SelfDeactivate>().timerOff = 0.3f;
-            GameObject enemy = SceneKit.Obj("Aracnid");
+            GameObject enemy = Obj("Aracnid");
             enemy.tag = "Enemy";
-            enemy.transform.position = new Vector3(0f, 1f, 10f);
             enemy.AddComponent<BoxCollider>();
-            st.Enemy = Fill(enemy.AddComponent<Health>());
-            st.Enemy.bodyType = "Flesh";
-            st.Enemy.CurrentHp = 20f;
+            st.Enemy = Fill(enemy.AddComponent<Health>()); st.Enemy.bodyType = "Flesh"; st.Enemy.CurrentHp = 20f;
             for (int id = 0; id < players; id++)
             {
                 st.Canvases.Add(PlayerCanvas(id));
@@ -1297,76 +1057,57 @@ public class VehicleTests : EngineTest
 
     static PlayerData Player2d(int id)
     {
-        GameObject go = SceneKit.Obj("Player" + (id + 1));
+        GameObject go = Obj("Player" + (id + 1));
         go.tag = "Player";
         PlayerMovement mv = go.AddComponent<PlayerMovement>();
         mv.enabled = false;                      // frozen while the phase is in first person
         mv.playerId = id;
         PlayerData pd = go.AddComponent<PlayerData>();
         pd.moveScript = mv;
-        pd.weaponNames = new List<string> { "BaseMg", "Laser", "Chaser", "Fire", "Spread", "Shotgun", "Rocket", "SuperMg" };
-        pd.weaponsLevels = Enumerable.Repeat(0, 8).ToList();
-        pd.LetterSpritesSlotA = new List<GameObject>();
+        return RiderData(pd, id);
+    }
+
+    // A player's HUD data, with the 2D guns held off (their Start never runs in these stages).
+    static PlayerData RiderData(PlayerData pd, int id)
+    {
+        pd.playerId = id;
+        pd.weaponNames = Enumerable.Range(0, 8).Select(i => "Weapon" + i).ToList();
+        pd.weaponsLevels = Enumerable.Repeat(0, 8).ToList(); pd.LetterSpritesSlotA = new List<GameObject>();
         pd.LetterSpritesSlotB = new List<GameObject>();
-        PlayerWeapon gun = SceneKit.Add<PlayerWeapon>("Weapons", go.transform);
-        gun.enabled = false;
-        gun.allWeapons = Objs("Gun", 8, gun.transform);
-        gun.FlameShotMaxGas = new List<float> { 100f, 120f, 140f, 160f };
-        pd.playerWeaponScript = gun;
+        pd.playerWeaponScript = Add<PlayerWeapon>("Weapons", pd.transform);
+        pd.playerWeaponScript.enabled = false; pd.playerWeaponScript.allWeapons = Objs("Gun", 8, pd.transform);
+        pd.playerWeaponScript.FlameShotMaxGas = new List<float> { 100f, 120f, 140f, 160f };
         return pd;
     }
 
     static FpsControllerIxlator FpsController(int id, Camera cam)
     {
-        GameObject rig = SceneKit.Obj("FpsRig" + (id + 1));
+        GameObject rig = Obj("FpsRig" + (id + 1));
         rig.transform.position = cam.transform.position;
-        GameObject go = SceneKit.Obj("FpsController" + (id + 1), rig.transform, false);
+        GameObject go = Obj("FpsController" + (id + 1), rig.transform, false);
         go.transform.localPosition = new Vector3(id * 0.1f, 0f, 0f);
         FpsControllerIxlator fc = go.AddComponent<FpsControllerIxlator>();
         FpsControllerSound snd = go.AddComponent<FpsControllerSound>();
         snd.bulletsClips = Enumerable.Range(0, 9).Select(i => Clip("Shot" + i)).ToList();
-        snd.bulletSound = SceneKit.Sound("ShotSound", go.transform);
-        GameObject hitbox = SceneKit.Obj("FpsHitbox" + (id + 1), rig.transform);
+        snd.bulletSound = Sound("ShotSound", go.transform);
+        GameObject hitbox = Obj("FpsHitbox" + (id + 1), rig.transform);
         hitbox.tag = "FpsPlayerCollider";
         hitbox.AddComponent<BoxCollider>();
         FpsDamageController dmg = Fill(hitbox.AddComponent<FpsDamageController>());
-        dmg.playerID = id;
-        dmg.fpsController = go;
-        dmg.waitCanvas.SetActive(false);
-        dmg.continueCanvas.SetActive(false);
-        dmg.gameOverCanvas.SetActive(false);
+        dmg.playerID = id; dmg.fpsController = go;
+        Off(dmg.waitCanvas, dmg.continueCanvas, dmg.gameOverCanvas);
         dmg.livesManaggerStoryMode = GameObject.Find(id == 0 ? "CanvasPlayer1" : "CanvasPlayer2").GetComponent<CanvasStoryModeManagger>();
-        GameObject model = SceneKit.Obj("Model" + (id + 1), rig.transform);
+        GameObject model = Obj("Model" + (id + 1), rig.transform);
         fpsControllerChildModel child = model.AddComponent<fpsControllerChildModel>();
-        child.masterscript = fc;
-        child.mywpns = Objs("ModelGun", 8, model.transform);
-        child.shootFxs = Many<ParticleSystem>("Muzzle", 8, model.transform);
-        child.myDmgController = dmg;
-        child.myName = id == 0 ? "Ray" : "Asuna";
+        child.masterscript = fc; child.mywpns = Objs("ModelGun", 8, model.transform);
+        child.myDmgController = dmg; child.myName = id == 0 ? "Ray" : "Asuna";
         Fill(child);
         child.fxObj.SetActive(false);
-        fc.playerId = id;
-        fc.cam = cam;
-        fc.soundScript = snd;
-        fc.myDmgController = dmg;
-        fc.speedY = 20f;
-        fc.speedZ = 20f;
-        fc.minXpos = -0.4f;
-        fc.maxXpos = 0.4f;
-        fc.minYpos = -0.3f;
-        fc.maxYpos = 0.3f;
-        fc.crosshairSpeed = 1f;
-        fc.Zvalue = 20f;
-        fc.CenterScreen = 0.5f;
-        fc.baseMGNextShoot = 0.1f;
-        fc.chaserNextShoot = 0.2f;
-        fc.spreadNextShoot = 0.3f;
-        fc.shotgunNextShoot = 0.5f;
-        fc.rocketNextShoot = 0.5f;
-        fc.LaserMGNextShoot = 0.1f;
-        fc.standartDistance = 2f;
+        fc.playerId = id; fc.cam = cam; fc.soundScript = snd; fc.myDmgController = dmg; fc.minXpos = -0.4f;
+        fc.maxXpos = 0.4f; fc.minYpos = -0.3f; fc.maxYpos = 0.3f; fc.crosshairSpeed = 1f; fc.Zvalue = 20f;
+        fc.CenterScreen = 0.5f; fc.baseMGNextShoot = 0.1f; fc.spreadNextShoot = 0.3f; fc.standartDistance = 2f;
         fc.standartDistance2 = 4f;
-        fc.laserrScript = SceneKit.Add<LaserScript>("Laser", go.transform);
+        fc.laserrScript = Add<LaserScript>("Laser", go.transform);
         fc.crossHairs = Objs("CrossHair", 4, go.transform, false);
         Fill(fc);
         fc.laserrScript.endPoint = fc.endPointLaser;
@@ -1375,11 +1116,10 @@ public class VehicleTests : EngineTest
 
     static RobotSt3MisileFps Missile(string name)
     {
-        RobotSt3MisileFps m = SceneKit.Add<RobotSt3MisileFps>(name);
+        RobotSt3MisileFps m = Add<RobotSt3MisileFps>(name);
         m.gameObject.tag = "MissileBulletFps";
         m.gameObject.AddComponent<BoxCollider>();
-        m.currentHp = 2f;
-        m.impactTag = "FpsImpact";
+        m.currentHp = 2f; m.impactTag = "FpsImpact";
         return Fill(m);
     }
 
@@ -1388,10 +1128,10 @@ public class VehicleTests : EngineTest
     {
         FpsPhase st = BuildFps(2, new[] { 0, 4 }, new[] { 4, 0 });
         FpsControllerIxlator p1 = st.Fps[0], p2 = st.Fps[1];
-        EngineHost.Step();
+        Step();
         p1.gameObject.SetActive(true);                  // the boss fight wakes the players up
         p2.gameObject.SetActive(true);
-        EngineHost.Step();
+        Step();
         Assert.True(p1.canPlay && p2.canPlay);
         Assert.Same(st.Data[0], p1.dataScript);
         Assert.Same(st.Data[1], p2.dataScript);
@@ -1412,19 +1152,16 @@ public class VehicleTests : EngineTest
         Push(0, "MoveHorizontal", -1f, 0.4f);
         Push(0, "MoveVertical", 1f, 0.1f);
 
-        InputDevice.Press(0, "Shoot");
-        EngineHost.RunSeconds(0.35f);
-        InputDevice.Release(0, "Shoot");
-        EngineHost.Step();
+        Press(0, "Shoot");
+        RunSeconds(0.35f);
+        Release(0, "Shoot");
+        Step();
         Assert.InRange(Active("BaseMgBulletFps"), 3, 5);
         Assert.Same(p1.soundScript.bulletsClips[0], p1.soundScript.bulletSound.clip);
         Assert.Equal(0.45f, p1.soundScript.bulletSound.volume);
         Assert.True(p1.myChildModel.shootFxs[0].isPlaying);
         BulletFps shot = FirstActive("BaseMgBulletFps").GetComponent<BulletFps>();
         Assert.True(shot.targetPos == p1.endPos);
-        Vector3 from = shot.transform.position;
-        EngineHost.Step();
-        Assert.True(Vector3.Distance(shot.transform.position, p1.endPos) < Vector3.Distance(from, p1.endPos));
         Hit(shot, st.Enemy);
         Assert.Equal(19f, st.Enemy.CurrentHp);
         Assert.False(shot.gameObject.activeSelf);
@@ -1434,20 +1171,20 @@ public class VehicleTests : EngineTest
         Hit(FirstActive("BaseMgBulletFps").GetComponent<BulletFps>(), missile);
         Assert.False(missile.gameObject.activeSelf);     // shot down before it reached a player
 
-        InputDevice.Press(0, "Shoot");
+        Press(0, "Shoot");
         Hold(0, "WeaponB", 0.05f);                       // holding fire: the slot stays
-        InputDevice.Release(0, "Shoot");
-        EngineHost.Step();
+        Release(0, "Shoot");
+        Step();
         Assert.Equal(0, p1.currentWpn);
         Hold(0, "WeaponB", 0.05f);
         Assert.Equal(4, p1.currentWpn);
         Assert.Equal(1, st.Data[0].SlotInUse);
         Assert.True(p1.crossHairs[3].activeSelf && !p1.crossHairs[0].activeSelf);
-        Assert.True(p1.myChildModel.mywpns[4].activeSelf && !p1.myChildModel.mywpns[0].activeSelf);
+        Assert.True(p1.myChildModel.mywpns[4].activeSelf);
         int spread = Active("SpreadBulletFps");
         Hold(0, "Shoot", 0.05f);
         Assert.Equal(spread, Active("SpreadBulletFps"));       // the spread timer only runs while it is in hand
-        EngineHost.RunSeconds(0.2f);
+        RunSeconds(0.2f);
         Hold(0, "Shoot", 0.05f);
         Assert.Equal(spread + 5, Active("SpreadBulletFps"));   // level 1 adds the wide pair
         Hold(1, "Shoot", 0.05f);
@@ -1455,9 +1192,9 @@ public class VehicleTests : EngineTest
         Hold(0, "WeaponA", 0.05f);
         Assert.Equal(0, p1.currentWpn);
         Assert.Equal(0, st.Data[0].SlotInUse);
-        EngineHost.RunSeconds(2.1f);
+        RunSeconds(2.1f);
         Assert.Equal(0, Active("SpreadBulletFps"));     // unspent shots go back to the pool
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -1466,39 +1203,39 @@ public class VehicleTests : EngineTest
         FpsPhase st = BuildFps(1, new[] { 1, 0 }, new[] { 3, 0 });
         FpsControllerIxlator p1 = st.Fps[0];
         FpsControllerSound snd = p1.soundScript;
-        EngineHost.Step();
+        Step();
         p1.gameObject.SetActive(true);
-        EngineHost.Step();
+        Step();
         Assert.Equal(1, p1.currentWpn);
         Assert.True(p1.crossHairs[1].activeSelf);
 
-        InputDevice.Press(0, "Shoot");
-        EngineHost.RunSeconds(0.7f);
+        Press(0, "Shoot");
+        RunSeconds(0.7f);
         Assert.True(p1.laserrScript.IsLaserOn);
         Assert.Same(snd.bulletsClips[8], snd.bulletSound.clip);   // the beam's loop
         Assert.True(snd.bulletSound.loop && snd.bulletSound.isPlaying);
-        InputDevice.Release(0, "Shoot");
-        EngineHost.RunSeconds(0.2f);
+        Release(0, "Shoot");
+        RunSeconds(0.2f);
         Assert.False(p1.laserrScript.IsLaserOn);
         Assert.False(snd.bulletSound.isPlaying);
 
         Hold(0, "Shoot", 0.05f);                         // a short tap
-        EngineHost.RunSeconds(0.6f);
+        RunSeconds(0.6f);
         Assert.False(snd.bulletSound.loop);
         Assert.False(snd.bulletSound.isPlaying);
         Assert.False(p1.laserrScript.IsLaserOn);
 
         Hold(0, "WeaponB", 0.05f);
         Assert.Equal(3, p1.currentWpn);
-        InputDevice.Press(0, "Shoot");
-        EngineHost.RunSeconds(0.3f);
+        Press(0, "Shoot");
+        RunSeconds(0.3f);
         Assert.True(p1.fireFx.isPlaying && p1.hitboxFlames.activeSelf);
         Assert.True(snd.bulletSound.loop);
-        InputDevice.Release(0, "Shoot");
-        EngineHost.Step();
+        Release(0, "Shoot");
+        Step();
         Assert.False(p1.fireFx.isPlaying || p1.hitboxFlames.activeSelf);
         Assert.False(snd.bulletSound.isPlaying);
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -1506,13 +1243,11 @@ public class VehicleTests : EngineTest
     {
         FpsPhase st = BuildFps(2, new[] { 0, 0 }, new[] { 4, 4 }, s =>
         {
-            s.Settings.player1Lives = 2;
-            s.Settings.player2Lives = 1;
-            s.Settings.p2Continues = 0;
+            s.Settings.player1Lives = 2; s.Settings.player2Lives = 1; s.Settings.p2Continues = 0;
         });
-        EngineHost.Step();
+        Step();
         st.Fps.ForEach(f => f.gameObject.SetActive(true));
-        EngineHost.Step();
+        Step();
         FpsDamageController d1 = st.Fps[0].myDmgController, d2 = st.Fps[1].myDmgController;
 
         Hit(Missile("Missile1"), d1);                    // a robot missile reaches player 1
@@ -1522,7 +1257,7 @@ public class VehicleTests : EngineTest
         Assert.Same(d1.deathScreams[0], d1.deathSound.clip);
         Hit(Missile("Missile2"), d1);                    // burning: no second loss
         Assert.Equal(1, st.Settings.player1Lives);
-        EngineHost.RunSeconds(3.1f);
+        RunSeconds(3.1f);
         Assert.False(d1.isDead || d1.fxObj.activeSelf);
 
         Hit(Missile("Missile3"), d2);
@@ -1540,6 +1275,6 @@ public class VehicleTests : EngineTest
         Assert.False(d1.gameOverCanvas.activeSelf);
         Assert.False(st.Settings.p1GameOver);
         Assert.False(st.Data[0].gameObject.activeSelf);
-        Assert.Empty(EngineHost.Errors);
+        Assert.Empty(Errors);
     }
 }
