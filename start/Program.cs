@@ -18,6 +18,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
+        EngineHost.TriggerOverlaps = true;
         Scenes.RegisterAll();
         EngineHost.LoadScene(Scenes.First);
         EngineHost.Step();

@@ -21,6 +21,13 @@ namespace StandIn
             set { Engine.s_logErrors = value; }
         }
 
+        /// <summary>On: the engine sends trigger callbacks from a simple overlap check of collider boxes (off: the host or a test sends them).</summary>
+        public static bool TriggerOverlaps
+        {
+            get { return Engine.s_triggerOverlaps; }
+            set { Engine.s_triggerOverlaps = value; }
+        }
+
         public static void RegisterScene(string name, Action build)
         {
             SceneManager.Register(name, build);

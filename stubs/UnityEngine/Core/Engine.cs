@@ -31,6 +31,7 @@ namespace UnityEngine
         internal static string s_pendingScene;
         internal static readonly List<Exception> s_errors = new List<Exception>();
         internal static bool s_logErrors;
+        internal static bool s_triggerOverlaps;
 
         internal static void Register(GameObject go)
         {
@@ -254,7 +255,7 @@ namespace UnityEngine
             object result;
             try
             {
-                result = chosen.Invoke(mb, chosen.GetParameters().Length == 1 ? new object[] { arg } : null);
+                result = chosen.GetParameters().Length == 1 ? chosen.Invoke(mb, new object[] { arg }) : chosen.Invoke(mb, null);
             }
             catch (Exception e)
             {
@@ -530,7 +531,7 @@ namespace UnityEngine
         static void Broadcast(string message)
         {
             // As Unity: a behaviour enabled during this pass gets its first call in the next one.
-            foreach (MonoBehaviour mb in new List<MonoBehaviour>(Behaviours()).FindAll(b => b.m_started && b.isActiveAndEnabled))
+            foreach (MonoBehaviour mb in new List<MonoBehaviour>(Behaviours()).FindAll(b => b.m_started && HasMethod(b, message) && b.isActiveAndEnabled))
             {
                 if (!mb.m_destroyed && mb.isActiveAndEnabled && HasMethod(mb, message))
                 {
@@ -562,6 +563,10 @@ namespace UnityEngine
                 Time.fixedTime += Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
+                if (s_triggerOverlaps)
+                {
+                    TriggerOverlaps.Simulate();
+                }
                 ResumeWhere(c => c.m_wait is WaitForFixedUpdate);
             }
             Time.deltaTime = frameDelta;
@@ -639,6 +644,7 @@ namespace UnityEngine
             s_invokes.Clear();
             s_destroy.Clear();
             s_errors.Clear();
+            TriggerOverlaps.Reset();
             s_pendingScene = null;
             s_buildDepth = 0;
             s_fixedAccumulator = 0f;
