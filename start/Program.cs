@@ -19,6 +19,7 @@ public static class Program
     public static int Main(string[] args)
     {
         EngineHost.TriggerOverlaps = true;
+        EngineHost.LogErrors = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable(UnityEngine.Debug.LogVariable));
         Scenes.RegisterAll();
         EngineHost.LoadScene(Scenes.First);
         EngineHost.Step();

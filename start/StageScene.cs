@@ -50,6 +50,7 @@ public static partial class Scenes
         public Plataforma Platform;
         public CameraChangePlanes PlaneZone;
         public List<SoldierMovement> Soldiers = new List<SoldierMovement>();
+        public List<GrabWeapon> Crates = new List<GrabWeapon>();
         public Dictionary<string, Texture> Textures = new Dictionary<string, Texture>();
     }
 
@@ -108,7 +109,7 @@ public static partial class Scenes
         speed.turboModeSpeed = 1.2f;
 
         Solid("Floor", new Vector3(60f, -0.5f, 5f), new Vector3(160f, 1f, 20f));
-        Solid("Ledge", new Vector3(14f, 1f, 0.5f), new Vector3(4f, 2f, 6f));
+        Solid("Ledge", new Vector3(14f, 0.75f, 0.5f), new Vector3(4f, 1.5f, 6f));
 
         // Camera: follows the players, keeps them inside maxXdistance, owns the respawn points.
         Camera camera = Add<Camera>("Main Camera");
@@ -149,26 +150,34 @@ public static partial class Scenes
         }
         cam.plRespawnScripts = new List<PlayerFadeRespawn>();
 
-        // Pools: the base machine gun's bullets and their impacts.
+        // Pools: every player weapon's shots, the grenade, the soldiers' rifle shots, and their impacts and blasts.
         s.Prefabs = Obj("Prefabs", null, false).transform;
         s.PoolHolder = Obj("Pool").transform;
         s.Pool = Add<ObjectPooler>("ObjectPooler");
         s.Pool.pooledObjects = new List<GameObject>();
         s.Pool.itemsToPool = new List<ObjectPoolItem>();
-        foreach (string tag in new[] { "BulletMG", "BulletMG2", "BulletMG4", "BulletMGBack" })
+        foreach (string tag in new[] { "BulletMG", "BulletMG2", "BulletMG4", "BulletMGBack", "BulletSpread", "BulletSpreadBack", "BulletSuperMG" })
         {
-            BaseMgBullet b = Add<BaseMgBullet>(tag, s.Prefabs);
-            b.tag = tag;
-            b.speed = 20f;
-            b.Damage = 1f;
-            b.typeOfDamage = "Normal";
-            b.impactTag = "ImpactMG";
-            Hitbox(b.gameObject, new Vector3(0.3f, 0.2f, 0.2f));
-            AddPool(s, b.gameObject, 8);
+            Shot<BaseMgBullet>(s, tag, b => { b.speed = 20f; b.Damage = 1f; b.typeOfDamage = "Normal"; b.impactTag = "ImpactMG"; });
         }
-        GameObject impact = Obj("ImpactMG", s.Prefabs);
-        impact.tag = "ImpactMG";
-        AddPool(s, impact, 4);
+        Shot<BaseMgBullet>(s, "EnemyBullet", b => { b.speed = 10f; b.Damage = 1f; b.typeOfDamage = "Normal"; b.impactTag = "ImpactMG"; });
+        Shot<ChaserBullet>(s, "BulletChaser", b => { b.speed = 8f; b.Damage = 3f; b.typeOfDamage = "SmallExplotion"; b.impactTag = "ImpactMG"; b.rotationSpeed = 720f; b.timerToFollow = 0.05f; b.timerExplode = 3f; });
+        Shot<ShotgunBullet>(s, "BulletShotgun", b => { b.speed = 25f; b.Damage = 4f; b.typeOfDamage = "Normal"; b.impactTag = "ImpactMG"; b.myRender = b.gameObject.AddComponent<MeshRenderer>(); });
+        foreach (string tag in new[] { "BulletRocket", "BulletRocket2" })
+        {
+            Shot<RocketLauncherBullet>(s, tag, b => { b.initialSpeed = b.speed = 15f; b.maxSpeed = 30f; b.increaseAmmount = 10f; b.Damage = 10f; b.typeOfDamage = "BigExplotion"; b.impactTag = "Explotion"; b.timerVertical = 0.2f; b.initialVertical = 0.1f; b.myRender = b.gameObject.AddComponent<MeshRenderer>(); });
+        }
+        Shot<Grenade>(s, "Grenade", g => { g.Xvalue = 4f; g.Yvalue = 6f; g.timeToExplode = 1.5f; g.explotionTag = "Explotion"; g.speedLerp = 3f; g.fadeSpeed = 3f; g.UseLerp = true; g.TimeToReactivate = 0.1f; GrenadeParts(g); });
+        Shot<SelfDeactivate>(s, "ImpactMG", e => e.timerOff = 0.2f);
+        Shot<SelfDeactivate>(s, "Explotion", e => e.timerOff = 0.5f);
+        // Bullet limits just outside the view: a shot that leaves the screen goes back to its pool.
+        foreach (float x in new[] { -14f, 14f })
+        {
+            GameObject limit = Obj("BulletLimit", camera.transform);
+            limit.tag = "BulletLimit";
+            limit.transform.localPosition = new Vector3(x, 0f, 10f);
+            Hitbox(limit, new Vector3(1f, 30f, 30f));
+        }
 
         // HUD and continue screen of each player.
         for (int id = 0; id < 2; id++)
@@ -216,13 +225,58 @@ public static partial class Scenes
 
         // Soldiers ahead of the players.
         s.Soldiers.Add(BuildSoldier(new Vector3(10f, 0f, 0f), ground));
-        s.Soldiers.Add(BuildSoldier(new Vector3(16f, 2f, 0f), ground));
+        s.Soldiers.Add(BuildSoldier(new Vector3(20f, 0f, 0f), ground));
+
+        // Weapon crates past the platform, one for each weapon but the base machine gun.
+        for (int i = 1; i < 8; i++)
+        {
+            GrabWeapon crate = Add<GrabWeapon>("Crate" + WeaponNames[i]);
+            crate.transform.position = new Vector3(28f + i * 3f, 0.5f, 0f);
+            Hitbox(crate.gameObject, new Vector3(0.8f, 0.8f, 2f));
+            crate.weaponName = WeaponNames[i];
+            crate.weaponNumber = i;
+            crate.cubeModel = Obj("Cube", crate.transform);
+            crate.rotateSpeed = 90f;
+            s.Crates.Add(crate);
+        }
         return s;
     }
 
     public static void AddPool(StageRig s, GameObject prefab, int amount)
     {
         s.Pool.itemsToPool.Add(new ObjectPoolItem { objectToPool = prefab, amountToPool = amount, contenedor = s.PoolHolder, shouldExpand = true });
+    }
+
+    /// <summary>A pooled shot or effect prefab: tag, trigger box and body (so shots meet floors and limits), its script set.</summary>
+    static T Shot<T>(StageRig s, string tag, Action<T> set) where T : Behaviour
+    {
+        T c = Add<T>(tag, s.Prefabs);
+        c.tag = tag;
+        Hitbox(c.gameObject, new Vector3(0.3f, 0.3f, 0.3f));
+        c.gameObject.AddComponent<Rigidbody>();
+        set(c);
+        AddPool(s, c.gameObject, 8);
+        return c;
+    }
+
+    /// <summary>The grenade's body, fading model and the blast zone its explosion opens.</summary>
+    static void GrenadeParts(Grenade g)
+    {
+        g.Damage = 20f;
+        g.typeOfDamage = "BigExplotion";
+        g.rb = g.GetComponent<Rigidbody>();
+        g.bombModel = Obj("Model", g.transform);
+        g.r = g.bombModel.AddComponent<MeshRenderer>();
+        g.r.sharedMaterial = new Material((Shader)null);
+        g.hitboxDamage = Obj("Blast", g.transform, false);
+        Hitbox(g.hitboxDamage, new Vector3(5f, 5f, 5f));
+        GrenadeZoneDamage zone = g.hitboxDamage.AddComponent<GrenadeZoneDamage>();
+        zone.Damage = 20f;
+        zone.typeOfDamage = "BigExplotion";
+        zone.hitEnemy = new List<GameObject>();
+        zone.master = g;
+        zone.masterGo = g.gameObject;
+        zone.timeToReset = 0.5f;
     }
 
     static GameObject Solid(string name, Vector3 center, Vector3 size)
@@ -356,6 +410,19 @@ public static partial class Scenes
         return new List<float>(values);
     }
 
+    /// <summary>Muzzles under a weapon object, one a pitch (degrees), firing along the model's forward.</summary>
+    static List<Transform> Guns(Transform weapon, string name, params float[] pitches)
+    {
+        List<Transform> list = new List<Transform>();
+        foreach (float pitch in pitches)
+        {
+            Transform m = Point(name, weapon, new Vector3(0f, 1.3f, 0.8f));
+            m.localRotation = Quaternion.Euler(pitch, 0f, 0f);
+            list.Add(m);
+        }
+        return list;
+    }
+
     /// <summary>One player object for player id with character c (0 Ray, 1 Asuna, 2 Z).</summary>
     public static PlayerRig BuildPlayer(StageRig s, int id, int c, Transform parent, bool active)
     {
@@ -442,7 +509,7 @@ public static partial class Scenes
         move.walkSpeedBackCam = 3.5f;
         move.jumpSpeedBackCam = 9f;
 
-        // Weapons: the eight weapon objects (slot A's shown), their spawn points, muzzles and levels.
+        // Weapons: the eight weapon objects (slot A's shown), their spawn points, pool tags, muzzles and levels.
         wpn.moveScript = move;
         wpn.soundScript = sounds;
         wpn.dataScript = data;
@@ -454,7 +521,7 @@ public static partial class Scenes
             wpn.allWeapons.Add(Obj(WeaponNames[i], weapons.transform, i == 0));
         }
         Transform gun = wpn.allWeapons[0].transform;
-        wpn.bulletSpawnPointsBaseMG = new List<Transform> { Point("Muzzle", gun, new Vector3(0f, 1.3f, 0.8f)) };
+        wpn.bulletSpawnPointsBaseMG = Guns(gun, "Muzzle", 0f);
         wpn.bulletTagBaseMG = "BulletMG";
         wpn.bulletTagBaseMGLvl2 = "BulletMG2";
         wpn.bulletTagBaseMGLvl3 = "BulletMG2";
@@ -462,19 +529,47 @@ public static partial class Scenes
         wpn.bulletTagBaseMGBackCam = "BulletMGBack";
         wpn.timeToNextShootBaseMg = Levels(0.15f, 0.1f, 0.08f, 0.08f);
         wpn.baseMachineGunMuffle = Add<ParticleSystem>("MuzzleFlash", gun);
+
+        // Laser: the beam, and its end point that LaserZvalue places ahead and sticks to the first enemy the ray meets.
         LaserScript laser = Add<LaserScript>("Laser", wpn.allWeapons[1].transform);
-        laser.endPoint = Obj("LaserEnd", laser.transform);
+        laser.transform.localPosition = new Vector3(0f, 1.3f, 0.6f);
         laser.disableDelay = 0.2f;
         wpn.laserScript = laser;
-        wpn.LaserSettings = laser.gameObject.AddComponent<LaserZvalue>();
-        wpn.LaserSettings.moveScript = move;
-        wpn.LaserSettings.laserScript = laser;
+        LaserZvalue lz = wpn.LaserSettings = Add<LaserZvalue>("LaserEnd", t);
+        laser.endPoint = lz.gameObject;
+        lz.moveScript = move;
+        lz.laserScript = laser;
+        lz.Player = root;
+        lz.hitboxOwner = root;
+        lz.LaserLength = Levels(5f, 7f, 9f);
+        lz.LaserDamage = Levels(2f, 3f, 4f);
+        lz.MagneticDuration = Levels(0.5f, 0.5f, 0.5f);
+        lz.CustomPoint = Point("LaserPoint", t, new Vector3(5f, 1.3f, 0f));
+        lz.CustomPointDown = Point("LaserPointDown", t, new Vector3(1f, -1f, 0f));
+        lz.CustomUpReference = Point("LaserUp", t, new Vector3(0f, 6f, 0f));
+        lz.LaserEnd = lz.defaultLaserEnd = lz.transform;
+        lz.RaycastStart = laser.transform;
+        lz.myLayerMask = 1 << EnemyLayer;
+        lz.nextHitTimer = 0.1f;
+        lz.typeDamage = "BigLaser";
+        lz.UpBuffLimit = 0.3f;
+        lz.lookCamLimit = 0.3f;
+
+        // Chaser: homing shots at the nearest enemy inside the detector zone around the player.
+        Transform chaser = wpn.allWeapons[2].transform;
+        wpn.bulletSpawnPointsChaser = Guns(chaser, "ChaserMuzzle", 0f);
+        wpn.bulletTagChaserLvl3 = "BulletChaser";
+        wpn.bulletTagChaserLvl4 = "BulletChaser";
         wpn.timeToNextShootChaser = Levels(0.3f, 0.25f, 0.15f, 0.15f);
-        wpn.bulletSpawnPointsChaser = new List<Transform> { Point("ChaserMuzzle", wpn.allWeapons[2].transform, new Vector3(0f, 1.3f, 0.8f)) };
-        wpn.ChaserGunMuffle = Add<ParticleSystem>("ChaserFlash", wpn.allWeapons[2].transform);
+        wpn.ChaserGunMuffle = Add<ParticleSystem>("ChaserFlash", chaser);
         wpn.enemies = new List<Transform>();
+        ChaserDetector detector = Add<ChaserDetector>("ChaserZone", t);
+        detector.wpnScript = wpn;
+        Hitbox(detector.gameObject, new Vector3(18f, 10f, 4f)).center = new Vector3(0f, 2f, 0f);
+
+        // Flame thrower: fuel per level, refill, HUD fill colours, its damage ray and light.
         Transform flame = wpn.allWeapons[3].transform;
-        wpn.flameshotDamageScript = Add<FlameShot>("FlameDamage", flame);
+        FlameShot fs = wpn.flameshotDamageScript = Add<FlameShot>("FlameDamage", flame);
         wpn.FlameShotFire = Add<ParticleSystem>("Flame", flame);
         wpn.FireLight = Obj("FireLight", flame, false);
         wpn.gasFlameFx = Obj("GasFlame", flame);
@@ -484,29 +579,74 @@ public static partial class Scenes
         wpn.GasDecreaseOnUse = 2f;
         wpn.RecoveryGasTime = 2f;
         wpn.RecoveryGasTimeBSlot = 2f;
+        wpn.timeToFireLightOn = 0.2f;
         wpn.colorTimer = 0.1f;
+        wpn.fillOn = Color.white;
+        wpn.fillYellow = Color.yellow;
+        wpn.fillBlack = Color.black;
+        fs.PlayerId = id;
+        fs.moveScript = move;
+        fs.Damage = 1f;
+        fs.typeOfDamage = "Fire";
+        fs.hitboxOwner = root;
+        fs.fireFx = wpn.FlameShotFire;
+        fs.rayOrig = Point("FlameFrom", model.transform, new Vector3(0f, 1.3f, 0.5f));
+        fs.rayEndFrontStatic = Point("FlameTo", model.transform, new Vector3(0f, 1.3f, 4f));
+        fs.rayEndFrontMovement = Point("FlameToRun", model.transform, new Vector3(0f, 1.3f, 5f));
+        fs.rayEndDown = Point("FlameDown", t, new Vector3(1f, -1f, 0f));
+        fs.referenciaX = root;
+        fs.nextHitTimer = 0.1f;
+        fs.myLayerMask = 1 << EnemyLayer;
+        fs.rayBackCamOrigin = Point("FlameBackFrom", t, new Vector3(0.5f, 1.3f, 0f));
+        fs.rayBackEnding = Point("FlameBackTo", t, new Vector3(4f, 1.3f, 0f));
+        fs.CrouchYPos = 0.7f;
+        fs.StandYPos = 1.3f;
+
+        // Spread, shotgun, rocket launcher and super machine gun: a fan of muzzles each.
+        Transform spread = wpn.allWeapons[4].transform;
+        wpn.bulletSpawnPointsSpread = Guns(spread, "SpreadMuzzle", -8f, 0f, 8f);
+        wpn.bulletSpawnHighLevelSpreadAdd = Guns(spread, "SpreadMuzzleHigh", -16f, 16f);
+        wpn.bulletTagSpread = "BulletSpread";
+        wpn.SpreadSpawnersBackCam = new List<Transform> { Point("BackSpread", spread, new Vector3(-0.3f, 1.3f, 0.8f)), Point("BackSpread", spread, new Vector3(0f, 1.3f, 0.8f)), Point("BackSpread", spread, new Vector3(0.3f, 1.3f, 0.8f)) };
+        wpn.SpreadSpawnersBackCamLvl2 = new List<Transform> { Point("BackSpread2", spread, new Vector3(-0.6f, 1.3f, 0.8f)), Point("BackSpread2", spread, new Vector3(0.6f, 1.3f, 0.8f)) };
+        wpn.spreadBulletTagCamBack = "BulletSpreadBack";
         wpn.timeToNextShootSpread = Levels(0.4f, 0.3f, 0.3f, 0.3f);
-        wpn.SpreadGunMuffle = Add<ParticleSystem>("SpreadFlash", wpn.allWeapons[4].transform);
+        wpn.SpreadGunMuffle = Add<ParticleSystem>("SpreadFlash", spread);
+        Transform shotgun = wpn.allWeapons[5].transform;
+        wpn.bulletSpawnPointsShotgun = Guns(shotgun, "ShotgunMuzzle", -3f, 3f);
+        wpn.bulletTagShotgun = "BulletShotgun";
+        wpn.bulletTagShotgunLvl2 = "BulletShotgun";
         wpn.timeToNextShootShotgun = Levels(0.65f, 0.6f, 0.6f);
-        wpn.ShootGunMuffle = Add<ParticleSystem>("ShotgunFlash", wpn.allWeapons[5].transform);
+        wpn.ShootGunMuffle = Add<ParticleSystem>("ShotgunFlash", shotgun);
+        Transform rocket = wpn.allWeapons[6].transform;
+        wpn.bulletSpawnPointsRocket = Guns(rocket, "RocketMuzzle", 0f);
+        wpn.bulletTagRocket = "BulletRocket";
+        wpn.bulletTagRocketLvl2 = "BulletRocket2";
         wpn.timeToNextShootRocket = Levels(0.8f, 0.7f, 0.7f, 0.7f);
-        wpn.RocketLauncherMuffle = Add<ParticleSystem>("RocketFlash", wpn.allWeapons[6].transform);
+        wpn.RocketLauncherMuffle = Add<ParticleSystem>("RocketFlash", rocket);
+        Transform super = wpn.allWeapons[7].transform;
+        wpn.bulletSpawnPointsSuperMG = Guns(super, "SuperMgMuzzle", 0f);
+        wpn.bulletTagSuperMG = wpn.bulletTagSuperMGLvl2 = wpn.bulletTagSuperMGLvl3 = wpn.bulletTagSuperMGLvl4 = "BulletSuperMG";
         wpn.timeToNextShootSuperMg = Levels(0.12f, 0.11f, 0.1f, 0.1f);
-        wpn.MachineGunModel = Add<MeshRenderer>("SuperMgModel", wpn.allWeapons[7].transform).gameObject;
+        wpn.MachineGunModel = Add<MeshRenderer>("SuperMgModel", super).gameObject;
         wpn.SuperMgMaterial = new List<Material>();
         wpn.SuperMachineGunMuffle = new List<ParticleSystem>();
         for (int i = 0; i < 4; i++)
         {
             wpn.SuperMgMaterial.Add(new Material((Shader)null) { name = "SuperMg" + i });
-            wpn.SuperMachineGunMuffle.Add(Add<ParticleSystem>("SuperMgFlash" + i, wpn.allWeapons[7].transform));
+            wpn.SuperMachineGunMuffle.Add(Add<ParticleSystem>("SuperMgFlash" + i, super));
         }
-        wpn.grenadeSpawnPoint = Point("GrenadeSpawn", t, new Vector3(0f, 1.5f, 0f));
-        wpn.grenadeGuideUp = Point("GrenadeGuideUp", t, new Vector3(0.3f, 1.5f, 0f));
-        wpn.grenadeGuideCrouch = Point("GrenadeGuideCrouch", t, new Vector3(0.3f, 0.9f, 0f));
+
+        // Grenades: thrown from the hand when the throw animation's event reaches CallGrenade on the model.
+        wpn.grenadeSpawnPoint = Point("GrenadeSpawn", t, new Vector3(0.5f, 1.5f, 0f));
+        wpn.grenadeGuideUp = Point("GrenadeGuideUp", t, new Vector3(0.5f, 1.5f, 0f));
+        wpn.grenadeGuideCrouch = Point("GrenadeGuideCrouch", t, new Vector3(0.5f, 0.8f, 0f));
         wpn.grenadeTagToUse = "Grenade";
         wpn.timeToNextGrenade = 0.2f;
         wpn.timeResetGrenades = 0.5f;
         wpn.maxTimeThrowGrenade = 1.5f;
+        model.AddComponent<CallGrenade>().wpnScript = wpn;
+        ClipEvent.Add(model, "grenade", (0.15f, "CallGrenadeSpawn"));
 
         // HUD data, health, death and respawn.
         data.moveScript = move;
@@ -652,7 +792,10 @@ public static partial class Scenes
         move.aimTime = 1f;
         move.aimTimeFixed = 1f;
         move.staticRifleBullets = new List<GameObject>();
-        move.myHitbox = Hitbox(go, new Vector3(0.8f, 2f, 0.8f));
+        move.myHitbox = Hitbox(go, new Vector3(0.8f, 2f, 3f));
+        move.myHitbox.center = new Vector3(0f, 1f, 0f);
+        model.AddComponent<SoldierRifleShoot>().moveScript = move;
+        ClipEvent.Add(model, "attack", (0.3f, "ShootToPlayer"), (0.8f, "StopAttack"));
 
         Health health = go.AddComponent<Health>();
         health.bodyType = "Flesh";
@@ -678,6 +821,14 @@ public static partial class Scenes
         celebrate.anim = anim;
         celebrate.numCelebrateAnimations = 2;
         celebrate.celebrationSeconds = 2f;
+        EnemySoldierFadeOut fade = go.AddComponent<EnemySoldierFadeOut>();
+        fade.enabled = false;
+        fade.myTypeOfEnemy = "Soldier";
+        fade.SkinnedObjects = new List<GameObject> { Add<SkinnedMeshRenderer>("Body", model.transform).gameObject };
+        fade.infestorPrefab = Obj("Infestor", go.transform, false);
+        fade.explotionInfestor = Obj("InfestorExplotion", go.transform, false);
+        fade.timeExplode = 1f;
+        fade.timeOff = 0.5f;
         return move;
     }
 
@@ -745,7 +896,7 @@ public static partial class Scenes
         {
             sb.AppendFormat("\npaused by P{0}: {1}", pause.playerId + 1, string.Join(" | ", pause.textObjs.ConvertAll(x => x.colorGradient.topLeft == pause.colorOn ? "[" + x.text + "]" : x.text)));
         }
-        else if (gm.onPause)
+        else if (gm.onPause && gm.controlMapper != null && gm.controlMapper.isOpen)
         {
             sb.Append("\npaused (controls open)");
         }
@@ -754,5 +905,55 @@ public static partial class Scenes
             sb.Append("\n" + gm.gameOverScript.gameOverText.text);
         }
         return sb.ToString();
+    }
+}
+
+/// <summary>
+/// The host's part of the animator, which plays no clips here: when the trigger or bool that starts a clip turns on in this
+/// object's Animator, the clip's events are sent to this object at their times, as Unity sends animation events.
+/// </summary>
+public sealed class ClipEvent : MonoBehaviour
+{
+    public string parameter;
+    public float[] times;
+    public string[] messages;
+    float m_clock = -1f;
+    bool m_on;
+
+    public static void Add(GameObject model, string parameter, params (float time, string message)[] events)
+    {
+        ClipEvent e = model.AddComponent<ClipEvent>();
+        e.parameter = parameter;
+        e.times = Array.ConvertAll(events, x => x.time);
+        e.messages = Array.ConvertAll(events, x => x.message);
+    }
+
+    void Update()
+    {
+        Animator anim = GetComponent<Animator>();
+        bool on = anim.GetTriggerState(parameter) || anim.GetBool(parameter);
+        anim.ResetTrigger(parameter);
+        if (on && !m_on)
+        {
+            m_clock = 0f;
+        }
+        m_on = on;
+        if (m_clock < 0f)
+        {
+            return;
+        }
+        float from = m_clock;
+        m_clock += Time.deltaTime;
+        for (int i = 0; i < times.Length; i++)
+        {
+            if (times[i] >= from && times[i] < m_clock)
+            {
+                SendMessage(messages[i]);
+            }
+        }
+        if (m_clock > times[times.Length - 1])
+        {
+            m_clock = -1f;
+        }
     }
 }
