@@ -160,7 +160,7 @@ public static partial class Scenes
         {
             Shot<BaseMgBullet>(s, tag, b => { b.speed = 20f; b.Damage = 1f; b.typeOfDamage = "Normal"; b.impactTag = "ImpactMG"; });
         }
-        Shot<BaseMgBullet>(s, "EnemyBullet", b => { b.speed = 10f; b.Damage = 1f; b.typeOfDamage = "Normal"; b.impactTag = "ImpactMG"; });
+        Shot<BaseMgBullet>(s, "EnemyBullet", b => { b.speed = 6f; b.Damage = 1f; b.typeOfDamage = "Normal"; b.impactTag = "ImpactMG"; });
         Shot<ChaserBullet>(s, "BulletChaser", b => { b.speed = 8f; b.Damage = 3f; b.typeOfDamage = "SmallExplotion"; b.impactTag = "ImpactMG"; b.rotationSpeed = 720f; b.timerToFollow = 0.05f; b.timerExplode = 3f; });
         Shot<ShotgunBullet>(s, "BulletShotgun", b => { b.speed = 25f; b.Damage = 4f; b.typeOfDamage = "Normal"; b.impactTag = "ImpactMG"; b.myRender = b.gameObject.AddComponent<MeshRenderer>(); });
         foreach (string tag in new[] { "BulletRocket", "BulletRocket2" })
@@ -795,7 +795,7 @@ public static partial class Scenes
         move.myHitbox = Hitbox(go, new Vector3(0.8f, 2f, 3f));
         move.myHitbox.center = new Vector3(0f, 1f, 0f);
         model.AddComponent<SoldierRifleShoot>().moveScript = move;
-        ClipEvent.Add(model, "attack", (0.3f, "ShootToPlayer"), (0.8f, "StopAttack"));
+        ClipEvent.Add(model, "attack", (0.5f, "ShootToPlayer"), (1f, "StopAttack"));
 
         Health health = go.AddComponent<Health>();
         health.bodyType = "Flesh";
@@ -890,7 +890,7 @@ public static partial class Scenes
         {
             enemies.Add(string.Format("x {0:0.0} hp {1}{2}", soldier.transform.position.x, soldier.GetComponent<Health>().CurrentHp, soldier.isDead ? " dead" : ""));
         }
-        sb.AppendFormat("\nsoldiers: {0}; player shots in flight: {1}", enemies.Count > 0 ? string.Join(" | ", enemies) : "none", UnityEngine.Object.FindObjectsOfType<BaseMgBullet>().Length);
+        sb.AppendFormat("\nsoldiers: {0}; player shots in flight: {1}", enemies.Count > 0 ? string.Join(" | ", enemies) : "none", Stage.Pool.pooledObjects.FindAll(o => o.activeInHierarchy && o.tag.StartsWith("Bullet")).Count);
         PauseMenu pause = UnityEngine.Object.FindObjectOfType<PauseMenu>();
         if (pause != null)
         {

@@ -255,7 +255,7 @@ namespace UnityEngine
             object result;
             try
             {
-                result = chosen.GetParameters().Length == 1 ? chosen.Invoke(mb, new object[] { arg }) : chosen.Invoke(mb, null);
+                result = chosen.Invoke(mb, chosen.GetParameters().Length == 1 ? new object[] { arg } : null);
             }
             catch (Exception e)
             {

@@ -1,0 +1,45 @@
+// The start as a user drives it: typed commands from the first scene, through options and story mode, to a kill on the first stage.
+using System.IO;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StartTests : EngineTest
+{
+    static string Type(string commands)
+    {
+        foreach (string line in commands.Split(';'))
+        {
+            Assert.Null(Program.Run(line));
+        }
+        return SceneManager.GetActiveScene().name;
+    }
+
+    [Fact]
+    public void TypedCommandsReachTheFirstStageAndKillASoldier()
+    {
+        EngineHost.TriggerOverlaps = true;
+        try
+        {
+            EngineHost.LoadScene(Scenes.First);
+            Assert.Equal(Scenes.MenuEng, Type("wait 9; down; ok; wait 8"));
+            // Options: music up, then BACK saves under the data folder.
+            Type("down; down; ok; wait 1; down; down; right; right; down; down; down; down; down; ok; wait 1");
+            Assert.True(SettingsGamemanagger.Instance.MusicVolume > 0f);
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "playerInfo.dat")));
+            Assert.Equal(Program.Help, Program.Run("dance"));
+            // Story mode, one player, Ray, stage 1.
+            Assert.Equal(Scenes.Selection, Type("up; up; ok; wait 2; ok; wait 2; down; down; down; ok; wait 4"));
+            Assert.Equal(Scenes.Stage1, Type("ok; wait 3; ok; wait 3; ok; wait 6"));
+            Type("right 0.5; shoot 1; wait 2");
+            Assert.Contains(Scenes.Stage.Soldiers, s => s.GetComponent<Health>().dead);
+            Assert.Equal("bye", Program.Run("quit"));
+            Assert.Empty(EngineHost.Errors);
+        }
+        finally
+        {
+            EngineHost.TriggerOverlaps = false;
+        }
+    }
+}
