@@ -18,7 +18,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        EngineHost.TriggerOverlaps = true;
+        EngineHost.SimulatePhysics = true;
         EngineHost.LogErrors = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable(UnityEngine.Debug.LogVariable));
         Scenes.RegisterAll();
         EngineHost.LoadScene(Scenes.First);

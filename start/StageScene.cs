@@ -247,13 +247,13 @@ public static partial class Scenes
         s.Pool.itemsToPool.Add(new ObjectPoolItem { objectToPool = prefab, amountToPool = amount, contenedor = s.PoolHolder, shouldExpand = true });
     }
 
-    /// <summary>A pooled shot or effect prefab: tag, trigger box and body (so shots meet floors and limits), its script set.</summary>
+    /// <summary>A pooled shot or effect prefab: tag, trigger box and kinematic body (so shots meet floors and limits; their scripts move them), its script set.</summary>
     static T Shot<T>(StageRig s, string tag, Action<T> set) where T : Behaviour
     {
         T c = Add<T>(tag, s.Prefabs);
         c.tag = tag;
         Hitbox(c.gameObject, new Vector3(0.3f, 0.3f, 0.3f));
-        c.gameObject.AddComponent<Rigidbody>();
+        c.gameObject.AddComponent<Rigidbody>().isKinematic = true;
         set(c);
         AddPool(s, c.gameObject, 8);
         return c;
@@ -265,6 +265,10 @@ public static partial class Scenes
         g.Damage = 20f;
         g.typeOfDamage = "BigExplotion";
         g.rb = g.GetComponent<Rigidbody>();
+        // A thrown grenade flies on its body and lands on floors with a solid box; its trigger box meets enemies.
+        g.rb.isKinematic = false;
+        g.rb.constraints = RigidbodyConstraints.FreezePositionZ;
+        g.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
         g.bombModel = Obj("Model", g.transform);
         g.r = g.bombModel.AddComponent<MeshRenderer>();
         g.r.sharedMaterial = new Material((Shader)null);
@@ -891,6 +895,10 @@ public static partial class Scenes
             enemies.Add(string.Format("x {0:0.0} hp {1}{2}", soldier.transform.position.x, soldier.GetComponent<Health>().CurrentHp, soldier.isDead ? " dead" : ""));
         }
         sb.AppendFormat("\nsoldiers: {0}; player shots in flight: {1}", enemies.Count > 0 ? string.Join(" | ", enemies) : "none", Stage.Pool.pooledObjects.FindAll(o => o.activeInHierarchy && o.tag.StartsWith("Bullet")).Count);
+        foreach (Grenade g in UnityEngine.Object.FindObjectsOfType<Grenade>())
+        {
+            sb.AppendFormat("\ngrenade at ({0:0.0}, {1:0.0}){2}", g.transform.position.x, g.transform.position.y, g.hitboxDamage.activeSelf ? ", exploding" : "");
+        }
         PauseMenu pause = UnityEngine.Object.FindObjectOfType<PauseMenu>();
         if (pause != null)
         {

@@ -19,7 +19,7 @@ public class StartTests : EngineTest
     [Fact]
     public void TypedCommandsReachTheFirstStageAndKillASoldier()
     {
-        EngineHost.TriggerOverlaps = true;
+        EngineHost.SimulatePhysics = true;
         try
         {
             EngineHost.LoadScene(Scenes.First);
@@ -39,7 +39,7 @@ public class StartTests : EngineTest
         }
         finally
         {
-            EngineHost.TriggerOverlaps = false;
+            EngineHost.SimulatePhysics = false;
         }
     }
 }

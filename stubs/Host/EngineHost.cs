@@ -21,8 +21,9 @@ namespace StandIn
             set { Engine.s_logErrors = value; }
         }
 
-        /// <summary>On: the engine sends trigger callbacks from a simple overlap check of collider boxes (off: the host or a test sends them).</summary>
-        public static bool TriggerOverlaps
+        /// <summary>On: each fixed step moves Rigidbodies and sends trigger callbacks from a simple overlap check of collider
+        /// boxes (off: bodies stay put and the host or a test sends the callbacks).</summary>
+        public static bool SimulatePhysics
         {
             get { return Engine.s_triggerOverlaps; }
             set { Engine.s_triggerOverlaps = value; }

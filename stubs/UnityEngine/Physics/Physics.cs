@@ -121,6 +121,30 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The other active solid colliders whose boxes a solid collider of the body's own overlaps.</summary>
+        internal static List<Collider> SolidOverlaps(Collider[] own)
+        {
+            List<Collider> found = new List<Collider>();
+            Collider[] all = null;
+            foreach (Collider c in own)
+            {
+                if (c.isTrigger || !c.IsActive)
+                {
+                    continue;
+                }
+                Bounds b = c.bounds;
+                all = all ?? Object.FindObjectsOfType<Collider>();
+                foreach (Collider other in all)
+                {
+                    if (!other.isTrigger && other.IsActive && System.Array.IndexOf(own, other) < 0 && !IsIgnored(c, other) && b.Intersects(other.bounds))
+                    {
+                        found.Add(other);
+                    }
+                }
+            }
+            return found;
+        }
+
         internal static bool IsIgnored(Collider a, Collider b)
         {
             return s_IgnoredPairs.Count > 0 && s_IgnoredPairs.Contains(PairKey(a, b));

@@ -1,4 +1,7 @@
-// Stand-in for UnityEngine's Rigidbody (no physics engine): it keeps its state; nothing moves it.
+// Stand-in for UnityEngine's Rigidbody (no physics engine): it keeps its state; when the host simulates physics, a
+// non-kinematic body moves by its velocity and gravity and stops against the boxes of solid colliders.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public enum ForceMode
@@ -32,6 +35,20 @@ namespace UnityEngine
         private Vector3 m_AngularVelocity;
         private float m_MaxAngularVelocity = 7f;
         private bool m_Sleeping;
+        [SerializeField] private bool m_IsKinematic;
+        [SerializeField] private bool m_UseGravity = true;
+
+        public bool isKinematic
+        {
+            get { return m_IsKinematic; }
+            set { m_IsKinematic = value; }
+        }
+
+        public bool useGravity
+        {
+            get { return m_UseGravity; }
+            set { m_UseGravity = value; }
+        }
 
         public Vector3 velocity
         {
@@ -73,6 +90,41 @@ namespace UnityEngine
                 (c & RigidbodyConstraints.FreezeRotationZ) != 0 ? m_AngularVelocity.z : w.z);
             m_AngularVelocity = ClampAngular(w);
             m_Sleeping = false;
+        }
+
+        /// <summary>One fixed step: gravity, then the move axis by axis; an axis that would enter a solid collider it was not
+        /// already in is undone and its speed zeroed.</summary>
+        internal void Step(float dt)
+        {
+            if (m_IsKinematic || m_Sleeping)
+            {
+                return;
+            }
+            if (m_UseGravity)
+            {
+                m_Velocity += Physics.gravity * dt;
+            }
+            RigidbodyConstraints frozen = m_Constraints;
+            Vector3 v = new Vector3((frozen & RigidbodyConstraints.FreezePositionX) != 0 ? 0f : m_Velocity.x,
+                (frozen & RigidbodyConstraints.FreezePositionY) != 0 ? 0f : m_Velocity.y,
+                (frozen & RigidbodyConstraints.FreezePositionZ) != 0 ? 0f : m_Velocity.z);
+            Collider[] own = GetComponentsInChildren<Collider>();
+            for (int axis = 0; axis < 3; axis++)
+            {
+                Vector3 move = Vector3.zero;
+                move[axis] = v[axis] * dt;
+                if (move[axis] == 0f)
+                {
+                    continue;
+                }
+                List<Collider> before = Physics.SolidOverlaps(own);
+                transform.position += move;
+                if (Physics.SolidOverlaps(own).Exists(c => !before.Contains(c)))
+                {
+                    transform.position -= move;
+                    m_Velocity[axis] = 0f;
+                }
+            }
         }
 
         /// <summary>Puts the body to sleep: it stops moving until something sets its velocity again.</summary>

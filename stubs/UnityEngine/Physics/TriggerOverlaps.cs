@@ -1,6 +1,7 @@
-// Stand-in for the physics engine's trigger events (no physics engine): a simple overlap check of collider boxes, run by the
-// host when EngineHost.TriggerOverlaps is on. A pair counts when one of them is a trigger and one has a Rigidbody or is a
-// CharacterController; both get OnTriggerEnter/Stay/Exit with the other collider, as Unity sends them.
+// Stand-in for the physics engine's step (no physics engine), run each fixed step when EngineHost.SimulatePhysics is on:
+// Rigidbodies move (Rigidbody.Step), then a simple overlap check of collider boxes sends the trigger events. A pair counts
+// when one of them is a trigger and one has a Rigidbody or is a CharacterController; both get OnTriggerEnter/Stay/Exit with
+// the other collider, as Unity sends them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,6 +17,10 @@ namespace UnityEngine
 
         internal static void Simulate()
         {
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
+            {
+                body.Step(Time.fixedDeltaTime);
+            }
             List<(Collider c, Bounds b, bool body)> all = new List<(Collider, Bounds, bool)>();
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
