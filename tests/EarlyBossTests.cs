@@ -1,9 +1,7 @@
 // Jobs 23-25: the bosses of stages 1 to 3, set up as their scenes hold them and driven by the frame loop.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using StandIn;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -11,144 +9,8 @@ using Xunit;
 using static SceneKit;
 using Object = UnityEngine.Object;
 
-public class EarlyBossTests : EngineTest
+public class EarlyBossTests : SceneRig
 {
-    // Adds a component as a scene file holds it: list fields start empty, not null.
-    static T Comp<T>(GameObject go, bool enabled = true) where T : Component
-    {
-        T c = go.AddComponent<T>();
-        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            if (f.GetValue(c) == null && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                f.SetValue(c, Activator.CreateInstance(f.FieldType));
-            }
-        }
-        if (c is Behaviour b)
-        {
-            b.enabled = enabled;
-        }
-        return c;
-    }
-
-    static T Comp<T>(string name, Transform parent = null, bool active = true, bool enabled = true) where T : Component
-    {
-        return Comp<T>(Obj(name, parent, active), enabled);
-    }
-
-    // Wires what the scene file wires and a test need not place: each still-empty reference of
-    // these kinds gets its own object (game objects start inactive), sound or clip.
-    static T Wire<T>(T c) where T : Component
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            object old = f.GetValue(c);
-            Type t = f.FieldType;
-            if (old != null && !(old is List<AudioClip> clips && clips.Count == 0) && !(old is List<float> fl && fl.Count == 0))
-            {
-                continue;
-            }
-            object v = t == typeof(GameObject) ? Off(f.Name)
-                : t == typeof(Transform) ? Obj(f.Name).transform
-                : t == typeof(AudioSource) ? Sound(f.Name, c.transform)
-                : t == typeof(AudioClip) ? Clip(f.Name)
-                : t == typeof(List<AudioClip>) ? Many(6, i => Clip(f.Name + i))
-                : t == typeof(List<float>) ? new List<float> { 0.5f, 0.5f, 0.5f, 0.5f }
-                : t == typeof(bool[]) ? new bool[2]
-                : t == typeof(MeshRenderer) ? Rend(Color.white)
-                : t == typeof(ParticleSystem) || t == typeof(Slider) || t == typeof(Image) || t == typeof(TMP_Text) || t == typeof(CanvasGroup)
-                    || t == typeof(LaserScript) || t == typeof(Light) || t == typeof(BoxCollider) || t == typeof(PSMeshRendererUpdater)
-                    ? Obj(f.Name).AddComponent(t == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : t)
-                : (object)null;
-            if (v != null)
-            {
-                f.SetValue(c, v);
-            }
-        }
-        return c;
-    }
-
-    // Links the scene's other scripts: each still-empty field of a given object's type gets it.
-    static T Link<T>(T c, params object[] refs) where T : Component
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            object r = f.GetValue(c) == null ? Array.Find(refs, o => o.GetType() == f.FieldType) : null;
-            if (r != null)
-            {
-                f.SetValue(c, r);
-            }
-        }
-        return c;
-    }
-
-    static GameObject Off(string name, Transform parent = null)
-    {
-        return Obj(name, parent, false);
-    }
-
-    // A placed point (yaw ry, pitch rx).
-    static Transform P(float x, float y, float z, float ry = 0, float rx = 0)
-    {
-        Transform t = Obj("Point").transform;
-        t.position = new Vector3(x, y, z);
-        t.rotation = Quaternion.Euler(rx, ry, 0);
-        return t;
-    }
-
-    static List<T> Many<T>(int n, Func<int, T> make)
-    {
-        List<T> list = new List<T>();
-        for (int i = 0; i < n; i++)
-        {
-            list.Add(make(i));
-        }
-        return list;
-    }
-
-    static AudioClip Clip(string name = "clip")
-    {
-        return AudioClip.Create(name, 44100, 1, 44100, false);
-    }
-
-    static MeshRenderer Rend(Color c, Transform parent = null)
-    {
-        MeshRenderer r = Comp<MeshRenderer>("Renderer", parent);
-        r.sharedMaterial = new Material(Shader.Find("Standard"));
-        r.sharedMaterial.color = c;
-        return r;
-    }
-
-    static ParticleSystem Fx()
-    {
-        return Comp<ParticleSystem>("Fx");
-    }
-
-    static Health Hp(GameObject go, float hp, string body = "", string type = "", bool shield = false)
-    {
-        Health h = Comp<Health>(go);
-        h.CurrentHp = hp;
-        h.bodyType = body;
-        h.typeOfCharacter = type;
-        h.shieldOn = shield;
-        return h;
-    }
-
-    static bool Until(Func<bool> condition, float seconds)
-    {
-        return EngineHost.RunUntil(condition, seconds);
-    }
-
-    static void Run(float seconds)
-    {
-        EngineHost.RunSeconds(seconds);
-    }
-
-    static void Send(Component target, string message, object arg = null)
-    {
-        target.gameObject.SendMessage(message, arg);
-    }
-
     // The settings kept across scenes, with what the bosses read (its own Start loads the options
     // file, which is the options job's), and the impact sounds every hit reaches.
     static SettingsGamemanagger Settings()
@@ -520,6 +382,20 @@ public class EarlyBossTests : EngineTest
         public List<Health> fences;
     }
 
+    // The three fences the Leviathan's street holds, each with its health and its (disabled) collider.
+    internal static List<Health> Fences(LeviathanStreetAssistant st)
+    {
+        List<Health> fences = Many(3, i => Hp(Obj("Fence" + i), 5));
+        st.fence1Hp = fences[0];
+        st.fence2Hp = fences[1];
+        st.fence3Hp = fences[2];
+        st.fence1 = fences[0].gameObject;
+        st.fence2 = fences[1].gameObject;
+        st.fence3 = fences[2].gameObject;
+        st.fencesBc = Many(3, i => Comp<BoxCollider>(fences[i].gameObject, false));
+        return fences;
+    }
+
     // The chase: the intro alarm, the Leviathan walking the street with its attacks, the zone that
     // gathers the players and the tug of war against its laser.
     static Street BuildStreet()
@@ -551,14 +427,7 @@ public class EarlyBossTests : EngineTest
         st.mainCamera = s.cam.gameObject;
         st.fenceDropRot = Quaternion.Euler(90, 0, 0);
         st.fenceRotSpeed = 5;
-        s.fences = Many(3, i => Hp(Obj("Fence" + i), 5));
-        st.fence1Hp = s.fences[0];
-        st.fence2Hp = s.fences[1];
-        st.fence3Hp = s.fences[2];
-        st.fence1 = st.fence1Hp.gameObject;
-        st.fence2 = st.fence2Hp.gameObject;
-        st.fence3 = st.fence3Hp.gameObject;
-        st.fencesBc = Many(3, i => Comp<BoxCollider>(s.fences[i].gameObject, false));
+        s.fences = Fences(st);
         st.ambulance = Obj("Ambulance");
         st.ambulance.transform.position = new Vector3(10, 0, 0);
         st.ambulanceTargetPos = P(11, 0, 0, 20);
@@ -921,7 +790,7 @@ public class EarlyBossTests : EngineTest
 
     // Job 25: stage 3
 
-    sealed class Lab
+    internal sealed class Lab
     {
         public BossFightManagger fight;
         public Robotst3 robot;
@@ -934,7 +803,7 @@ public class EarlyBossTests : EngineTest
         public Stage3EndingCinema ending;
     }
 
-    static ElevatorManaggerStage3 Elevator(CamPlataforma cam, bool enabled)
+    internal static ElevatorManaggerStage3 Elevator(CamPlataforma cam, bool enabled)
     {
         ElevatorManaggerStage3 e = Wire(Comp<ElevatorManaggerStage3>(Obj("ElevatorManagger"), enabled));
         e.mainCamera = cam.gameObject;
@@ -947,17 +816,25 @@ public class EarlyBossTests : EngineTest
 
     static Lab BuildLab(int players)
     {
-        Lab l = new Lab();
         Settings();
+        return BuildLab(fpsShot =>
+        {
+            ObjectPooler pool = Comp<ObjectPooler>("ObjectPooler");
+            pool.itemsToPool.Add(new ObjectPoolItem { objectToPool = fpsShot, amountToPool = 2, contenedor = pool.transform, shouldExpand = true });
+            return new Lab { players = Many(players, i => Player(i, 170 + i)), cam = Camera(160, 2, -10) };
+        }, i => Comp<ContinueCanvas>("ContinueCanvas" + (i + 1), null, false).gameObject);
+    }
+
+    // The robot, the alien and their fight around the players and camera that place gives (it pools
+    // the first-person shot it is handed), with the continue canvas of each player from continueCanvas.
+    internal static Lab BuildLab(Func<GameObject, Lab> place, Func<int, GameObject> continueCanvas)
+    {
         GameObject fpsShot = Off("FpsPlasma");
         fpsShot.tag = "PlasmaFps";
         RobotSt3FpsBullet shot = Comp<RobotSt3FpsBullet>(fpsShot);
         shot.bulletSpeed = 30;
         shot.impactTag = "PlasmaFps";
-        ObjectPooler pool = Comp<ObjectPooler>("ObjectPooler");
-        pool.itemsToPool.Add(new ObjectPoolItem { objectToPool = fpsShot, amountToPool = 2, contenedor = pool.transform, shouldExpand = true });
-        l.players = Many(players, i => Player(i, 170 + i));
-        l.cam = Camera(160, 2, -10);
+        Lab l = place(fpsShot);
         l.elevator = Elevator(l.cam, false);
         l.elevator.musicSound.Play();
 
@@ -1079,8 +956,8 @@ public class EarlyBossTests : EngineTest
         f.camCicle1Pos = P(171, 2.5f, -10);
         f.fps1PositionCam = P(175, 1.5f, -3);
         f.prefps1Pos = P(175, 1.5f, -6, 90);
-        f.continuep1Canvas = Comp<ContinueCanvas>("ContinueCanvas1", null, false).gameObject;
-        f.continuep2Canvas = Comp<ContinueCanvas>("ContinueCanvas2", null, false).gameObject;
+        f.continuep1Canvas = continueCanvas(0);
+        f.continuep2Canvas = continueCanvas(1);
         f.RobotFpsPos = P(200, 0, 4);
         f.camFps2Rot = 2;
         f.camFps2PrePos = P(165, 2, -3, 90);

@@ -2,147 +2,15 @@
 // followed to their ends with the first stage's real players (movement, weapons, data, health, death).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using StandIn;
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
+using static EarlyBossTests;
 using static SceneKit;
 using Object = UnityEngine.Object;
 
-public class EarlyBossTests2 : EngineTest
+public class EarlyBossTests2 : SceneRig
 {
-    // Adds a component as a scene file holds it: list fields start empty, not null.
-    static T Comp<T>(GameObject go, bool enabled = true) where T : Component
-    {
-        T c = go.AddComponent<T>();
-        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            if (f.GetValue(c) == null && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                f.SetValue(c, Activator.CreateInstance(f.FieldType));
-            }
-        }
-        if (c is Behaviour b)
-        {
-            b.enabled = enabled;
-        }
-        return c;
-    }
-
-    static T Comp<T>(string name, Transform parent = null, bool active = true, bool enabled = true) where T : Component
-    {
-        return Comp<T>(Obj(name, parent, active), enabled);
-    }
-
-    // Each still-empty reference of these kinds gets its own object (game objects start inactive), sound or clip.
-    static T Wire<T>(T c) where T : Component
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            object old = f.GetValue(c);
-            Type t = f.FieldType;
-            if (old != null && !(old is List<AudioClip> clips && clips.Count == 0) && !(old is List<float> fl && fl.Count == 0))
-            {
-                continue;
-            }
-            object v = t == typeof(GameObject) ? Obj(f.Name, null, false)
-                : t == typeof(Transform) ? Obj(f.Name).transform
-                : t == typeof(AudioSource) ? Sound(f.Name, c.transform)
-                : t == typeof(AudioClip) ? Clip(f.Name)
-                : t == typeof(List<AudioClip>) ? Many(6, i => Clip(f.Name + i))
-                : t == typeof(List<float>) ? new List<float> { 0.5f, 0.5f, 0.5f, 0.5f }
-                : t == typeof(bool[]) ? new bool[2]
-                : t == typeof(MeshRenderer) ? Rend(Color.white)
-                : t == typeof(ParticleSystem) || t == typeof(Slider) || t == typeof(Image) || t == typeof(TMP_Text) || t == typeof(CanvasGroup)
-                    || t == typeof(LaserScript) || t == typeof(Light) || t == typeof(BoxCollider) || t == typeof(PSMeshRendererUpdater)
-                    ? Obj(f.Name).AddComponent(t == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : t)
-                : (object)null;
-            if (v != null)
-            {
-                f.SetValue(c, v);
-            }
-        }
-        return c;
-    }
-
-    // Links the scene's other scripts: each still-empty field of a given object's type gets it.
-    static T Link<T>(T c, params object[] refs) where T : Component
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            object r = f.GetValue(c) == null ? Array.Find(refs, o => o.GetType() == f.FieldType) : null;
-            if (r != null)
-            {
-                f.SetValue(c, r);
-            }
-        }
-        return c;
-    }
-
-    // A placed point (yaw ry, pitch rx).
-    static Transform P(float x, float y, float z, float ry = 0, float rx = 0)
-    {
-        Transform t = Obj("Point").transform;
-        t.position = new Vector3(x, y, z);
-        t.rotation = Quaternion.Euler(rx, ry, 0);
-        return t;
-    }
-
-    static List<T> Many<T>(int n, Func<int, T> make)
-    {
-        List<T> list = new List<T>();
-        for (int i = 0; i < n; i++)
-        {
-            list.Add(make(i));
-        }
-        return list;
-    }
-
-    static AudioClip Clip(string name = "clip")
-    {
-        return AudioClip.Create(name, 44100, 1, 44100, false);
-    }
-
-    static MeshRenderer Rend(Color c, Transform parent = null)
-    {
-        MeshRenderer r = Comp<MeshRenderer>("Renderer", parent);
-        r.sharedMaterial = new Material(Shader.Find("Standard"));
-        r.sharedMaterial.color = c;
-        return r;
-    }
-
-    static ParticleSystem Fx()
-    {
-        return Comp<ParticleSystem>("Fx");
-    }
-
-    static Health Hp(GameObject go, float hp, string body = "", string type = "", bool shield = false)
-    {
-        Health h = Comp<Health>(go);
-        h.CurrentHp = hp;
-        h.bodyType = body;
-        h.typeOfCharacter = type;
-        h.shieldOn = shield;
-        return h;
-    }
-
-    static bool Until(Func<bool> condition, float seconds)
-    {
-        return EngineHost.RunUntil(condition, seconds);
-    }
-
-    static void Run(float seconds)
-    {
-        EngineHost.RunSeconds(seconds);
-    }
-
-    static void Send(Component target, string message, object arg = null)
-    {
-        target.gameObject.SendMessage(message, arg);
-    }
-
     // The first stage as the program builds it, with one or two real players, its soldiers sent away,
     // the floor carried on to the boss area and the players placed at x (the boss area's own start).
     static Scenes.StageRig LoadStage(bool two, float x)
@@ -241,14 +109,7 @@ public class EarlyBossTests2 : EngineTest
         st.sparksImpacts = Many(7, i => Fx());
         st.fenceDropRot = Quaternion.Euler(90, 0, 0);
         st.fenceRotSpeed = 5;
-        List<Health> fences = Many(3, i => Hp(Obj("Fence" + i), 5));
-        st.fence1Hp = fences[0];
-        st.fence2Hp = fences[1];
-        st.fence3Hp = fences[2];
-        st.fence1 = fences[0].gameObject;
-        st.fence2 = fences[1].gameObject;
-        st.fence3 = fences[2].gameObject;
-        st.fencesBc = Many(3, i => Comp<BoxCollider>(fences[i].gameObject, false));
+        Fences(st);
         st.car = Obj("Car");
         st.car.transform.position = new Vector3(222, 0, 2);
         st.carTargetPos = P(226, 0, 2);
@@ -432,178 +293,21 @@ public class EarlyBossTests2 : EngineTest
 
     // Job 25: stage 3's robot and alien
 
-    sealed class Lab
-    {
-        public BossFightManagger fight;
-        public Robotst3 robot;
-        public AlienSt3 alien;
-        public AlienCallAssistance alienEvents;
-        public Health robotHp, alienHp;
-        public ElevatorManaggerStage3 elevator;
-        public List<GameObject> players, poison;
-        public CamPlataforma cam;
-        public Stage3EndingCinema ending;
-    }
-
-    static GameObject Off(string name, Transform parent = null)
-    {
-        return Obj(name, parent, false);
-    }
-
-    static ElevatorManaggerStage3 Elevator(CamPlataforma cam, bool enabled)
-    {
-        ElevatorManaggerStage3 e = Wire(Comp<ElevatorManaggerStage3>(Obj("ElevatorManagger"), enabled));
-        e.mainCamera = cam.gameObject;
-        e.camScript = cam;
-        e.torretAhp = Hp(Obj("TowerA"), 10);
-        e.torretBhp = Hp(Obj("TowerB"), 10);
-        e.musicSound.clip = AudioClip.Create("music", 44100 * 60, 1, 44100, false);
-        return e;
-    }
-
+    // The first stage's players and camera around the third stage's fight, as the first part builds it.
     static Lab BuildLab(Scenes.StageRig stage)
     {
-        Lab l = new Lab();
-        GameObject fpsShot = Off("FpsPlasma");
-        fpsShot.tag = "PlasmaFps";
-        RobotSt3FpsBullet shot = Comp<RobotSt3FpsBullet>(fpsShot);
-        shot.bulletSpeed = 30;
-        shot.impactTag = "PlasmaFps";
-        Scenes.AddPool(stage, fpsShot, 2);
-        l.players = Players();
-        l.cam = stage.Cam;
-        l.cam.StaticWave = true;
-        l.cam.transform.position = new Vector3(171, 2.5f, -10);
-        l.elevator = Elevator(l.cam, false);
-        l.elevator.musicSound.Play();
-
-        GameObject robotGo = Obj("RobotBoss");
-        robotGo.transform.position = new Vector3(200, 0, 0);
-        Robotst3 r = l.robot = Wire(Comp<Robotst3>(robotGo));
-        r.robotHp = l.robotHp = Hp(robotGo, 500, "Metal", "Tank", true);
-        RobotDeath rd = Comp<RobotDeath>(robotGo);
-        rd.typeOfRobot = "Stage3Boss";
-        r.anim = Comp<Animator>(robotGo);
-        r.canonAnimL = Comp<Animator>("CanonL", robotGo.transform);
-        r.canonAnimR = Comp<Animator>("CanonR", robotGo.transform);
-        r.mainCamera = l.cam.gameObject;
-        r.robotHead = Obj("RobotHead", robotGo.transform);
-        r.soundScript = Wire(Comp<Robotst3Sound>(robotGo));
-        r.walkSpeed = 6;
-        r.walkTargetPos = P(190, 0, 0);
-        r.headWakeUpSpeed = 2;
-        r.headPosLow = P(200, 2, 0);
-        r.headPosHigh = P(200, 4, 0);
-        r.headPosHighB = P(200, 3.5f, 0);
-        r.rotStart = r.headRecoveryRot = r.aimMidV3 = Quaternion.Euler(0, -90, 0);
-        r.headrotCycle1 = Quaternion.Euler(0, -120, 0);
-        r.backwalkPos = P(195, 0, 0);
-        r.headrotCycle1Crash = Quaternion.Euler(30, -90, 0);
-        r.headRecoverySpeed = 20;
-        r.headAimRot = Quaternion.Euler(0, -60, 0);
-        r.rotSpeedHead = 1;
-        r.targetQuatLeft = Quaternion.Euler(0, -100, 0);
-        r.targetQuatRight = Quaternion.Euler(0, -80, 0);
-        r.bombs = Many(22, i => Off("Bomb" + i));
-        r.laserDuration = 18;
-        r.canonsRenderer = Many(4, i => Rend(new Color(0, 0.25f * i, 1), robotGo.transform));
-        r.redCanonColor = Color.red;
-        r.colorSpeed = 1;
-        r.preLaserFxs = Many(2, i => Fx());
-        r.smokeFx = Many(2, i => Fx());
-        r.PunishBullets = Many(16, i =>
+        Lab l = EarlyBossTests.BuildLab(fpsShot =>
         {
-            RobotSt3MisileFps m = Wire(Comp<RobotSt3MisileFps>(Off("Missile" + i, r.missilesMaster.transform), false));
-            m.currentHp = 5;
-            Comp<BoxCollider>(m.gameObject, false);
-            return m.gameObject;
-        });
+            Scenes.AddPool(stage, fpsShot, 2);
+            Lab placed = new Lab { players = Players(), cam = stage.Cam };
+            placed.cam.StaticWave = true;
+            placed.cam.transform.position = new Vector3(171, 2.5f, -10);
+            return placed;
+        }, i => stage.Continue[i].gameObject);
+        Robotst3 r = l.robot;
         r.FinalBombs = Many(22, i => Off("FinalBomb" + i));
         r.finalHeadRot = Quaternion.Euler(0, -70, 0);
-        r.aimDownV3 = Quaternion.Euler(20, -90, 0);
-        r.aimUpV3 = Quaternion.Euler(-20, -90, 0);
-        r.rotFps2 = Quaternion.Euler(0, -100, 0);
-
-        GameObject alienGo = Off("AlienBoss");
-        alienGo.tag = "Enemy";
-        alienGo.transform.position = new Vector3(165, 0, 0);
-        AlienSt3 a = l.alien = Wire(Comp<AlienSt3>(alienGo));
-        a.hpScript = l.alienHp = Hp(alienGo, 400, "Flesh", "AlienBoss", true);
-        AlienDeath ad = Comp<AlienDeath>(alienGo);
-        ad.typeOfAlien = "AlienBoss";
-        a.anim = Comp<Animator>(alienGo);
-        a.soundScript = Wire(Comp<Alienst3Sound>(alienGo));
-        a.robotBoss = robotGo;
-        a.alienModel = Obj("AlienModel", alienGo.transform);
-        a.robotHpScript = l.robotHp;
-        a.legsOnTime = Many(5, i => 0.1f);
-        a.legsOffTime = Many(5, i => 0.2f);
-        a.legsPosition = Many(4, i => new Vector3(180 + i, 0, 0));
-        a.bc = Comp<BoxCollider>(alienGo);
-        a.walkSpeedValue = 10;
-        a.introTargetPos = P(175, 0, 0);
-        a.jumpTargetPos = P(192, 2, 0);
-        a.jumpForceSpeed = a.jumpSpeed = a.roofRunSpeed = 20;
-        a.grabRotation = Quaternion.Euler(0, 90, 0);
-        a.grabRotSpeed = a.rotationSpeed = 3;
-        a.endJumpTargetPos = P(178, 0, 0);
-        a.techoPosLeftOnCam = a.lastPos = P(176, 8, 0);
-        a.techoPosRightOnCam = P(186, 8, 0);
-        a.roofRotation = Quaternion.Euler(0, 90, 180);
-        a.roofModelPos = P(176, 9, 0);
-        a.modelYspeed = 5;
-        a.outScreenR = P(196, 8, 0);
-        a.outScreenL = P(166, 8, 0);
-        a.groundTarget = P(176, 0, 0);
-        a.rotToGround = Quaternion.Euler(0, 90, 0);
-        a.groundModelPos = P(176, 0.5f, 0);
-        a.modelYSpeedGround = 10;
-        a.midScreenUpPos = P(181, 8, 0);
-        a.midScreenLowPos = P(181, 0, 0);
-        l.alienEvents = Link(Wire(Comp<AlienCallAssistance>(alienGo)), a.soundScript, a, l.cam);
-        r.alienObj = alienGo;
-        r.alienHpScript = l.alienHp;
-        l.poison = Many(2, i => Obj("PoisonShot" + i));
-        l.poison.ForEach(p => p.tag = "PoisonBulletFps");
-
-        foreach (RobotSt3Canon c in new[] { r.LcanonScript = Wire(Comp<RobotSt3Canon>(r.canonAnimL.gameObject)), r.RcanonScript = Wire(Comp<RobotSt3Canon>(r.canonAnimR.gameObject)) })
-        {
-            c.spawner = P(198, 4, 0);
-            c.fpsTag = "PlasmaFps";
-            c.plasmaBulletsCycle5 = Many(6, i => Off("Cycle5Plasma" + i));
-            Link(c, r.soundScript, l.cam);
-            RobotSt3RedBullet red = Link(Wire(Comp<RobotSt3RedBullet>(c.plasmaBigBullet)), l.cam, r.soundScript, a);
-            red.go = red.useSoundAndFx = true;
-            red.speed = 30;
-            red.canvasAlert = r.canvasExplotionTarget;
-            red.targetPoint = a.techoPosLeftOnCam;
-        }
-
-        BossFightManagger f = l.fight = Link(Wire(Comp<BossFightManagger>("BossFightManagger")), r, a, l.cam, l.elevator);
-        Link(r, l.cam);
-        Link(a, l.cam);
-        a.fightManagger = r.fightManagger = rd.fightMscript = ad.fightMscript = l.alienEvents.managgerScript = f;
-        f.AlienModel2d = alienGo;
-        f.robotModel2d = robotGo;
-        f.robotHp = l.robotHp;
-        f.alienHp = l.alienHp;
-        f.robotSliderObj.SetActive(true);
-        f.mainCamera = l.cam.gameObject;
-        f.fightMusic.clip = AudioClip.Create("fight", 44100 * 200, 1, 44100, false);
-        f.limitsBoxesMap = Many(2, i => Off("Limit" + i));
-        f.alienIntroPos = P(170, 2, -10);
-        f.camSpeed = f.camSpeedFps1 = f.camFps2Speed = 20;
-        f.refillAmmount = 400;
-        f.camCicle1Pos = P(171, 2.5f, -10);
-        f.fps1PositionCam = P(175, 1.5f, -3);
-        f.prefps1Pos = P(175, 1.5f, -6, 90);
-        f.continuep1Canvas = stage.Continue[0].gameObject;
-        f.continuep2Canvas = stage.Continue[1].gameObject;
-        f.RobotFpsPos = P(200, 0, 4);
-        f.camFps2Rot = 2;
-        f.camFps2PrePos = P(165, 2, -3, 90);
-        f.camFps2Pos = P(166, 2, -3, 80);
-        f.charactersOff = Many(2, i => Obj("Garbage" + i));
+        BossFightManagger f = l.fight;
         f.camPos2dNew = P(181, 3, -12);
         f.camSpeedReturn = 10;
         f.camSpeedReturnRot = 2;
@@ -612,16 +316,6 @@ public class EarlyBossTests2 : EngineTest
         f.timerWallsOff = 1;
         f.yBuff = 0.5f;
         f.ZfpsModels = Many(4, i => Obj("ZFpsModel" + i));
-
-        Stage3EndingCinema c3 = l.ending = Link(Wire(Comp<Stage3EndingCinema>(f.endingManagger)), a.soundScript, r.soundScript, f);
-        c3.theCamera = l.cam.gameObject;
-        c3.walls3d = f.walls3dRoom;
-        c3.animAlien = Comp<Animator>(c3.theAlien);
-        c3.animRobot = Comp<Animator>(c3.theRobot);
-        c3.canonsRenderer = Many(4, i => Rend(Color.blue));
-        c3.laserDuration = 8;
-        c3.p1FpsController = f.p1FpsController;
-        c3.p2FpsController = f.p2FpsController;
         return l;
     }
 

@@ -15,12 +15,7 @@ public abstract class EnemyRig : EngineTest
     // What a stage holds for its enemies: floor, settings, impact sounds, the pool and a still camera with its limits.
     protected void World(params (GameObject prefab, int amount)[] pooled)
     {
-        GameObject floor = SceneKit.Obj("Floor");
-        floor.tag = "Floor";
-        floor.layer = Ground;
-        BoxCollider fb = floor.AddComponent<BoxCollider>();
-        fb.center = new Vector3(0, -0.5f, 0);
-        fb.size = new Vector3(400, 1, 40);
+        SceneRig.Floor(Ground);
         Settings = SceneKit.Add<SettingsGamemanagger>("Settings");
         Settings.enabled = false;
         Fill(SceneKit.Add<MasterAudio>("Audio"));
@@ -143,21 +138,53 @@ public abstract class EnemyRig : EngineTest
         return go;
     }
 
-    protected List<GameObject> Pooled(string tag)
+    protected static GameObject JetShot(string tag)
     {
-        return Pool.pooledObjects.FindAll(o => o.tag == tag);
+        GameObject bullet = Prefab(tag, tag);
+        BulletJetMovement bm = bullet.AddComponent<BulletJetMovement>();
+        bm.speed = 8;
+        bm.childHitbox = SceneKit.Obj("Hitbox", bullet.transform);
+        bm.childHitbox.AddComponent<BoxCollider>().isTrigger = true;
+        bm.hitboxScript = bm.childHitbox.AddComponent<BulletJetHitbox>();
+        bm.hitboxScript.Master = bullet;
+        bm.hitboxScript.Damage = 25;
+        bm.hitboxScript.typeOfDamage = "Normal";
+        return bullet;
     }
-}
 
-public class SoldierTests : EnemyRig
-{
-    SoldierMovement Soldier(string name, string type, float x, Transform parent, bool active = true)
+    protected static EnemySoldierFadeOut Fade(GameObject go, float seconds)
+    {
+        EnemySoldierFadeOut fade = go.AddComponent<EnemySoldierFadeOut>();
+        fade.enabled = false;
+        fade.SkinnedObjects = new List<GameObject>();
+        fade.infestorPrefab = SceneKit.Obj("Infestor", go.transform, false);
+        fade.explotionInfestor = SceneKit.Obj("Explotion", go.transform, false);
+        fade.timeExplode = seconds;
+        fade.timeOff = seconds;
+        return fade;
+    }
+
+    protected static AlienDeath Alien(string name, string type, float x, float y, float hp, bool active = true)
+    {
+        GameObject go = SceneKit.Obj(name, null, active);
+        go.transform.position = new Vector3(x, y, 0);
+        go.AddComponent<BoxCollider>().isTrigger = true;
+        Hp(go, "Flesh", "Alien", hp);
+        AlienDeath d = Fill(go.AddComponent<AlienDeath>());
+        d.typeOfAlien = type;
+        d.soundScript = Fill(go.AddComponent<AlienSounds>());
+        Fade(go, 0.2f);
+        return d;
+    }
+
+    // A soldier as both soldier scenes hold it: hitbox, health, sounds, death, fade-out and its movement on the floor.
+    protected static SoldierMovement SoldierBody(string name, string type, float x, Transform parent = null, bool active = true)
     {
         GameObject go = SceneKit.Obj(name, parent, active);
         go.transform.position = new Vector3(x, 1, 0);
         go.AddComponent<CharacterController>();
         go.AddComponent<BoxCollider>().isTrigger = true;
-        Health hp = Hp(go, "Flesh", "HumanEnemy", 3);
+        Hp(go, "Flesh", "HumanEnemy", 3);
         SoldierSounds sounds = Fill(go.AddComponent<SoldierSounds>());
         sounds.TypeOfEnemy = "Soldier";
         EnemyHumanoidDeath death = go.AddComponent<EnemyHumanoidDeath>();
@@ -165,13 +192,7 @@ public class SoldierTests : EnemyRig
         death.soundScript = sounds;
         death.FireFx = new List<GameObject>();
         death.fireFxScript = new List<PSMeshRendererUpdater>();
-        EnemySoldierFadeOut fade = go.AddComponent<EnemySoldierFadeOut>();
-        fade.enabled = false;
-        fade.SkinnedObjects = new List<GameObject>();
-        fade.infestorPrefab = SceneKit.Obj("Infestor", go.transform, false);
-        fade.explotionInfestor = SceneKit.Obj("Explotion", go.transform, false);
-        fade.timeExplode = 0.5f;
-        fade.timeOff = 0.5f;
+        Fade(go, 0.5f);
         SoldierMovement m = Fill(go.AddComponent<SoldierMovement>());
         death.anim = m.anim;
         m.typeOfMovement = type;
@@ -182,6 +203,22 @@ public class SoldierTests : EnemyRig
         m.RaycastOrigin = go.transform;
         m.RayLength = 1.2f;
         m.GroundLayer = 1 << Ground;
+        m.myHitbox = go.GetComponent<BoxCollider>();
+        return m;
+    }
+
+    protected List<GameObject> Pooled(string tag)
+    {
+        return Pool.pooledObjects.FindAll(o => o.tag == tag);
+    }
+}
+
+public class SoldierTests : EnemyRig
+{
+    SoldierMovement Soldier(string name, string type, float x, Transform parent, bool active = true)
+    {
+        SoldierMovement m = SoldierBody(name, type, x, parent, active);
+        GameObject go = m.gameObject;
         m.RaycastFrontOrigin = go.transform;
         m.RayFrontLength = 1;
         m.canAttack = true;
@@ -189,7 +226,6 @@ public class SoldierTests : EnemyRig
         m.timeForNextAttack = 1;
         m.bulletSpawner = go.transform;
         m.bulletTag = "EnemyBullet";
-        m.myHitbox = go.GetComponent<BoxCollider>();
         SoldierIntro intro = go.AddComponent<SoldierIntro>();
         intro.moveScript = m;
         intro.anim = m.anim;
@@ -504,13 +540,7 @@ public class MutantTests : EnemyRig
         d.fxObjL = SceneKit.Obj("Laser", go.transform, false);
         d.fireFxScript = d.fxObj.AddComponent<PSMeshRendererUpdater>();
         d.laserFxScript = d.fxObjL.AddComponent<PSMeshRendererUpdater>();
-        EnemySoldierFadeOut fade = go.AddComponent<EnemySoldierFadeOut>();
-        fade.enabled = false;
-        fade.SkinnedObjects = new List<GameObject>();
-        fade.infestorPrefab = SceneKit.Obj("Infestor", go.transform, false);
-        fade.explotionInfestor = SceneKit.Obj("Explotion", go.transform, false);
-        fade.timeExplode = 0.2f;
-        fade.timeOff = 0.2f;
+        Fade(go, 0.2f);
         return d;
     }
 
@@ -647,25 +677,13 @@ public class MutantTests : EnemyRig
 
 public class AlienTests : EnemyRig
 {
+    // The rig's alien, its fire and laser scripts on their own effects.
     AlienDeath Alien(string name, string type, float x, float y, float hp)
     {
-        GameObject go = SceneKit.Obj(name);
-        go.transform.position = new Vector3(x, y, 0);
-        go.AddComponent<BoxCollider>().isTrigger = true;
-        Hp(go, "Flesh", "Alien", hp);
-        AlienDeath d = Fill(go.AddComponent<AlienDeath>());
-        d.typeOfAlien = type;
-        d.soundScript = Fill(go.AddComponent<AlienSounds>());
+        AlienDeath d = EnemyRig.Alien(name, type, x, y, hp);
         d.fireScript = d.fireFx.AddComponent<PSMeshRendererUpdater>();
-        d.LaserFx = SceneKit.Obj("LaserFx", go.transform, false);
+        d.LaserFx = SceneKit.Obj("LaserFx", d.transform, false);
         d.LaserScript = d.LaserFx.AddComponent<PSMeshRendererUpdater>();
-        EnemySoldierFadeOut fade = go.AddComponent<EnemySoldierFadeOut>();
-        fade.enabled = false;
-        fade.SkinnedObjects = new List<GameObject>();
-        fade.infestorPrefab = SceneKit.Obj("Infestor", go.transform, false);
-        fade.explotionInfestor = SceneKit.Obj("Explotion", go.transform, false);
-        fade.timeExplode = 0.2f;
-        fade.timeOff = 0.2f;
         return d;
     }
 
@@ -816,15 +834,7 @@ public class AircraftTests : EnemyRig
         JetBombAttack bomber = null;
         EngineHost.Build(() =>
         {
-            GameObject bullet = Prefab("JetBullet", "JetBullet");
-            BulletJetMovement bm = bullet.AddComponent<BulletJetMovement>();
-            bm.speed = 8;
-            bm.childHitbox = SceneKit.Obj("Hitbox", bullet.transform);
-            bm.childHitbox.AddComponent<BoxCollider>().isTrigger = true;
-            bm.hitboxScript = bm.childHitbox.AddComponent<BulletJetHitbox>();
-            bm.hitboxScript.Master = bullet;
-            bm.hitboxScript.Damage = 25;
-            bm.hitboxScript.typeOfDamage = "Normal";
+            GameObject bullet = JetShot("JetBullet");
             GameObject bomb = Prefab("JetBomb", "JetBomb");
             BaseMgBullet bb = bomb.AddComponent<BaseMgBullet>();
             bb.isdroppedBomb = true;

@@ -5,7 +5,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-public class HeavySoldierTests : EnemyRig2
+public class HeavySoldierTests : EnemyRig
 {
     // A player the bazooka can aim at (it reads PlayerMovement's chest point).
     static Health Aimed(string name, float x, int id)
@@ -19,38 +19,15 @@ public class HeavySoldierTests : EnemyRig2
 
     SoldierMovement Trooper(string name, string type, float x)
     {
-        GameObject go = SceneKit.Obj(name);
-        go.transform.position = new Vector3(x, 1, 0);
-        go.AddComponent<CharacterController>();
-        go.AddComponent<BoxCollider>().isTrigger = true;
-        Hp(go, "Flesh", "HumanEnemy", 3);
-        SoldierSounds sounds = Fill(go.AddComponent<SoldierSounds>());
-        sounds.TypeOfEnemy = "Soldier";
-        EnemyHumanoidDeath death = go.AddComponent<EnemyHumanoidDeath>();
-        death.TypeOfEnemy = "Soldier";
-        death.soundScript = sounds;
-        death.FireFx = new List<GameObject>();
-        death.fireFxScript = new List<PSMeshRendererUpdater>();
-        Fade(go, 0.5f);
-        SoldierMovement m = Fill(go.AddComponent<SoldierMovement>());
-        death.anim = m.anim;
-        m.typeOfMovement = type;
-        m.characterModel = SceneKit.Obj("Model", go.transform);
-        m.runSpeed = 3;
-        m.gravity = 20;
-        m.rotSpeed = 5;
-        m.RaycastOrigin = go.transform;
-        m.RayLength = 1.2f;
-        m.GroundLayer = 1 << Ground;
-        m.myHitbox = go.GetComponent<BoxCollider>();
-        m.BulletSpawnerBazooka = At("Launcher", x, 1.5f, go.transform);
-        m.grenadeSpawner = At("HighHand", x, 2, go.transform);
-        m.grenadeSpawnerLow = At("LowHand", x, 1, go.transform);
+        SoldierMovement m = SoldierBody(name, type, x);
+        m.BulletSpawnerBazooka = At("Launcher", x, 1.5f, m.transform);
+        m.grenadeSpawner = At("HighHand", x, 2, m.transform);
+        m.grenadeSpawnerLow = At("LowHand", x, 1, m.transform);
         m.distanceAimRotate = 1;
         m.characterModel.AddComponent<SoldierRifleShoot>().moveScript = m;
         SoldierCelebrationReset events = m.characterModel.AddComponent<SoldierCelebrationReset>();
         events.moveScript = m;
-        events.soundScript = sounds;
+        events.soundScript = m.GetComponent<SoldierSounds>();
         return m;
     }
 
@@ -143,49 +120,7 @@ public class HeavySoldierTests : EnemyRig2
     }
 }
 
-public abstract class EnemyRig2 : EnemyRig
-{
-    protected static GameObject JetShot(string tag)
-    {
-        GameObject bullet = Prefab(tag, tag);
-        BulletJetMovement bm = bullet.AddComponent<BulletJetMovement>();
-        bm.speed = 8;
-        bm.childHitbox = SceneKit.Obj("Hitbox", bullet.transform);
-        bm.childHitbox.AddComponent<BoxCollider>().isTrigger = true;
-        bm.hitboxScript = bm.childHitbox.AddComponent<BulletJetHitbox>();
-        bm.hitboxScript.Master = bullet;
-        bm.hitboxScript.Damage = 25;
-        bm.hitboxScript.typeOfDamage = "Normal";
-        return bullet;
-    }
-
-    protected static EnemySoldierFadeOut Fade(GameObject go, float seconds)
-    {
-        EnemySoldierFadeOut fade = go.AddComponent<EnemySoldierFadeOut>();
-        fade.enabled = false;
-        fade.SkinnedObjects = new List<GameObject>();
-        fade.infestorPrefab = SceneKit.Obj("Infestor", go.transform, false);
-        fade.explotionInfestor = SceneKit.Obj("Explotion", go.transform, false);
-        fade.timeExplode = seconds;
-        fade.timeOff = seconds;
-        return fade;
-    }
-
-    protected static AlienDeath Alien(string name, string type, float x, float y, float hp, bool active = true)
-    {
-        GameObject go = SceneKit.Obj(name, null, active);
-        go.transform.position = new Vector3(x, y, 0);
-        go.AddComponent<BoxCollider>().isTrigger = true;
-        Hp(go, "Flesh", "Alien", hp);
-        AlienDeath d = Fill(go.AddComponent<AlienDeath>());
-        d.typeOfAlien = type;
-        d.soundScript = Fill(go.AddComponent<AlienSounds>());
-        Fade(go, 0.2f);
-        return d;
-    }
-}
-
-public class BugTests : EnemyRig2
+public class BugTests : EnemyRig
 {
     AracnidMovement Spider(string name, float x, float y, bool onFloor, bool active = true)
     {
@@ -296,7 +231,7 @@ public class BugTests : EnemyRig2
     }
 }
 
-public class CrawlerTests : EnemyRig2
+public class CrawlerTests : EnemyRig
 {
     RoachMovement Roach(string name, float x)
     {
@@ -426,7 +361,7 @@ public class CrawlerTests : EnemyRig2
     }
 }
 
-public class WallTests : EnemyRig2
+public class WallTests : EnemyRig
 {
     AlienMouth Mouth(string name, float x, List<GameObject> spits)
     {
@@ -512,7 +447,7 @@ public class WallTests : EnemyRig2
     }
 }
 
-public class TurretTests : EnemyRig2
+public class TurretTests : EnemyRig
 {
     static SoldierTorreta Gunner(string name, float x, TorretaFront gun)
     {
@@ -679,7 +614,7 @@ public class TurretTests : EnemyRig2
     }
 }
 
-public class RobotEyeTests : EnemyRig2
+public class RobotEyeTests : EnemyRig
 {
     DroidRobot Droid(string name, float x)
     {

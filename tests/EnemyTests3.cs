@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-public class BigMutantTests : EnemyRig2
+public class BigMutantTests : EnemyRig
 {
     static GameObject Blade(string name, Transform parent)
     {
@@ -247,7 +247,7 @@ public class BigMutantTests : EnemyRig2
     }
 }
 
-public class JetSquadronTests : EnemyRig2
+public class JetSquadronTests : EnemyRig
 {
     static ShootJetPathFollow Ship(string name, ShootingMassiveController master)
     {

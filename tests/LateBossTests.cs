@@ -9,7 +9,7 @@ using static SceneKit;
 
 public class LateBossTests : EngineTest
 {
-    static SettingsGamemanagger Settings()
+    internal static SettingsGamemanagger Settings()
     {
         SettingsGamemanagger s = Add<SettingsGamemanagger>("SettingsGamemanagger");
         s.enabled = false;
@@ -34,7 +34,7 @@ public class LateBossTests : EngineTest
     }
 
     // An enemy's Health as the inspector holds it (serialized lists are empty, not null).
-    static Health Hp(GameObject g, string type, float hp, bool shield = false)
+    internal static Health Hp(GameObject g, string type, float hp, bool shield = false)
     {
         Health h = g.AddComponent<Health>();
         h.typeOfCharacter = type;
@@ -280,12 +280,34 @@ public class LateBossTests : EngineTest
         Assert.Empty(EngineHost.Errors);
     }
 
-    static ObjectPooler Pool(params GameObject[] prefabs)
+    internal static ObjectPooler Pool(params GameObject[] prefabs)
     {
         ObjectPooler pool = Add<ObjectPooler>("Pool");
         pool.pooledObjects = new List<GameObject>();
         pool.itemsToPool = prefabs.Select(p => new ObjectPoolItem { objectToPool = p, amountToPool = 1, contenedor = pool.transform }).ToList();
         return pool;
+    }
+
+    // The final boss's health bar and its three parts' health, as its scenes hold them.
+    internal static Health[] BarAndParts(BossSt8Move boss)
+    {
+        boss.canvasBoss = Group("CanvasBoss", 0f);
+        boss.sliderBoss = Add<Slider>("Bar", boss.canvasBoss.transform);
+        boss.sliderBoss.maxValue = 100;
+        boss.fadeSpeed = 4;
+        boss.fillSpeed = 400;
+        boss.introCanvas = true;
+        Health[] parts = new Health[3];
+        for (int i = 0; i < 3; i++)
+        {
+            parts[i] = Hp(Obj("Part" + i, boss.transform), "BossSt8Part", 300);
+            parts[i].st8Boss = true;
+            parts[i].bossSt8Move = boss;
+        }
+        boss.hpScript = parts[0];
+        boss.hpScript2 = parts[1];
+        boss.hpScript3 = parts[2];
+        return parts;
     }
 
     [Fact]
@@ -449,22 +471,7 @@ public class LateBossTests : EngineTest
             boss.routineScript = b.AddComponent<BossSt8Routines>();
             boss.routineScript.enabled = false;
             boss.deadBossObj = dead;
-            boss.canvasBoss = Group("CanvasBoss", 0f);
-            boss.sliderBoss = Add<Slider>("Bar", boss.canvasBoss.transform);
-            boss.sliderBoss.maxValue = 100;
-            boss.fadeSpeed = 4;
-            boss.fillSpeed = 400;
-            boss.introCanvas = true;
-            Health[] parts = new Health[3];
-            for (int i = 0; i < 3; i++)
-            {
-                parts[i] = Hp(Obj("Part" + i, b.transform), "BossSt8Part", 300);
-                parts[i].st8Boss = true;
-                parts[i].bossSt8Move = boss;
-            }
-            boss.hpScript = parts[0];
-            boss.hpScript2 = parts[1];
-            boss.hpScript3 = parts[2];
+            BarAndParts(boss);
         });
         SettingsGamemanagger settings = SettingsGamemanagger.Instance;
         settings.arcadeMode = true;

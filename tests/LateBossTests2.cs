@@ -5,6 +5,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static LateBossTests;
 using static SceneKit;
 using static StandIn.EngineHost;
 
@@ -12,8 +13,7 @@ public class LateBossTests2 : EngineTest
 {
     static SettingsGamemanagger Settings()
     {
-        SettingsGamemanagger s = Add<SettingsGamemanagger>("SettingsGamemanagger");
-        s.enabled = false;
+        SettingsGamemanagger s = LateBossTests.Settings();
         s.lenguage = "english";
         return s;
     }
@@ -35,17 +35,6 @@ public class LateBossTests2 : EngineTest
             m.enabled = false;
         }
         return p;
-    }
-
-    static Health Hp(GameObject g, string type, float hp, bool shield = false)
-    {
-        Health h = g.AddComponent<Health>();
-        h.typeOfCharacter = type;
-        h.CurrentHp = hp;
-        h.shieldOn = shield;
-        h.searchMaterialObjects = new List<MeshRenderer>();
-        h.searchMaterialSkinnedObjects = new List<SkinnedMeshRenderer>();
-        return h;
     }
 
     static Transform Point(Vector3 p, string name = "Point")
@@ -84,14 +73,6 @@ public class LateBossTests2 : EngineTest
                 f.SetValue(c, Clips(5));
             }
         }
-    }
-
-    static ObjectPooler Pool(params GameObject[] prefabs)
-    {
-        ObjectPooler pool = Add<ObjectPooler>("Pool");
-        pool.pooledObjects = new List<GameObject>();
-        pool.itemsToPool = prefabs.Select(p => new ObjectPoolItem { objectToPool = p, amountToPool = 1, contenedor = pool.transform }).ToList();
-        return pool;
     }
 
     // One of the two mutant bosses, with what its attack script, mover and health relay use.
@@ -870,22 +851,7 @@ public class LateBossTests2 : EngineTest
             r.routine1Timesb = Times(6, 0.5f);
             r.routine2Times = Times(6, 0.5f);
             boss.deadBossObj = Obj("DeadBoss", null, false);
-            boss.canvasBoss = Group("CanvasBoss", 0f);
-            boss.sliderBoss = Add<Slider>("Bar", boss.canvasBoss.transform);
-            boss.sliderBoss.maxValue = 100;
-            boss.fadeSpeed = 4;
-            boss.fillSpeed = 400;
-            boss.introCanvas = true;
-            Health[] parts = new Health[3];
-            for (int i = 0; i < 3; i++)
-            {
-                parts[i] = Hp(Obj("Part" + i, b.transform), "BossSt8Part", 300);
-                parts[i].st8Boss = true;
-                parts[i].bossSt8Move = boss;
-            }
-            boss.hpScript = parts[0];
-            boss.hpScript2 = parts[1];
-            boss.hpScript3 = parts[2];
+            Health[] parts = BarAndParts(boss);
             boss.bossesBC = parts.Select(x => x.gameObject.AddComponent<BoxCollider>()).ToList();
             boss.animHead = b.AddComponent<Animator>();
             boss.spawnerFire = Obj("FireSpawner", b.transform).transform;

@@ -30,12 +30,7 @@ public abstract class WeaponRig : EngineTest
     // Floor, settings (as the menus leave them), impact sounds, the bullet pool and a still camera.
     protected void World(bool backCam = false)
     {
-        GameObject floor = SceneKit.Obj("Floor");
-        floor.tag = "Floor";
-        floor.layer = Ground;
-        BoxCollider fb = floor.AddComponent<BoxCollider>();
-        fb.center = new Vector3(0, -0.5f, 0);
-        fb.size = new Vector3(400, 1, 40);
+        SceneRig.Floor(Ground);
         Settings = SceneKit.Add<SettingsGamemanagger>("Settings");
         Settings.enabled = false;
         Settings.arcadeMode = true;
