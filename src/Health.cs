@@ -563,6 +563,15 @@ public class Health : MonoBehaviour
                     }
                   
                 }
+
+                if(laserDamage >= 4)
+                {
+                    if(lightning == false)
+                    {
+                        GetComponent<ZombieDamageSystem>().HalfLight();
+                        lightning = true;
+                    }
+                }
             }
 
             // Only one checkpoint advances per hit, even if the hit crosses several.

@@ -522,6 +522,19 @@ public class MutantTests : EnemyRig
         Hit(Shot(p1, "PlasmaExplotion", 1), a);
         Hit(Shot(p1, "SmallLaser", 1), a, 2f);
         Assert.False(da.Head.activeSelf);
+        // The fourth big-laser hit turns the half-laser look on, and only once.
+        ZombieDamageSystem db = b.GetComponent<ZombieDamageSystem>();
+        BaseMgBullet laser = Shot(p1, "BigLaser", 1);
+        for (int i = 0; i < 3; i++)
+        {
+            Hit(laser, b);
+        }
+        Assert.False(db.halffxObjLaser.activeSelf);
+        Hit(laser, b);
+        Assert.True(db.halffxObjLaser.activeSelf);
+        db.halffxObjLaser.SetActive(false);
+        Hit(laser, b);
+        Assert.False(db.halffxObjLaser.activeSelf);
         // Fire: burnt voice (clip 2) at 0.8 volume, with both fire effects on the body.
         ZombieSounds sb = b.GetComponent<ZombieSounds>();
         Hit(Shot(p1, "Fire", 100), b);
