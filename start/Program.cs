@@ -14,7 +14,7 @@ public static class Program
         { "square", "Square" }, { "circle", "Circle" }
     };
 
-    public const string Help = "commands: up, down, left, right, ok, back, start, jump, shoot, bomb, weapona, weaponb, cross, square, circle [seconds held]; wait N; p2 <command>; quit";
+    public const string Help = "commands: up, down, left, right, ok, back, start, jump, shoot, bomb, weapona, weaponb, cross, square, circle [seconds held]; key <key> [seconds held]; wait N; p2 <command>; quit";
 
     public static int Main(string[] args)
     {
@@ -49,6 +49,15 @@ public static class Program
             at = 1;
         }
         string cmd = words[at];
+        KeyCode key = KeyCode.None;
+        if (cmd == "key" && (words.Length < at + 2 || !Enum.TryParse(words[at + 1], true, out key)))
+        {
+            return Help;
+        }
+        if (cmd == "key")
+        {
+            at++;
+        }
         float seconds = 0.1f;
         if (words.Length > at + 1 && !float.TryParse(words[at + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
         {
@@ -70,6 +79,14 @@ public static class Program
             InputDevice.SetAxis(player, axis, cmd == "up" || cmd == "right" ? 1f : -1f);
             EngineHost.RunSeconds(seconds);
             InputDevice.SetAxis(player, axis, 0f);
+            EngineHost.RunSeconds(0.1f);
+            return null;
+        }
+        if (cmd == "key")
+        {
+            InputDevice.PressKey(key);
+            EngineHost.RunSeconds(seconds);
+            InputDevice.ReleaseKey(key);
             EngineHost.RunSeconds(0.1f);
             return null;
         }

@@ -35,6 +35,10 @@ public static partial class Scenes
         {
             text += "\n" + describe();
         }
+        if (SceneManager.GetActiveScene().buildIndex < 0)
+        {
+            text += "\n(the start does not build this scene: it builds FirstScene, the main menus, SelectCharacters and Stage1)";
+        }
         return text;
     }
 

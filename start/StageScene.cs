@@ -108,6 +108,8 @@ public static partial class Scenes
         speed.NormalModeSpeed = 1f;
         speed.turboModeSpeed = 1.2f;
 
+        // The project's collision matrix: players and soldiers pass through each other.
+        Physics.IgnoreLayerCollision(PlayerLayer, EnemyLayer);
         Solid("Floor", new Vector3(60f, -0.5f, 5f), new Vector3(160f, 1f, 20f));
         Solid("Ledge", new Vector3(14f, 0.75f, 0.5f), new Vector3(4f, 1.5f, 6f));
 
@@ -221,11 +223,35 @@ public static partial class Scenes
         s.Platform.myChilds = new List<GameObject>();
         s.Platform.playersMovementScript = new List<PlayerMovement>();
         s.Platform.ghost = Obj("Ghost", platform.transform).transform;
+        // Its trigger box just above the top: a player standing on it rides it, one under it doesn't.
+        Hitbox(platform, new Vector3(3f, 0.4f, 6f)).center = new Vector3(0f, 0.75f, 0f);
         s.PlaneZone = BuildPlaneZone(camera.gameObject);
+        // The camera's sensor, and the sensor zone it reaches on the way that turns the depth-plane change on.
+        SensorCam sensor = Add<SensorCam>("SensorCam", camera.transform);
+        sensor.tag = "SensorCam";
+        sensor.transform.localPosition = new Vector3(0f, 4f, 10f);
+        sensor.TheCamera = camera.gameObject;
+        sensor.camScript = cam;
+        Hitbox(sensor.gameObject, new Vector3(0.5f, 1f, 1f));
+        sensor.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        ActivateSoldiers planeSensor = Add<ActivateSoldiers>("PlaneChangeSensor");
+        planeSensor.transform.position = new Vector3(32f, 4f, 0f);
+        Hitbox(planeSensor.gameObject, new Vector3(1f, 20f, 20f));
+        planeSensor.cameraScript = cam;
+        planeSensor.enemies = new List<GameObject> { s.PlaneZone.gameObject };
 
         // Soldiers ahead of the players.
         s.Soldiers.Add(BuildSoldier(new Vector3(10f, 0f, 0f), ground));
         s.Soldiers.Add(BuildSoldier(new Vector3(20f, 0f, 0f), ground));
+
+        // The debug keys a stage holds: X, C, V kill the soldiers; M, N turn player 1 off and on, L, K player 2;
+        // E, Q cycle player 1's weapons (on the player); the speed cap of a platform stage.
+        SettingsGamemanagger gm = SettingsGamemanagger.Instance;
+        Add<InstantKillEnemy>("InstantKillEnemy").hpScript = s.Soldiers.ConvertAll(x => x.GetComponent<Health>());
+        playersOnOff onOff = Add<playersOnOff>("PlayersOnOff");
+        onOff.player1 = s.P1[Math.Max(0, Array.IndexOf(Characters, gm.p1Character))].Root;
+        onOff.player2 = s.P2[Math.Max(0, Array.IndexOf(Characters, gm.p2Character))].Root;
+        Add<ResetDebug>("ResetDebug");
 
         // Weapon crates past the platform, one for each weapon but the base machine gun.
         for (int i = 1; i < 8; i++)
@@ -467,6 +493,10 @@ public static partial class Scenes
         PlayerColorConfig colors = root.AddComponent<PlayerColorConfig>();
         PlayerFixedZ fixedZ = root.AddComponent<PlayerFixedZ>();
         root.AddComponent<KilledEnemy>().playerID = id;
+        if (id == 0)
+        {
+            root.AddComponent<ChangeWeaponTest>();
+        }
         rig.Move = move;
         rig.Weapon = wpn;
         rig.Data = data;
@@ -498,7 +528,7 @@ public static partial class Scenes
         move.RaycastOrigin = Point("GroundRayA", t, new Vector3(0.3f, 0.2f, 0f));
         move.RaycastOriginB = Point("GroundRayB", t, new Vector3(-0.3f, 0.2f, 0f));
         move.RayLength = 0.4f;
-        move.GroundLayer = ground | (1 << EnemyLayer);
+        move.GroundLayer = ground;
         move.frontLegsOrig = Point("Legs", t, new Vector3(0f, 0.5f, 0f));
         move.rayLegsLength = 0.6f;
         move.TanksLayer = 1 << 11;
@@ -825,6 +855,11 @@ public static partial class Scenes
         celebrate.anim = anim;
         celebrate.numCelebrateAnimations = 2;
         celebrate.celebrationSeconds = 2f;
+        // The taunt clip laughs, then its last event hands the soldier back to the fight.
+        SoldierCelebrationReset reset = model.AddComponent<SoldierCelebrationReset>();
+        reset.moveScript = move;
+        reset.soundScript = sounds;
+        ClipEvent.Add(model, "Taunt", (0.3f, "LaughSoldier"), (2f, "ResetCel"));
         EnemySoldierFadeOut fade = go.AddComponent<EnemySoldierFadeOut>();
         fade.enabled = false;
         fade.myTypeOfEnemy = "Soldier";
@@ -882,7 +917,7 @@ public static partial class Scenes
                 Health h = m.GetComponent<Health>();
                 sb.AppendFormat("{0} at ({1:0.0}, {2:0.0}, {3:0.0}) facing {4}, hp {5}, lives {6}, bombs {7}, weapon {8}{9}{10}",
                     m.myName, p.x, p.y, p.z, m.lookLeft ? "left" : "right", h.CurrentHp, d.currentLifeText != null ? d.currentLifeText.text : "-",
-                    d.currentBombs, d.SlotInUse == 0 ? d.SlotAweapon : d.SlotBweapon, h.shieldOn ? ", shield" : "", h.dead ? ", down" : "");
+                    d.currentBombs, WeaponNames[m.GetComponent<PlayerWeapon>().currentWeapon], h.shieldOn ? ", shield" : "", h.dead ? ", down" : "");
             }
             else
             {
@@ -961,7 +996,9 @@ public sealed class ClipEvent : MonoBehaviour
         }
         if (m_clock > times[times.Length - 1])
         {
-            m_clock = -1f;
+            // A clip that a bool keeps on plays again, as a looping state does.
+            m_on = anim.GetBool(parameter);
+            m_clock = m_on ? 0f : -1f;
         }
     }
 }

@@ -645,6 +645,7 @@ namespace UnityEngine
             s_destroy.Clear();
             s_errors.Clear();
             TriggerOverlaps.Reset();
+            Physics.s_IgnoredLayers.Clear();
             s_pendingScene = null;
             s_buildDepth = 0;
             s_fixedAccumulator = 0f;

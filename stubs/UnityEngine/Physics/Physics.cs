@@ -53,6 +53,8 @@ namespace UnityEngine
         public const int AllLayers = ~0;
 
         private static readonly HashSet<long> s_IgnoredPairs = new HashSet<long>();
+        // Layer pairs that don't collide (the project's collision matrix); cleared by the engine's reset.
+        internal static readonly HashSet<int> s_IgnoredLayers = new HashSet<int>();
 
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
         public static bool queriesHitTriggers = true;
@@ -145,9 +147,23 @@ namespace UnityEngine
             return found;
         }
 
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            int key = System.Math.Min(layer1, layer2) * 32 + System.Math.Max(layer1, layer2);
+            if (ignore)
+            {
+                s_IgnoredLayers.Add(key);
+            }
+            else
+            {
+                s_IgnoredLayers.Remove(key);
+            }
+        }
+
         internal static bool IsIgnored(Collider a, Collider b)
         {
-            return s_IgnoredPairs.Count > 0 && s_IgnoredPairs.Contains(PairKey(a, b));
+            int layers = System.Math.Min(a.gameObject.layer, b.gameObject.layer) * 32 + System.Math.Max(a.gameObject.layer, b.gameObject.layer);
+            return (s_IgnoredPairs.Count > 0 && s_IgnoredPairs.Contains(PairKey(a, b))) || s_IgnoredLayers.Contains(layers);
         }
 
         private static long PairKey(Collider a, Collider b)
