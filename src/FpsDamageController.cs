@@ -73,12 +73,14 @@ public class FpsDamageController : MonoBehaviour
                     {
                         SettingsGamemanagger.Instance.player1Lives = SettingsGamemanagger.Instance.player1Lives - 1;
                     }
+                    int lives = SettingsGamemanagger.Instance.player1Lives;
+                    int continues = SettingsGamemanagger.Instance.p1Continues;
                     if (playerID == 1)
                     {
                         SettingsGamemanagger.Instance.player2Lives = SettingsGamemanagger.Instance.player2Lives - 1;
+                        lives = SettingsGamemanagger.Instance.player2Lives;
+                        continues = SettingsGamemanagger.Instance.p2Continues;
                     }
-                    int lives = playerID == 0 ? SettingsGamemanagger.Instance.player1Lives : SettingsGamemanagger.Instance.player2Lives;
-                    int continues = playerID == 0 ? SettingsGamemanagger.Instance.p1Continues : SettingsGamemanagger.Instance.p2Continues;
                     if (lives <= 0)
                     {
                         fpsController.SetActive(false);

@@ -360,7 +360,12 @@ public class PlayerMoveBike : MonoBehaviour
             
         }
 
-        velocity.y -= (gameplay2D ? gravity2D : gravity3D) * Time.deltaTime;
+        float gravity = gravity3D;
+        if (gameplay2D)
+        {
+            gravity = gravity2D;
+        }
+        velocity.y -= gravity * Time.deltaTime;
 
         if (returnposition == false)
         {

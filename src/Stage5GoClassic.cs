@@ -142,15 +142,16 @@ public class Stage5GoClassic : MonoBehaviour
                 respawnScript.numOfRespawnPosition = 0;
             }
 
-            float offsetX = player.GetComponent<PlayerMovement>().playerId == 1 ? 0.6f : 0f;
+            float offsetX = 0f;
+            if (player.GetComponent<PlayerMovement>().playerId == 1)
+            {
+                offsetX = 0.6f;
+            }
             player.transform.position = new Vector3(p1Pos.position.x + offsetX, p1Pos.position.y, p1Pos.position.z);
 
             PlayerFixedZ fixedZ = player.GetComponent<PlayerFixedZ>();
-            if (fixedZ != null)
-            {
-                fixedZ.zPos = p1Pos.position.z;
-                fixedZ.holdZ = true;
-            }
+            fixedZ.zPos = p1Pos.position.z;
+            fixedZ.holdZ = true;
         }
 
         foreach (GameObject g in backCamObjects)

@@ -78,7 +78,11 @@ public class ZombieDogMovement : MonoBehaviour
         if (target != null)
         {
             float distanceX = target.position.x - transform.position.x;
-            direction = distanceX >= 0 ? 1 : -1;
+            direction = -1;
+            if (distanceX >= 0)
+            {
+                direction = 1;
+            }
 
             if (Mathf.Abs(distanceX) <= biteDistance)
             {
@@ -89,16 +93,18 @@ public class ZombieDogMovement : MonoBehaviour
                     elapsedBite = 0;
                     biteBc.enabled = true;
                     anim.SetBool("Attack", true);
-                    if (soundScript != null)
-                    {
-                        soundScript.PlayAttack();
-                    }
+                    soundScript.PlayAttack();
                 }
             }
         }
 
         float step = rotSpeed * 100 * Time.deltaTime;
-        model.transform.rotation = Quaternion.RotateTowards(model.transform.rotation, direction > 0 ? rotRight : rotLeft, step);
+        Quaternion rot = rotLeft;
+        if (direction > 0)
+        {
+            rot = rotRight;
+        }
+        model.transform.rotation = Quaternion.RotateTowards(model.transform.rotation, rot, step);
 
         if (run)
         {
@@ -132,19 +138,10 @@ public class ZombieDogMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Hands the body to EnemySoldierFadeOut as the aracnid, roach and fly do; without one the dog
-    /// is simply switched off.
+    /// Hands the body to EnemySoldierFadeOut as the aracnid, roach and fly do.
     /// </summary>
     void OffDog()
     {
-        EnemySoldierFadeOut fadeScript = GetComponent<EnemySoldierFadeOut>();
-        if (fadeScript != null)
-        {
-            fadeScript.enabled = true;
-        }
-        else
-        {
-            gameObject.SetActive(false);
-        }
+        GetComponent<EnemySoldierFadeOut>().enabled = true;
     }
 }

@@ -50,7 +50,7 @@ public class ZombieMovement : MonoBehaviour
         if (isDead)
         {
             // The parts hide when ZombieDamageSystem ends the explosion; nothing is left to show.
-            if (fullbodyExplotionZombie && (damageScript == null || !damageScript.fullExplotion))
+            if (fullbodyExplotionZombie && !damageScript.fullExplotion)
             {
                 Offf();
             }
@@ -81,7 +81,11 @@ public class ZombieMovement : MonoBehaviour
             if (target != null)
             {
                 float distanceX = target.position.x - transform.position.x;
-                direction = distanceX >= 0 ? 1 : -1;
+                direction = -1;
+                if (distanceX >= 0)
+                {
+                    direction = 1;
+                }
 
                 if (Mathf.Abs(distanceX) <= attackDistance)
                 {
@@ -95,7 +99,12 @@ public class ZombieMovement : MonoBehaviour
         }
 
         float step = rotSpeed * 100 * Time.deltaTime;
-        model.transform.rotation = Quaternion.RotateTowards(model.transform.rotation, direction > 0 ? rotRight : rotLeft, step);
+        Quaternion rot = rotLeft;
+        if (direction > 0)
+        {
+            rot = rotRight;
+        }
+        model.transform.rotation = Quaternion.RotateTowards(model.transform.rotation, rot, step);
 
         if (walk)
         {
