@@ -190,13 +190,17 @@ public class PlayerTests : EngineTest
         Scenes.StageRig s = Load(p2: "Asuna", p2Color: "AsunaRed");
         PlayerMovement p1 = P(0);
         PlayerMovement p2 = P(1);
+        CameraChangePlanes zone = s.PlaneZone;
+        // The camera's sensor reaching the stage's sensor zone turns the change on; the players walk in.
+        EngineHost.SimulatePhysics = true;
+        s.Cam.transform.position = new Vector3(32f, 4f, -10f);
+        p1.transform.position = new Vector3(32f, 0f, 0f);
+        p2.transform.position = new Vector3(32f, 0f, 1.2f);
+        EngineHost.RunSeconds(0.1f);
+        Assert.True(zone.gameObject.activeSelf);
         s.Cam.transform.position = new Vector3(40f, 4f, -10f);
         p1.transform.position = new Vector3(40f, 0f, 0f);
         p2.transform.position = new Vector3(39f, 0f, 1.2f);
-        CameraChangePlanes zone = s.PlaneZone;
-        zone.gameObject.SetActive(true);
-        zone.SendMessage("OnTriggerEnter", p1.controller);
-        zone.SendMessage("OnTriggerEnter", p2.controller);
         EngineHost.RunSeconds(1f);
         Assert.False(p1.enabled || p2.enabled);
         Assert.True(EngineHost.RunUntil(() => zone.checkFinish, 3f));

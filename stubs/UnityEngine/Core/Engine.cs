@@ -646,6 +646,7 @@ namespace UnityEngine
             s_errors.Clear();
             TriggerOverlaps.Reset();
             Physics.s_IgnoredLayers.Clear();
+            s_triggerOverlaps = false;
             s_pendingScene = null;
             s_buildDepth = 0;
             s_fixedAccumulator = 0f;
