@@ -1,11 +1,7 @@
-// Stand-in for UnityEngine.Rendering (nothing is rendered): the shadow casting modes.
+// Stand-in for the UnityEngine.Rendering namespace, which one script imports without using any of its members.
 namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode
     {
-        Off,
-        On,
-        TwoSided,
-        ShadowsOnly
     }
 }
