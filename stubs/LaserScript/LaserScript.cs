@@ -1,4 +1,4 @@
-// Stand-in for the beam laser effect (no line is drawn): on/off state and the beam's two ends, with timed switch-off.
+// Stand-in for the beam laser effect (no line is drawn): on/off state and the beam's end object, with timed switch-off.
 using System.Collections;
 using UnityEngine;
 
@@ -8,23 +8,11 @@ public class LaserScript : MonoBehaviour
     public float disableDelay;
 
     private bool laserOn;
-    private Vector3 startPosition;
-    private Vector3 endPosition;
     private int switchCount;
 
     public bool IsLaserOn
     {
         get { return laserOn; }
-    }
-
-    public Vector3 StartPosition
-    {
-        get { return startPosition; }
-    }
-
-    public Vector3 EndPosition
-    {
-        get { return endPosition; }
     }
 
     // Turns the beam on for duration seconds.
@@ -39,14 +27,11 @@ public class LaserScript : MonoBehaviour
     {
         switchCount++;
         laserOn = true;
-        UpdateLaser();
     }
 
-    // The beam runs from this object to endPoint (or is zero-length when there is no end point).
+    // Nothing is drawn, so there is no beam to move.
     public void UpdateLaser()
     {
-        startPosition = transform.position;
-        endPosition = endPoint != null ? endPoint.transform.position : startPosition;
     }
 
     public void DisableLaserCaller(float delay)
@@ -57,14 +42,6 @@ public class LaserScript : MonoBehaviour
             return;
         }
         StartCoroutine(DisableAfter(delay, switchCount));
-    }
-
-    private void Update()
-    {
-        if (laserOn)
-        {
-            UpdateLaser();
-        }
     }
 
     private IEnumerator DisableAfter(float delay, int count)

@@ -1,5 +1,4 @@
-// Stand-in for Rewired's ControlMapper screen (nothing is drawn; the default maps are not editable): open/close state, its canvas and closed event.
-using System;
+// Stand-in for Rewired's ControlMapper screen (nothing is drawn; the default maps are not editable): open/close state and its canvas.
 using UnityEngine;
 
 namespace Rewired.UI.ControlMapper
@@ -11,8 +10,6 @@ namespace Rewired.UI.ControlMapper
         // The screen's canvas (set by the scene): shown while open. The UI cancel action of any player closes the screen.
         public GameObject canvas;
         public string universalCancelAction = "UICancel";
-
-        public event Action ScreenClosedEvent;
 
         public bool isOpen
         {
@@ -46,10 +43,6 @@ namespace Rewired.UI.ControlMapper
             if (canvas != null)
             {
                 canvas.SetActive(false);
-            }
-            if (ScreenClosedEvent != null)
-            {
-                ScreenClosedEvent();
             }
         }
     }

@@ -15,14 +15,12 @@ namespace Rewired
         private readonly int actionId;
         private readonly string actionName;
         private readonly string actionDescriptiveName;
-        internal readonly bool isAxis;
 
-        internal InputAction(int id, string name, string descriptiveName, bool axis)
+        internal InputAction(int id, string name, string descriptiveName)
         {
             actionId = id;
             actionName = name;
             actionDescriptiveName = descriptiveName;
-            isAxis = axis;
         }
 
         public int id
@@ -46,18 +44,14 @@ namespace Rewired
         private readonly ControllerType type;
         private readonly int mapActionId;
         private readonly KeyCode mapKeyCode;
-        private readonly string elementName;
-        private readonly int elementId;
         internal readonly bool isButtonElement;
         internal readonly bool negative;
 
-        internal ActionElementMap(ControllerType controllerType, int actionId, KeyCode key, string name, int id, bool button, bool negativeContribution)
+        internal ActionElementMap(ControllerType controllerType, int actionId, KeyCode key, bool button, bool negativeContribution)
         {
             type = controllerType;
             mapActionId = actionId;
             mapKeyCode = key;
-            elementName = name;
-            elementId = id;
             isButtonElement = button;
             negative = negativeContribution;
         }
@@ -77,25 +71,6 @@ namespace Rewired
         {
             get { return mapKeyCode; }
         }
-
-        public string elementIdentifierName
-        {
-            get { return elementName; }
-        }
-
-        public int elementIdentifierId
-        {
-            get { return elementId; }
-        }
-
-        public string actionDescriptiveName
-        {
-            get
-            {
-                InputAction action = StandInInputData.GetAction(mapActionId);
-                return action != null ? action.descriptiveName : string.Empty;
-            }
-        }
     }
 
     // The game's input data: the actions its scripts read, by id, and the default maps built for each player.
@@ -103,19 +78,19 @@ namespace Rewired
     {
         private static readonly InputAction[] actions =
         {
-            new InputAction(0, "MoveHorizontal", "Move Horizontal", true),
-            new InputAction(1, "MoveVertical", "Move Vertical", true),
-            new InputAction(2, "Jump", "Jump", false),
-            new InputAction(3, "Shoot", "Shoot", false),
-            new InputAction(4, "Bomb", "Bomb", false),
-            new InputAction(5, "WeaponA", "Weapon A", false),
-            new InputAction(6, "WeaponB", "Weapon B", false),
-            new InputAction(7, "Start", "Start", false),
-            new InputAction(8, "UISubmit", "Submit", false),
-            new InputAction(9, "UICancel", "Cancel", false),
-            new InputAction(10, "Cross", "Cross", false),
-            new InputAction(11, "Circle", "Circle", false),
-            new InputAction(12, "Square", "Square", false)
+            new InputAction(0, "MoveHorizontal", "Move Horizontal"),
+            new InputAction(1, "MoveVertical", "Move Vertical"),
+            new InputAction(2, "Jump", "Jump"),
+            new InputAction(3, "Shoot", "Shoot"),
+            new InputAction(4, "Bomb", "Bomb"),
+            new InputAction(5, "WeaponA", "Weapon A"),
+            new InputAction(6, "WeaponB", "Weapon B"),
+            new InputAction(7, "Start", "Start"),
+            new InputAction(8, "UISubmit", "Submit"),
+            new InputAction(9, "UICancel", "Cancel"),
+            new InputAction(10, "Cross", "Cross"),
+            new InputAction(11, "Circle", "Circle"),
+            new InputAction(12, "Square", "Square")
         };
 
         // Keyboard layouts: player 0 on the arrows and Z/X/C, player 1 on I/J/K/L and N/M/B; other players have none.
@@ -189,7 +164,7 @@ namespace Rewired
                 bool button = element >= 2;
                 foreach (int actionId in joystickElementActions[element])
                 {
-                    maps.Add(new ActionElementMap(ControllerType.Joystick, actionId, KeyCode.None, joystickElementNames[element], element, button, false));
+                    maps.Add(new ActionElementMap(ControllerType.Joystick, actionId, KeyCode.None, button, false));
                 }
             }
             mapsByPlayer[playerId] = maps;
@@ -198,7 +173,7 @@ namespace Rewired
 
         private static ActionElementMap KeyMap(int actionId, KeyCode key, bool negative)
         {
-            return new ActionElementMap(ControllerType.Keyboard, actionId, key, key.ToString(), (int)key, true, negative);
+            return new ActionElementMap(ControllerType.Keyboard, actionId, key, true, negative);
         }
     }
 }

@@ -16,16 +16,6 @@ namespace Rewired
             controllerHelper = new ControllerHelper(this);
         }
 
-        public int id
-        {
-            get { return playerId; }
-        }
-
-        public string name
-        {
-            get { return "Player" + playerId; }
-        }
-
         public ControllerHelper controllers
         {
             get { return controllerHelper; }

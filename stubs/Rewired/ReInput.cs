@@ -8,11 +8,6 @@ namespace Rewired
         private static readonly PlayerHelper playerHelper = new PlayerHelper();
         private static readonly MappingHelper mappingHelper = new MappingHelper();
 
-        public static bool isReady
-        {
-            get { return true; }
-        }
-
         public static PlayerHelper players
         {
             get { return playerHelper; }
@@ -57,11 +52,6 @@ namespace Rewired
             public InputAction GetAction(int actionId)
             {
                 return StandInInputData.GetAction(actionId);
-            }
-
-            public InputAction GetAction(string actionName)
-            {
-                return StandInInputData.GetAction(actionName);
             }
         }
     }

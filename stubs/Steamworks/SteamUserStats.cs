@@ -22,13 +22,6 @@ namespace Steamworks
             return true;
         }
 
-        public static bool GetAchievement(string pchName, out bool pbAchieved)
-        {
-            RequireClient();
-            pbAchieved = achieved.Contains(pchName);
-            return true;
-        }
-
         public static bool ClearAchievement(string pchName)
         {
             RequireClient();

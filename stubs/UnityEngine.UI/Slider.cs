@@ -5,7 +5,6 @@ namespace UnityEngine.UI
     {
         private float m_MinValue = 0f;
         private float m_MaxValue = 1f;
-        private bool m_WholeNumbers = false;
         private float m_Value = 0f;
 
         public float minValue
@@ -36,35 +35,16 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set
-            {
-                if (m_WholeNumbers == value)
-                {
-                    return;
-                }
-                m_WholeNumbers = value;
-                Set(m_Value);
-            }
-        }
-
         public float value
         {
-            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            get { return m_Value; }
             set { Set(value); }
         }
 
-        // As Unity: the stored value is kept within minValue..maxValue, rounded when wholeNumbers is set.
+        // As Unity: the stored value is kept within minValue..maxValue.
         private void Set(float input)
         {
-            float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers)
-            {
-                newValue = Mathf.Round(newValue);
-            }
-            m_Value = newValue;
+            m_Value = Mathf.Clamp(input, m_MinValue, m_MaxValue);
         }
     }
 }

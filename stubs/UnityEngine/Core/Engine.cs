@@ -27,7 +27,6 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo[]> s_methods = new Dictionary<(Type, string), MethodInfo[]>();
         static int s_buildDepth;
         static float s_fixedAccumulator;
-        internal static float s_levelLoadTime;
         internal static string s_pendingScene;
         internal static readonly List<Exception> s_errors = new List<Exception>();
         internal static bool s_logErrors;
@@ -282,7 +281,6 @@ namespace UnityEngine
             }
             Coroutine c = new Coroutine();
             c.m_owner = owner;
-            c.m_root = routine;
             c.m_methodName = methodName;
             c.m_stack.Add(routine);
             s_coroutines.Add(c);
@@ -335,7 +333,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+                if (y is IEnumerator nested)
                 {
                     c.m_stack.Add(nested);
                     continue;
@@ -358,7 +356,7 @@ namespace UnityEngine
         static bool Ready(Coroutine c)
         {
             object w = c.m_wait;
-            if (w is WaitForEndOfFrame || w is WaitForFixedUpdate)
+            if (w is WaitForEndOfFrame)
             {
                 return false;
             }
@@ -369,19 +367,6 @@ namespace UnityEngine
             if (w is WaitForSeconds)
             {
                 return Time.time >= c.m_resumeAt;
-            }
-            if (w is CustomYieldInstruction custom)
-            {
-                try
-                {
-                    return !custom.keepWaiting;
-                }
-                catch (Exception e)
-                {
-                    Report(e);
-                    Finish(c);
-                    return false;
-                }
             }
             if (w is Coroutine other)
             {
@@ -543,8 +528,6 @@ namespace UnityEngine
         internal static void Frame(float dt)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
-            Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.timeAsDouble += Time.deltaTime;
             foreach (MonoBehaviour mb in Behaviours())
@@ -560,14 +543,12 @@ namespace UnityEngine
             while (s_fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
             {
                 s_fixedAccumulator -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
                 if (s_triggerOverlaps)
                 {
                     TriggerOverlaps.Simulate();
                 }
-                ResumeWhere(c => c.m_wait is WaitForFixedUpdate);
             }
             Time.deltaTime = frameDelta;
             Broadcast("Update");
@@ -612,7 +593,6 @@ namespace UnityEngine
             }
             s_destroy.RemoveAll(e => e.obj.m_destroyed);
             SceneManager.SetActive(name);
-            s_levelLoadTime = Time.time;
             BeginBuild();
             try
             {
@@ -648,12 +628,8 @@ namespace UnityEngine
             s_pendingScene = null;
             s_buildDepth = 0;
             s_fixedAccumulator = 0f;
-            s_levelLoadTime = 0f;
             Time.time = 0f;
-            Time.unscaledTime = 0f;
-            Time.fixedTime = 0f;
             Time.deltaTime = 0f;
-            Time.unscaledDeltaTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
         }

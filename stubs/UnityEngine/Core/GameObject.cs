@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.GameObject: components, tags, layers, activation with OnEnable/OnDisable, lookups over active objects.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -11,31 +10,17 @@ namespace UnityEngine
         internal Transform m_transform;
         internal bool m_active = true;
         internal bool m_dontDestroy;
-        internal Scene m_scene;
         string m_tag = "Untagged";
 
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
-            m_scene = SceneManager.GetActiveScene();
             m_transform = new Transform();
             m_transform.m_gameObject = this;
             m_components.Add(m_transform);
             Engine.Register(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         public Transform transform
@@ -46,11 +31,6 @@ namespace UnityEngine
         public GameObject gameObject
         {
             get { return this; }
-        }
-
-        public Scene scene
-        {
-            get { return m_scene; }
         }
 
         public string tag
@@ -131,18 +111,6 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_components)
-            {
-                if (type.IsInstanceOfType(c) && !c.m_destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         public T GetComponent<T>()
         {
             foreach (Component c in m_components)
@@ -153,24 +121,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_components)
-            {
-                if (c.GetType().Name == type && !c.m_destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
         }
 
         public T[] GetComponents<T>()
@@ -184,11 +134,6 @@ namespace UnityEngine
                 }
             }
             return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return m_components.FindAll(c => type.IsInstanceOfType(c) && !c.m_destroyed).ToArray();
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -230,19 +175,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                {
-                    list.AddRange(t.gameObject.GetComponents<T>());
-                }
-            }
-            return list.ToArray();
-        }
-
         public void SendMessage(string methodName)
         {
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -251,11 +183,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value)
         {
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -270,23 +197,6 @@ namespace UnityEngine
                 {
                     Engine.CallMessage(mb, methodName, value, true);
                 }
-            }
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                t.gameObject.SendMessage(methodName, value, options);
-            }
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, parameter, options);
-            foreach (Transform child in m_transform.m_children.ToArray())
-            {
-                child.gameObject.BroadcastMessage(methodName, parameter, options);
             }
         }
 
@@ -320,11 +230,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)

@@ -44,20 +44,6 @@ namespace UnityEngine
             set { sharedMaterial = value; }
         }
 
-        public Material[] materials
-        {
-            get
-            {
-                Material[] result = new Material[m_sharedMaterials.Length];
-                for (int i = 0; i < result.Length; i++)
-                {
-                    result[i] = Instanced(i);
-                }
-                return result;
-            }
-            set { sharedMaterials = value; }
-        }
-
         Material Instanced(int index)
         {
             if (index >= m_sharedMaterials.Length || m_sharedMaterials[index] == null)
@@ -83,16 +69,5 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh;
-        public Transform rootBone;
-        public Transform[] bones = new Transform[0];
-    }
-
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite;
-        public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
     }
 }

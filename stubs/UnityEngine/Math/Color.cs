@@ -34,23 +34,14 @@ namespace UnityEngine
         public static Color black { get { return new Color(0F, 0F, 0F, 1F); } }
         public static Color yellow { get { return new Color(1F, 235F / 255F, 4F / 255F, 1F); } }
         public static Color cyan { get { return new Color(0F, 1F, 1F, 1F); } }
-        public static Color magenta { get { return new Color(1F, 0F, 1F, 1F); } }
         public static Color gray { get { return new Color(.5F, .5F, .5F, 1F); } }
         public static Color grey { get { return new Color(.5F, .5F, .5F, 1F); } }
-        public static Color clear { get { return new Color(0F, 0F, 0F, 0F); } }
 
         public static Color Lerp(Color a, Color b, float t)
         {
             t = Mathf.Clamp01(t);
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
-
-        public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-        public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-        public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
-        public static Color operator *(Color a, float b) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-        public static Color operator *(float b, Color a) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-        public static Color operator /(Color a, float b) { return new Color(a.r / b, a.g / b, a.b / b, a.a / b); }
 
         // Approximate, as Unity (compared as a 4-vector): squared difference under 1e-10.
         public static bool operator ==(Color lhs, Color rhs)

@@ -23,14 +23,6 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0F, 0F, 0F, 1F); } }
 
-        public void Set(float newX, float newY, float newZ, float newW)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
         {
             return new Quaternion(
@@ -96,11 +88,6 @@ namespace UnityEngine
             return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
         }
 
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
-
         public Quaternion normalized { get { return Normalize(this); } }
 
         // Rotation by z degrees about Z, then x about X, then y about Y.
@@ -164,10 +151,6 @@ namespace UnityEngine
                 v.z = MakePositiveDeg(v.z);
                 return v;
             }
-            set
-            {
-                this = FromEulerRad(value * Mathf.Deg2Rad);
-            }
         }
 
         private static float MakePositiveRad(float a)
@@ -211,17 +194,6 @@ namespace UnityEngine
             float half = angle * Mathf.Deg2Rad * 0.5F;
             float s = (float)Math.Sin(half);
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
-        }
-
-        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            return Mat3.FromToRotation(NormalizeSafe(fromDirection), NormalizeSafe(toDirection)).ToQuaternion();
-        }
-
-        private static Vector3 NormalizeSafe(Vector3 v)
-        {
-            float mag = v.magnitude;
-            return mag > Vector3.kEpsilon ? v / mag : Vector3.zero;
         }
 
         public static Quaternion LookRotation(Vector3 forward)

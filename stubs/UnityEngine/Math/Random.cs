@@ -3,20 +3,12 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static int s_Seed = System.Environment.TickCount;
-        private static System.Random s_Rng = new System.Random(s_Seed);
+        private static System.Random s_Rng = new System.Random(System.Environment.TickCount);
 
         // Reseeds the generator so the same sequence repeats.
         public static void InitState(int seed)
         {
-            s_Seed = seed;
             s_Rng = new System.Random(seed);
-        }
-
-        public static int seed
-        {
-            get { return s_Seed; }
-            set { InitState(value); }
         }
 
         // A float in [0, 1], both ends included as in Unity.

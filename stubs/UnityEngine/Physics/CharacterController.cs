@@ -23,9 +23,7 @@ namespace UnityEngine
         [SerializeField] private float m_Height = 2f;
         [SerializeField] private float m_Radius = 0.5f;
         [SerializeField] private Vector3 m_Center = Vector3.zero;
-        [SerializeField] private float m_SlopeLimit = 45f;
         [SerializeField] private float m_StepOffset = 0.3f;
-        [SerializeField] private float m_SkinWidth = 0.08f;
         private CollisionFlags m_Flags;
 
         public float height
@@ -44,29 +42,6 @@ namespace UnityEngine
         {
             get { return m_Center; }
             set { m_Center = value; }
-        }
-
-        public float slopeLimit
-        {
-            get { return m_SlopeLimit; }
-            set { m_SlopeLimit = value; }
-        }
-
-        public float stepOffset
-        {
-            get { return m_StepOffset; }
-            set { m_StepOffset = value; }
-        }
-
-        public float skinWidth
-        {
-            get { return m_SkinWidth; }
-            set { m_SkinWidth = value; }
-        }
-
-        public CollisionFlags collisionFlags
-        {
-            get { return m_Flags; }
         }
 
         /// <summary>True when the last Move was blocked going down (it stood on something).</summary>

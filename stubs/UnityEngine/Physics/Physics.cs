@@ -13,31 +13,12 @@ namespace UnityEngine
     public struct RaycastHit
     {
         internal Vector3 m_Point;
-        internal Vector3 m_Normal;
-        internal float m_Distance;
         internal Collider m_Collider;
 
         public Vector3 point
         {
             get { return m_Point; }
             set { m_Point = value; }
-        }
-
-        public Vector3 normal
-        {
-            get { return m_Normal; }
-            set { m_Normal = value; }
-        }
-
-        public float distance
-        {
-            get { return m_Distance; }
-            set { m_Distance = value; }
-        }
-
-        public Collider collider
-        {
-            get { return m_Collider; }
         }
 
         public Transform transform
@@ -50,7 +31,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         private static readonly HashSet<long> s_IgnoredPairs = new HashSet<long>();
 
@@ -79,28 +59,20 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                float t, nx, ny, nz;
+                float t;
                 SphereCollider sphere = c as SphereCollider;
                 bool hit = sphere != null
-                    ? RaySphere(origin, dx, dy, dz, sphere.WorldCenter, sphere.WorldRadius, out t, out nx, out ny, out nz)
-                    : RayBox(c, origin, dx, dy, dz, out t, out nx, out ny, out nz);
+                    ? RaySphere(origin, dx, dy, dz, sphere.WorldCenter, sphere.WorldRadius, out t)
+                    : RayBox(c, origin, dx, dy, dz, out t);
                 if (hit && t <= best)
                 {
                     found = true;
                     best = t;
                     hitInfo.m_Collider = c;
-                    hitInfo.m_Distance = t;
                     hitInfo.m_Point = new Vector3(origin.x + dx * t, origin.y + dy * t, origin.z + dz * t);
-                    hitInfo.m_Normal = new Vector3(nx, ny, nz);
                 }
             }
             return found;
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, layerMask, queryTriggerInteraction);
         }
 
         /// <summary>Makes CharacterController.Move of either collider pass through the other (or stop doing so).</summary>
@@ -170,9 +142,9 @@ namespace UnityEngine
             return list;
         }
 
-        private static bool RayBox(Collider c, Vector3 o, float dx, float dy, float dz, out float t, out float nx, out float ny, out float nz)
+        private static bool RayBox(Collider c, Vector3 o, float dx, float dy, float dz, out float t)
         {
-            t = nx = ny = nz = 0f;
+            t = 0f;
             Vector3 min, max;
             c.GetWorldBox(out min, out max);
             float[] org = { o.x, o.y, o.z };
@@ -194,7 +166,6 @@ namespace UnityEngine
             }
             float tNear = float.NegativeInfinity, tFar = float.PositiveInfinity;
             int axis = -1;
-            float sign = 0f;
             for (int i = 0; i < 3; i++)
             {
                 if (System.Math.Abs(dir[i]) < 1e-12f)
@@ -207,19 +178,16 @@ namespace UnityEngine
                 }
                 float t1 = (lo[i] - org[i]) / dir[i];
                 float t2 = (hi[i] - org[i]) / dir[i];
-                float s = -1f;
                 if (t1 > t2)
                 {
                     float tmp = t1;
                     t1 = t2;
                     t2 = tmp;
-                    s = 1f;
                 }
                 if (t1 > tNear)
                 {
                     tNear = t1;
                     axis = i;
-                    sign = s;
                 }
                 if (t2 < tFar)
                 {
@@ -235,24 +203,12 @@ namespace UnityEngine
                 return false;
             }
             t = tNear;
-            if (axis == 0)
-            {
-                nx = sign;
-            }
-            else if (axis == 1)
-            {
-                ny = sign;
-            }
-            else
-            {
-                nz = sign;
-            }
             return true;
         }
 
-        private static bool RaySphere(Vector3 o, float dx, float dy, float dz, Vector3 c, float r, out float t, out float nx, out float ny, out float nz)
+        private static bool RaySphere(Vector3 o, float dx, float dy, float dz, Vector3 c, float r, out float t)
         {
-            t = nx = ny = nz = 0f;
+            t = 0f;
             float lx = o.x - c.x, ly = o.y - c.y, lz = o.z - c.z;
             float cc = lx * lx + ly * ly + lz * lz - r * r;
             if (cc <= 0f || r <= 0f)
@@ -266,9 +222,6 @@ namespace UnityEngine
                 return false;
             }
             t = -b - (float)System.Math.Sqrt(disc);
-            nx = (lx + dx * t) / r;
-            ny = (ly + dy * t) / r;
-            nz = (lz + dz * t) / r;
             return true;
         }
     }

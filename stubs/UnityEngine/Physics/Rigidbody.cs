@@ -44,12 +44,6 @@ namespace UnityEngine
             set { m_IsKinematic = value; }
         }
 
-        public bool useGravity
-        {
-            get { return m_UseGravity; }
-            set { m_UseGravity = value; }
-        }
-
         public Vector3 velocity
         {
             get { return m_Velocity; }

@@ -59,10 +59,5 @@ namespace UnityEngine
         {
             SceneManagement.SceneManager.LoadScene(name);
         }
-
-        public static void LoadLevel(int index)
-        {
-            SceneManagement.SceneManager.LoadScene(index);
-        }
     }
 }

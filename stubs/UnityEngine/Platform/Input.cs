@@ -18,11 +18,6 @@ namespace UnityEngine
             return InputDevice.GetKeyDown(key);
         }
 
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return InputDevice.GetKeyUp(key);
-        }
-
         /// <summary>Key by Unity's name ("escape", "space", "a", "up", "left shift", "[1]", "f1"...).</summary>
         public static bool GetKey(string name)
         {

@@ -68,26 +68,6 @@ namespace UnityEngine
             return target;
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json))
-            {
-                return;
-            }
-            if (objectToOverwrite == null)
-            {
-                throw new ArgumentNullException("objectToOverwrite");
-            }
-            if (objectToOverwrite is Object && !(objectToOverwrite is MonoBehaviour))
-            {
-                throw new ArgumentException("Engine types cannot be overwritten from JSON outside of the Editor.");
-            }
-            using (JsonDocument doc = Parse(json))
-            {
-                ReadObject(doc.RootElement, objectToOverwrite, 0);
-            }
-        }
-
         private static JsonDocument Parse(string json)
         {
             JsonDocument doc;

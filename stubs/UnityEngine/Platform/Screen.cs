@@ -68,21 +68,6 @@ namespace UnityEngine
             get { return s_FullScreen ? new Resolution(s_Width, s_Height, s_Desktop.refreshRate) : s_Desktop; }
         }
 
-        /// <summary>The fullscreen sizes the stand-in display offers, smallest first.</summary>
-        public static Resolution[] resolutions
-        {
-            get
-            {
-                int[] sizes = { 640, 480, 800, 600, 1024, 768, 1280, 720, 1280, 800, 1366, 768, 1600, 900, 1920, 1080 };
-                Resolution[] list = new Resolution[sizes.Length / 2];
-                for (int i = 0; i < list.Length; i++)
-                {
-                    list[i] = new Resolution(sizes[i * 2], sizes[i * 2 + 1], 60);
-                }
-                return list;
-            }
-        }
-
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             s_Width = width;

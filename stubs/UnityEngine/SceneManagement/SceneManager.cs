@@ -4,37 +4,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1
-    }
-
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-
-        public bool IsValid()
-        {
-            return name != null;
-        }
-
-        public bool isLoaded
-        {
-            get { return name != null; }
-        }
     }
 
     public static class SceneManager
     {
         static readonly List<(string name, Action build)> s_scenes = new List<(string, Action)>();
-        static Scene s_active = new Scene { name = "", buildIndex = -1 };
-
-        public static int sceneCountInBuildSettings
-        {
-            get { return s_scenes.Count; }
-        }
+        static Scene s_active = new Scene { name = "" };
 
         internal static void Register(string name, Action build)
         {
@@ -51,7 +29,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void SetActive(string name)
         {
-            s_active = new Scene { name = name, buildIndex = s_scenes.FindIndex(s => s.name == name) };
+            s_active = new Scene { name = name };
         }
 
         internal static void Build(string name)
@@ -68,21 +46,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName)
         {
             Engine.s_pendingScene = sceneName;
-        }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
-            LoadScene(sceneName);
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            if (sceneBuildIndex < 0 || sceneBuildIndex >= s_scenes.Count)
-            {
-                Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded because it has not been added to the build settings");
-                return;
-            }
-            Engine.s_pendingScene = s_scenes[sceneBuildIndex].name;
         }
     }
 }
