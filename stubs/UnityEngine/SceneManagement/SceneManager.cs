@@ -7,12 +7,13 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
         static readonly List<(string name, Action build)> s_scenes = new List<(string, Action)>();
-        static Scene s_active = new Scene { name = "" };
+        static Scene s_active = new Scene { name = "", buildIndex = -1 };
 
         internal static void Register(string name, Action build)
         {
@@ -29,7 +30,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void SetActive(string name)
         {
-            s_active = new Scene { name = name };
+            s_active = new Scene { name = name, buildIndex = s_scenes.FindIndex(s => s.name == name) };
         }
 
         internal static void Build(string name)
