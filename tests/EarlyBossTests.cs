@@ -11,32 +11,12 @@ using Object = UnityEngine.Object;
 
 public class EarlyBossTests : SceneRig
 {
-    // The settings kept across scenes, with what the bosses read (its own Start loads the options
-    // file, which is the options job's), and the impact sounds every hit reaches.
-    static SettingsGamemanagger Settings()
+    // The main camera with its follow script held still (the player job's); shakes and
+    // music calls still work.
+    static CamPlataforma StageCamera(float x, float y, float z)
     {
-        Wire(Comp<MasterAudio>("MasterAudio"));
-        SettingsGamemanagger s = Comp<SettingsGamemanagger>("SettingsGamemanagger", null, true, false);
-        s.lenguage = "english";
-        s.typeOfControlImages = "ps4";
-        s.p1Character = "Ray";
-        s.p1CharacterColor = "RayGreen";
-        s.p2Character = "Asuna";
-        s.p2CharacterColor = "AsunaRed";
-        s.arcadeMode = true;
-        return s;
-    }
-
-    // The camera, its follow script held still (the player job's); shakes and music
-    // calls still work.
-    static CamPlataforma Camera(float x, float y, float z)
-    {
-        GameObject cam = Obj("Main Camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(x, y, z);
-        Comp<Camera>(cam);
-        CamPlataforma c = Comp<CamPlataforma>(cam, false);
-        c.stageMusic = Sound("StageMusic", cam.transform);
+        CamPlataforma c = Comp<CamPlataforma>(Camera(x, y, z), false);
+        c.stageMusic = Sound("StageMusic", c.transform);
         return c;
     }
 
@@ -72,6 +52,7 @@ public class EarlyBossTests : SceneRig
     static Tower BuildTower()
     {
         Tower t = new Tower();
+        Wire(Comp<MasterAudio>("MasterAudio"));
         Settings();
         GameObject low = Off("LowBullet");
         low.tag = "EnemyBullet";
@@ -204,6 +185,7 @@ public class EarlyBossTests : SceneRig
     static Arena BuildArena(params int[] ids)
     {
         Arena a = new Arena();
+        Wire(Comp<MasterAudio>("MasterAudio"));
         Settings();
         a.players = new List<GameObject>();
         foreach (int id in ids)
@@ -212,7 +194,7 @@ public class EarlyBossTests : SceneRig
         }
         GameObject levGo = Obj("Leviathan");
         levGo.transform.position = new Vector3(10, 0, 0);
-        a.cam = Camera(4, 2, -10);
+        a.cam = StageCamera(4, 2, -10);
         a.cam.transform.SetParent(levGo.transform, true);
         a.hp = Hp(levGo, 300, "Flesh", "", true);
         Leviathan2dFight l = a.lev = Wire(Comp<Leviathan2dFight>(levGo, false));
@@ -401,9 +383,10 @@ public class EarlyBossTests : SceneRig
     static Street BuildStreet()
     {
         Street s = new Street();
+        Wire(Comp<MasterAudio>("MasterAudio"));
         Settings().p2GameOver = true;
         s.player = Player(0, 2);
-        s.cam = Camera(5, 2, -10);
+        s.cam = StageCamera(5, 2, -10);
         GameObject lev = s.leviathan = Off("Leviathan");
         lev.transform.position = new Vector3(-20, 0, 0);
         lev.transform.rotation = Quaternion.Euler(0, 90, 0);
@@ -590,6 +573,7 @@ public class EarlyBossTests : SceneRig
     static SheBot BuildSheBot(bool twoRiders)
     {
         SheBot b = new SheBot();
+        Wire(Comp<MasterAudio>("MasterAudio"));
         Settings().myDebug = Comp<DebugMode>(Obj("Debug"), false);
         b.riders = Many(twoRiders ? 2 : 1, Biker);
         GameObject cam = Obj("Main Camera");
@@ -816,12 +800,13 @@ public class EarlyBossTests : SceneRig
 
     static Lab BuildLab(int players)
     {
+        Wire(Comp<MasterAudio>("MasterAudio"));
         Settings();
         return BuildLab(fpsShot =>
         {
             ObjectPooler pool = Comp<ObjectPooler>("ObjectPooler");
             pool.itemsToPool.Add(new ObjectPoolItem { objectToPool = fpsShot, amountToPool = 2, contenedor = pool.transform, shouldExpand = true });
-            return new Lab { players = Many(players, i => Player(i, 170 + i)), cam = Camera(160, 2, -10) };
+            return new Lab { players = Many(players, i => Player(i, 170 + i)), cam = StageCamera(160, 2, -10) };
         }, i => Comp<ContinueCanvas>("ContinueCanvas" + (i + 1), null, false).gameObject);
     }
 
@@ -1186,8 +1171,9 @@ public class EarlyBossTests : SceneRig
         ElevatorManaggerStage3 e = null;
         EngineHost.Build(() =>
         {
+            Wire(Comp<MasterAudio>("MasterAudio"));
             Settings();
-            cam = Camera(93.5f, 2, -10);
+            cam = StageCamera(93.5f, 2, -10);
             cam.CurrentPlayers = Many(2, i => Player(i, 90 + i));
             e = Elevator(cam, true);
             e.stageModel = Obj("ElevatorStage");

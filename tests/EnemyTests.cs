@@ -1,9 +1,9 @@
 // Enemy jobs 18-22 (soldiers, mutants and zombies, aliens and bugs, robots and turrets, aircraft) on minimal stage rigs.
 using System.Collections.Generic;
-using System.Reflection;
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static SceneRig;
 
 public abstract class EnemyRig : EngineTest
 {
@@ -44,44 +44,6 @@ public abstract class EnemyRig : EngineTest
         return t;
     }
 
-    // The sounds, clips, particles and animator a script's scene file wires in, each on its own child.
-    protected static T Fill<T>(T c) where T : Component
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.GetValue(c) is Object o && o != null)
-            {
-                continue;
-            }
-            if (f.FieldType == typeof(AudioSource))
-            {
-                f.SetValue(c, SceneKit.Sound(f.Name, c.transform));
-            }
-            else if (f.FieldType == typeof(List<AudioClip>))
-            {
-                List<AudioClip> clips = new List<AudioClip>();
-                for (int i = 0; i < 3; i++)
-                {
-                    clips.Add(AudioClip.Create(f.Name + i, 44100, 1, 44100, false));
-                }
-                f.SetValue(c, clips);
-            }
-            else if (f.FieldType == typeof(bool[]))
-            {
-                f.SetValue(c, new bool[2]);
-            }
-            else if (f.FieldType == typeof(ParticleSystem) || f.FieldType == typeof(Animator) || f.FieldType == typeof(PSMeshRendererUpdater))
-            {
-                f.SetValue(c, SceneKit.Obj(f.Name, c.transform).AddComponent(f.FieldType));
-            }
-            else if (f.FieldType == typeof(GameObject) && f.Name.EndsWith("Fx"))
-            {
-                f.SetValue(c, SceneKit.Obj(f.Name, c.transform, false));
-            }
-        }
-        return c;
-    }
-
     // A player as the enemies see it: tagged, a trigger hitbox, health and the kill counter.
     protected static Health Player(string name, float x, int id, float hp = 5000)
     {
@@ -97,16 +59,12 @@ public abstract class EnemyRig : EngineTest
         return h;
     }
 
-    protected static Health Hp(GameObject go, string body, string type, float hp, string tag = "Enemy")
+    // An enemy's health: tagged for the players' bullets, worth 100 points to its killer.
+    protected static Health EnemyHp(GameObject go, float hp, string body, string type, string tag = "Enemy")
     {
         go.tag = tag;
-        Health h = go.AddComponent<Health>();
-        h.bodyType = body;
-        h.typeOfCharacter = type;
-        h.CurrentHp = hp;
+        Health h = Hp(go, hp, body, type);
         h.pointsForPlayer = 100;
-        h.searchMaterialObjects = new List<MeshRenderer>();
-        h.searchMaterialSkinnedObjects = new List<SkinnedMeshRenderer>();
         return h;
     }
 
@@ -130,17 +88,9 @@ public abstract class EnemyRig : EngineTest
         b.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
     }
 
-    protected static GameObject Prefab(string name, string tag)
-    {
-        GameObject go = SceneKit.Obj(name, null, false);
-        go.tag = tag;
-        go.AddComponent<BoxCollider>().isTrigger = true;
-        return go;
-    }
-
     protected static GameObject JetShot(string tag)
     {
-        GameObject bullet = Prefab(tag, tag);
+        GameObject bullet = Prefab(tag, trigger: true);
         BulletJetMovement bm = bullet.AddComponent<BulletJetMovement>();
         bm.speed = 8;
         bm.childHitbox = SceneKit.Obj("Hitbox", bullet.transform);
@@ -169,7 +119,7 @@ public abstract class EnemyRig : EngineTest
         GameObject go = SceneKit.Obj(name, null, active);
         go.transform.position = new Vector3(x, y, 0);
         go.AddComponent<BoxCollider>().isTrigger = true;
-        Hp(go, "Flesh", "Alien", hp);
+        EnemyHp(go, hp, "Flesh", "Alien");
         AlienDeath d = Fill(go.AddComponent<AlienDeath>());
         d.typeOfAlien = type;
         d.soundScript = Fill(go.AddComponent<AlienSounds>());
@@ -184,7 +134,7 @@ public abstract class EnemyRig : EngineTest
         go.transform.position = new Vector3(x, 1, 0);
         go.AddComponent<CharacterController>();
         go.AddComponent<BoxCollider>().isTrigger = true;
-        Hp(go, "Flesh", "HumanEnemy", 3);
+        EnemyHp(go, 3, "Flesh", "HumanEnemy");
         SoldierSounds sounds = Fill(go.AddComponent<SoldierSounds>());
         sounds.TypeOfEnemy = "Soldier";
         EnemyHumanoidDeath death = go.AddComponent<EnemyHumanoidDeath>();
@@ -259,7 +209,7 @@ public class SoldierTests : EnemyRig
         GameObject sensor = null;
         EngineHost.Build(() =>
         {
-            GameObject bullet = Prefab("EnemyBullet", "EnemyBullet");
+            GameObject bullet = Prefab("EnemyBullet", trigger: true);
             BaseMgBullet bm = bullet.AddComponent<BaseMgBullet>();
             bm.speed = 6;
             bm.Damage = 40;
@@ -386,7 +336,7 @@ public class MutantTests : EnemyRig
         go.transform.position = new Vector3(x, 0, 0);
         BoxCollider bc = go.AddComponent<BoxCollider>();
         bc.isTrigger = true;
-        Health hp = Hp(go, "Flesh", "Zombie", 60, "Zombie");
+        Health hp = EnemyHp(go, 60, "Flesh", "Zombie", "Zombie");
         hp.neckY = 1.5f;
         hp.headBulletsNeeded = 2;
         ZombieSounds sounds = Fill(go.AddComponent<ZombieSounds>());
@@ -546,7 +496,7 @@ public class MutantTests : EnemyRig
     MutantDeath Mutant(GameObject go, string type, float hp)
     {
         go.AddComponent<BoxCollider>().isTrigger = true;
-        Hp(go, "Flesh", "Mutant", hp);
+        EnemyHp(go, hp, "Flesh", "Mutant");
         MutantDeath d = Fill(go.AddComponent<MutantDeath>());
         d.mutantType = type;
         d.fxObj = SceneKit.Obj("Fire", go.transform, false);
@@ -848,7 +798,7 @@ public class AircraftTests : EnemyRig
         EngineHost.Build(() =>
         {
             GameObject bullet = JetShot("JetBullet");
-            GameObject bomb = Prefab("JetBomb", "JetBomb");
+            GameObject bomb = Prefab("JetBomb", trigger: true);
             BaseMgBullet bb = bomb.AddComponent<BaseMgBullet>();
             bb.isdroppedBomb = true;
             bb.speed = 4;
@@ -860,7 +810,7 @@ public class AircraftTests : EnemyRig
 
             GameObject sj = SceneKit.Obj("ShootingJet");
             sj.transform.position = new Vector3(-4, 12, 0);
-            Health sh = Hp(sj, "Metal", "Tank", 50);
+            Health sh = EnemyHp(sj, 50, "Metal", "Tank");
             shooter = Fill(sj.AddComponent<ShootingJet>());
             shooter.hpScript = sh;
             shooter.animLeft = shooter.animRight = SceneKit.Add<Animator>("Guns", sj.transform);
@@ -880,7 +830,7 @@ public class AircraftTests : EnemyRig
 
             GameObject bj = SceneKit.Obj("BomberJet");
             bj.transform.position = new Vector3(14, 12, 0);
-            Health bh = Hp(bj, "Metal", "Tank", 50);
+            Health bh = EnemyHp(bj, 50, "Metal", "Tank");
             bomber = Fill(bj.AddComponent<JetBombAttack>());
             bomber.hpScript = bh;
             bomber.jetCabinet = SceneKit.Obj("Cabinet", bj.transform);
@@ -951,7 +901,7 @@ public class RobotTests : EnemyRig
         BodyPartsDestruction parts = null;
         EngineHost.Build(() =>
         {
-            GameObject shell = Prefab("TankShell", "TankShell");
+            GameObject shell = Prefab("TankShell", trigger: true);
             shell.AddComponent<BaseMgBullet>().speed = 5;
             World((shell, 1));
             p1 = Player("P1", 0, 0);
@@ -959,7 +909,7 @@ public class RobotTests : EnemyRig
             tg.transform.position = new Vector3(8, 1, 0);
             BoxCollider bc = tg.AddComponent<BoxCollider>();
             bc.isTrigger = true;
-            tankHp = Hp(tg, "Metal", "Tank", 100, "Tank");
+            tankHp = EnemyHp(tg, 100, "Metal", "Tank", "Tank");
             tankHp.shieldOn = true;
             tankHp.terminator = true;
             tankHp.terminatorCheckpoints = new List<float> { 0, 0, 0, 0 };

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static SceneRig;
 
 public class HeavySoldierTests : EnemyRig
 {
@@ -40,9 +41,9 @@ public class HeavySoldierTests : EnemyRig
         {
             GameObject rocket = JetShot("Rocket");
             rocket.GetComponent<BulletJetMovement>().hitboxScript.Damage = 200;
-            GameObject shell = Prefab("StaticRocket", "StaticRocket");
+            GameObject shell = Prefab("StaticRocket", trigger: true);
             shell.AddComponent<BaseMgBullet>().speed = 5;
-            GameObject grenade = Prefab("Grenade", "Grenade");
+            GameObject grenade = Prefab("Grenade", trigger: true);
             EnemyGrenadeTest g = grenade.AddComponent<EnemyGrenadeTest>();
             g.rb = grenade.AddComponent<Rigidbody>();
             g.bombModel = SceneKit.Obj("Bomb", grenade.transform);
@@ -51,7 +52,7 @@ public class HeavySoldierTests : EnemyRig
             g.typeOfDamage = "SmallExplotion";
             g.damage = 50;
             g.timeToExplode = 2;
-            World((rocket, 1), (shell, 1), (grenade, 1), (Prefab("Blast", "Blast"), 2));
+            World((rocket, 1), (shell, 1), (grenade, 1), (Prefab("Blast", trigger: true), 2));
             Settings.gameDifficulty = 1;
             p1 = Aimed("P1", 0, 0);
             p2 = Aimed("P2", 1, 1);
@@ -266,7 +267,7 @@ public class CrawlerTests : EnemyRig
         go.transform.position = new Vector3(x, 0, z);
         go.AddComponent<BoxCollider>().isTrigger = true;
         Aracnid3dMovement a = Fill(go.AddComponent<Aracnid3dMovement>());
-        a.hpScript = Hp(go, "Flesh", "AracnidFps", 10);
+        a.hpScript = EnemyHp(go, 10, "Flesh", "AracnidFps");
         a.speed = a.walkspeed = 3;
         a.endPos = At("End" + name, x, 0);
         a.bc = go.GetComponent<BoxCollider>();
@@ -291,7 +292,7 @@ public class CrawlerTests : EnemyRig
         Aracnid3dMovement a = null, b = null;
         EngineHost.Build(() =>
         {
-            World((Prefab("Impact", "Impact"), 1), (Prefab("Infestor", "Infestor"), 1), (Prefab("InfestorBlast", "InfestorBlast"), 1));
+            World((Prefab("Impact", trigger: true), 1), (Prefab("Infestor", trigger: true), 1), (Prefab("InfestorBlast", trigger: true), 1));
             p1 = Player("P1", 0, 0);
             p2 = Player("P2", 1, 1);
             right = Roach("RoachRight", 22);
@@ -411,7 +412,7 @@ public class WallTests : EnemyRig
         CocoonSensor close = null, distant = null;
         EngineHost.Build(() =>
         {
-            World((Prefab("Splash", "Splash"), 1));
+            World((Prefab("Splash", trigger: true), 1));
             p1 = Player("P1", 0, 0);
             s0 = Spit("Spit0", 13);
             s1 = Spit("Spit1", 13);
@@ -454,7 +455,7 @@ public class TurretTests : EnemyRig
         GameObject go = SceneKit.Obj(name);
         go.transform.position = new Vector3(x, 1, 0);
         go.AddComponent<BoxCollider>().isTrigger = true;
-        Hp(go, "Flesh", "SoldierTorreta", 10);
+        EnemyHp(go, 10, "Flesh", "SoldierTorreta");
         SoldierTorreta s = Fill(go.AddComponent<SoldierTorreta>());
         s.attackScript = gun;
         s.bc = go.GetComponent<BoxCollider>();
@@ -488,7 +489,7 @@ public class TurretTests : EnemyRig
             BoxCollider bc = tg.AddComponent<BoxCollider>();
             bc.isTrigger = true;
             bc.enabled = false;
-            towerHp = Hp(tg, "Metal", "Torreta", 100);
+            towerHp = EnemyHp(tg, 100, "Metal", "Torreta");
             towerHp.shieldOn = true;
             tower = tg.AddComponent<TorretaAim>();
             tower.bc = bc;
@@ -528,7 +529,7 @@ public class TurretTests : EnemyRig
             GameObject fg = SceneKit.Obj("FrontTurret");
             fg.transform.position = new Vector3(14, 1, 0);
             fg.AddComponent<BoxCollider>().isTrigger = true;
-            frontHp = Hp(fg, "Metal", "Torreta", 20);
+            frontHp = EnemyHp(fg, 20, "Metal", "Torreta");
             front = Fill(fg.AddComponent<TorretaFront>());
             front.soundScript = Fill(fg.AddComponent<TorretaSounds>());
             front.bc = fg.GetComponent<BoxCollider>();
@@ -621,7 +622,7 @@ public class RobotEyeTests : EnemyRig
         GameObject go = SceneKit.Obj(name);
         go.transform.position = new Vector3(x, 3, 5);
         go.AddComponent<BoxCollider>().isTrigger = true;
-        Hp(go, "Metal", "Droid", 30);
+        EnemyHp(go, 30, "Metal", "Droid");
         DroidRobot d = Fill(go.AddComponent<DroidRobot>());
         d.attackPos = At(name + "Pos", 8, 3);
         d.speed = 10;
@@ -649,14 +650,14 @@ public class RobotEyeTests : EnemyRig
         WatcherMovement watcher = null;
         EngineHost.Build(() =>
         {
-            World((JetShot("DroidShot"), 2), (Prefab("Puddle", "Puddle"), 1));
+            World((JetShot("DroidShot"), 2), (Prefab("Puddle", trigger: true), 1));
             p1 = Player("P1", 0, 0);
             droid = Droid("Droid", 20);
             rammer = Droid("Rammer", -20);
             GameObject eg = SceneKit.Obj("Eye");
             eg.transform.position = new Vector3(10, 3, 4);
             eg.AddComponent<BoxCollider>().isTrigger = true;
-            Hp(eg, "Flesh", "SniperEye", 20).shieldOn = true;
+            EnemyHp(eg, 20, "Flesh", "SniperEye").shieldOn = true;
             eye = Fill(eg.AddComponent<SniperEye>());
             eye.speed = 90;
             eye.eyeModel = SceneKit.Add<SkinnedMeshRenderer>("EyeModel", eg.transform).gameObject;
@@ -681,7 +682,7 @@ public class RobotEyeTests : EnemyRig
             wg.transform.position = new Vector3(4, 0, 0);
             wg.AddComponent<BoxCollider>().isTrigger = true;
             watcher = Fill(wg.AddComponent<WatcherMovement>());
-            watcher.hpScript = Hp(wg, "Flesh", "Watcher", 20);
+            watcher.hpScript = EnemyHp(wg, 20, "Flesh", "Watcher");
             watcher.hpScript.shieldOn = true;
             watcher.YlineUpPos = 3;
             watcher.limitX = 2;

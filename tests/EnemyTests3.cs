@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static SceneRig;
 
 public class BigMutantTests : EnemyRig
 {
@@ -22,7 +23,7 @@ public class BigMutantTests : EnemyRig
         GameObject go = SceneKit.Obj(name);
         go.transform.position = new Vector3(x, 0, 2);
         go.AddComponent<BoxCollider>().isTrigger = true;
-        Hp(go, "Flesh", "Mutant", hp).shieldOn = true;
+        EnemyHp(go, hp, "Flesh", "Mutant").shieldOn = true;
         MutantDeath d = Fill(go.AddComponent<MutantDeath>());
         d.mutantType = type;
         d.fxObj = SceneKit.Obj("Fire", go.transform, false);
@@ -163,7 +164,7 @@ public class BigMutantTests : EnemyRig
         m.headObj = SceneKit.Obj("Head", go.transform);
         m.headObj.transform.localPosition = new Vector3(0, 2, 0);
         m.headObj.AddComponent<BoxCollider>().isTrigger = true;
-        Hp(m.headObj, "Flesh", "Mutant", 20).shieldOn = true;
+        EnemyHp(m.headObj, 20, "Flesh", "Mutant").shieldOn = true;
         MutantHeadMove head = Fill(m.headObj.AddComponent<MutantHeadMove>());
         head.enabled = false;
         head.intro = true;
@@ -254,7 +255,7 @@ public class JetSquadronTests : EnemyRig
         GameObject go = SceneKit.Obj(name, master.transform);
         BoxCollider bc = go.AddComponent<BoxCollider>();
         bc.isTrigger = true;
-        Health h = Hp(go, "Metal", "Tank", 50);
+        Health h = EnemyHp(go, 50, "Metal", "Tank");
         RobotDeath rd = Fill(go.AddComponent<RobotDeath>());
         rd.typeOfRobot = "ShootingJetGroup";
         rd.bc = bc;
@@ -399,7 +400,7 @@ public class JetSquadronTests : EnemyRig
             {
                 GameObject e = SceneKit.Obj("Drop" + i, drops.transform, false);
                 e.AddComponent<BoxCollider>().isTrigger = true;
-                Hp(e, "Metal", "Tank", 10);
+                EnemyHp(e, 10, "Metal", "Tank");
                 RobotDeath rd = Fill(e.AddComponent<RobotDeath>());
                 rd.typeOfRobot = "HighCanonSubBoss";
                 rd.bc = e.GetComponent<BoxCollider>();

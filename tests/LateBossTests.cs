@@ -7,44 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 using static SceneKit;
 
-public class LateBossTests : EngineTest
+public class LateBossTests : SceneRig
 {
-    internal static SettingsGamemanagger Settings()
-    {
-        SettingsGamemanagger s = Add<SettingsGamemanagger>("SettingsGamemanagger");
-        s.enabled = false;
-        return s;
-    }
-
-    // A player as far as the bosses look at one: the tag and the components they switch.
-    static GameObject PlayerRig(int id, Vector3 pos)
-    {
-        GameObject p = Obj("Player" + (id + 1));
-        p.tag = "Player";
-        p.transform.position = pos;
-        p.AddComponent<PlayerMovement>().playerId = id;
-        p.AddComponent<PlayerWeapon>();
-        p.AddComponent<Health>();
-        p.AddComponent<PlayerFixedZ>();
-        foreach (MonoBehaviour m in p.GetComponents<MonoBehaviour>())
-        {
-            m.enabled = false;
-        }
-        return p;
-    }
-
-    // An enemy's Health as the inspector holds it (serialized lists are empty, not null).
-    internal static Health Hp(GameObject g, string type, float hp, bool shield = false)
-    {
-        Health h = g.AddComponent<Health>();
-        h.typeOfCharacter = type;
-        h.CurrentHp = hp;
-        h.shieldOn = shield;
-        h.searchMaterialObjects = new List<MeshRenderer>();
-        h.searchMaterialSkinnedObjects = new List<SkinnedMeshRenderer>();
-        return h;
-    }
-
     static List<ParticleSystem> Fxs(int n)
     {
         return Enumerable.Range(0, n).Select(i => Add<ParticleSystem>("Fx" + i)).ToList();
@@ -54,7 +18,7 @@ public class LateBossTests : EngineTest
     {
         GameObject g = Obj(name, null, false);
         SniperEye e = g.AddComponent<SniperEye>();
-        Hp(g, "SniperEye", 20, true);
+        Hp(g, 20, type: "SniperEye", shield: true);
         e.eyeModel = Obj("Model", g.transform);
         e.eyeModel.AddComponent<SkinnedMeshRenderer>();
         e.trandrils = Obj("Tendrils", g.transform);
@@ -87,7 +51,7 @@ public class LateBossTests : EngineTest
         GameObject p1 = null, p2 = null;
         EngineHost.Build(() =>
         {
-            Settings();
+            Settings(run: false);
             p1 = PlayerRig(0, new Vector3(-2, 0, -3));
             p2 = PlayerRig(1, new Vector3(2, 0, -3));
             GameObject cam = Obj("Main Camera");
@@ -115,7 +79,7 @@ public class LateBossTests : EngineTest
             stage.classicObjects = new List<GameObject> { Obj("ClassicSet", null, false) };
 
             GameObject b = Obj("BrainBoss");
-            Health hp = Hp(b, "EyesDropper", 100, true);
+            Health hp = Hp(b, 100, type: "EyesDropper", shield: true);
             boss = b.AddComponent<BrainBoss>();
             BrainBossEyesManagger eyes = b.AddComponent<BrainBossEyesManagger>();
             eyes.enabled = false;
@@ -238,7 +202,7 @@ public class LateBossTests : EngineTest
             GameObject g = Obj("CyberMonster");
             g.transform.position = new Vector3(6.5f, 0, 0);
             cyber = g.AddComponent<CyberMonsterMove>();
-            cyber.hpScript = Hp(g, "CyberMonster", 200, true);
+            cyber.hpScript = Hp(g, 200, type: "CyberMonster", shield: true);
             cyber.assistantScript = g.AddComponent<CyberMonsterAssistant>();
             cyber.assistantScript.playersOnSensor = new List<GameObject>();
             cyber.assistantScript.moveScript = cyber;
@@ -280,14 +244,6 @@ public class LateBossTests : EngineTest
         Assert.Empty(EngineHost.Errors);
     }
 
-    internal static ObjectPooler Pool(params GameObject[] prefabs)
-    {
-        ObjectPooler pool = Add<ObjectPooler>("Pool");
-        pool.pooledObjects = new List<GameObject>();
-        pool.itemsToPool = prefabs.Select(p => new ObjectPoolItem { objectToPool = p, amountToPool = 1, contenedor = pool.transform }).ToList();
-        return pool;
-    }
-
     // The final boss's health bar and its three parts' health, as its scenes hold them.
     internal static Health[] BarAndParts(BossSt8Move boss)
     {
@@ -300,7 +256,7 @@ public class LateBossTests : EngineTest
         Health[] parts = new Health[3];
         for (int i = 0; i < 3; i++)
         {
-            parts[i] = Hp(Obj("Part" + i, boss.transform), "BossSt8Part", 300);
+            parts[i] = Hp(Obj("Part" + i, boss.transform), 300, type: "BossSt8Part");
             parts[i].st8Boss = true;
             parts[i].bossSt8Move = boss;
         }
@@ -399,7 +355,7 @@ public class LateBossTests : EngineTest
                 cell.bulletTag = "FleshBurst";
                 cell.hutboxScript = g.AddComponent<FleshHeadHurtbox>();
                 cell.hutboxScript.moveScript = cell;
-                cell.hutboxScript.hpScript = Hp(g, "CellFlesh", 5);
+                cell.hutboxScript.hpScript = Hp(g, 5, type: "CellFlesh");
                 cells.Add(cell);
             }
             wall = Obj("Enemy");
@@ -432,7 +388,7 @@ public class LateBossTests : EngineTest
         GameObject p1 = null, p2 = null, missile = null;
         EngineHost.Build(() =>
         {
-            Settings();
+            Settings(run: false);
             p1 = PlayerRig(0, Vector3.zero);
             p2 = PlayerRig(1, Vector3.right);
             GameObject cam = Obj("Main Camera");

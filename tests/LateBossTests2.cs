@@ -9,34 +9,8 @@ using static LateBossTests;
 using static SceneKit;
 using static StandIn.EngineHost;
 
-public class LateBossTests2 : EngineTest
+public class LateBossTests2 : SceneRig
 {
-    static SettingsGamemanagger Settings()
-    {
-        SettingsGamemanagger s = LateBossTests.Settings();
-        s.lenguage = "english";
-        return s;
-    }
-
-    // A player as far as the bosses look at one: tag, collider, the components they switch; shielded so hits cost nothing.
-    static GameObject PlayerRig(int id, Vector3 pos)
-    {
-        GameObject p = Obj("Player" + (id + 1));
-        p.tag = "Player";
-        p.transform.position = pos;
-        p.AddComponent<BoxCollider>();
-        p.AddComponent<PlayerMovement>().playerId = id;
-        p.AddComponent<PlayerWeapon>();
-        p.AddComponent<PlayerData>().playerId = id;
-        p.AddComponent<Health>().shieldOn = true;
-        p.AddComponent<PlayerFixedZ>();
-        foreach (MonoBehaviour m in p.GetComponents<MonoBehaviour>())
-        {
-            m.enabled = false;
-        }
-        return p;
-    }
-
     static Transform Point(Vector3 p, string name = "Point")
     {
         Transform t = Obj(name).transform;
@@ -54,34 +28,13 @@ public class LateBossTests2 : EngineTest
         return Enumerable.Range(0, n).Select(i => AudioClip.Create("Clip" + i, 44100, 1, 44100, false)).ToList();
     }
 
-    static List<GameObject> Objs(string name, int n, bool active = false)
-    {
-        return Enumerable.Range(0, n).Select(i => Obj(name + i, null, active)).ToList();
-    }
-
-    // Every empty AudioSource field gets a source and every clip list five clips, as the inspector holds them.
-    static void Fill(Component c)
-    {
-        foreach (System.Reflection.FieldInfo f in c.GetType().GetFields())
-        {
-            if (f.FieldType == typeof(AudioSource) && f.GetValue(c) == null)
-            {
-                f.SetValue(c, Sound(f.Name, c.transform));
-            }
-            if (f.FieldType == typeof(List<AudioClip>) && f.GetValue(c) == null)
-            {
-                f.SetValue(c, Clips(5));
-            }
-        }
-    }
-
     // One of the two mutant bosses, with what its attack script, mover and health relay use.
     static GameObject Mutant(bool red, MutantBossesHpControl control, Camera cam, CrazyDoctorWatch doctor, SetGameTime time)
     {
         GameObject g = Obj(red ? "RedMutant" : "BlueMutant", null, false);
         g.transform.position = new Vector3(red ? -6 : 6, 0, 12);
         dynamic a = red ? g.AddComponent<RedMutantAttacks>() : (object)g.AddComponent<BlueMutantAttacks>();
-        Health hp = Hp(g, "MutantBoss", 1, true);
+        Health hp = Hp(g, 1, type: "MutantBoss", shield: true);
         hp.isBossSt4 = true;
         hp.bossesMixHp = control;
         RedMutantMove move = g.AddComponent<RedMutantMove>();
@@ -112,7 +65,7 @@ public class LateBossTests2 : EngineTest
         }
         a.anim = move.anim;
         BossMutantSound s = g.AddComponent<BossMutantSound>();
-        Fill(s);
+        Fill(s, true);
         a.soundScript = s;
         a.mainCamera = cam;
         a.matConteiner = move.model3d.AddComponent<SkinnedMeshRenderer>();
@@ -188,9 +141,9 @@ public class LateBossTests2 : EngineTest
         List<List<GameObject>> waves = new List<List<GameObject>>();
         Build(() =>
         {
-            Settings();
-            p1 = PlayerRig(0, new Vector3(-2, 0, 0));
-            p2 = PlayerRig(1, new Vector3(2, 0, 0));
+            Settings(run: false);
+            p1 = PlayerRig(0, new Vector3(-2, 0, 0), true);
+            p2 = PlayerRig(1, new Vector3(2, 0, 0), true);
             p1.GetComponent<PlayerData>().slotAweaponNumber = 2;
             p2.GetComponent<PlayerData>().slotAweaponNumber = 1;
             cam = Obj("Main Camera");
@@ -205,7 +158,7 @@ public class LateBossTests2 : EngineTest
 
             doctor = Add<CrazyDoctorWatch>("Doctor");
             doctor.anim = doctor.gameObject.AddComponent<Animator>();
-            Fill(doctor);
+            Fill(doctor, true);
 
             m = Add<MutantsManagger>("MutantsManagger");
             m.timeStart = 0.1f;
@@ -235,7 +188,7 @@ public class LateBossTests2 : EngineTest
             m.songFadeSpeed = 1;
             m.volDownSpeed = 1;
             m.mainCamera = camera;
-            Fill(m);
+            Fill(m, true);
             m.camFovSpeed = 20;
             Slider slider = Add<Slider>("BossBar", null, false);
             m.sliderObj = slider.gameObject;
@@ -449,7 +402,7 @@ public class LateBossTests2 : EngineTest
 
             GameObject h = Obj("Heart");
             h.transform.position = new Vector3(4, 1, 5);
-            Health hHp = Hp(h, "Hearth", 100, true);
+            Health hHp = Hp(h, 100, type: "Hearth", shield: true);
             hHp.isHeartBoss = true;
             RedMetalControl red = h.AddComponent<RedMetalControl>();
             red.typeOfRobot = "Hearth";
@@ -487,7 +440,7 @@ public class LateBossTests2 : EngineTest
             t.transform.position = new Vector3(4, 10, 5);
             turtle = t.AddComponent<TurtleSubBoss>();
             heart.turtleBoss = t;
-            Health tHp = Hp(t, "Turtle", 1000, true);
+            Health tHp = Hp(t, 1000, type: "Turtle", shield: true);
             tHp.shieldfxObj = t;
             turtle.hpScript = tHp;
             turtle.anim = t.AddComponent<Animator>();
@@ -511,7 +464,7 @@ public class LateBossTests2 : EngineTest
             turtle.assistantScript = ta;
             ta.bossScript = turtle;
             TurtleSound ts = t.AddComponent<TurtleSound>();
-            Fill(ts);
+            Fill(ts, true);
             ta.soundScript = ts;
             ta.groundHitboxes = Enumerable.Range(0, 3).Select(i => Obj("GroundHit" + i, t.transform).AddComponent<BoxCollider>()).ToList();
             ta.groundHitboxes.ForEach(b => b.enabled = false);
@@ -552,7 +505,7 @@ public class LateBossTests2 : EngineTest
             big.targetPos = Point(new Vector3(4, 2, 5));
             big.speedIntro = 10;
             big.turtleBoss = t;
-            big.plataformas = Objs("Platform", 6, true);
+            big.plataformas = Objs("Platform", 6, active: true);
             big.explotionTargets = Points(Enumerable.Range(0, 7).Select(i => new Vector3(i * 2 - 6, 12, 5)).ToArray());
             big.explotionSpeed = 20;
             big.multiploTurtle = 1;
@@ -569,7 +522,7 @@ public class LateBossTests2 : EngineTest
             big.oldFloorOff = new List<BoxCollider> { GameObject.Find("Floor").GetComponent<BoxCollider>() };
             big.canvasGroupBigHead = Group("BigHeadCanvas", 0f);
             big.canvasSlider = Add<Slider>("BigHeadBar", big.canvasGroupBigHead.transform);
-            big.hpScript = Hp(b, "BigHeadBoss", 400, true);
+            big.hpScript = Hp(b, 400, type: "BigHeadBoss", shield: true);
             big.refillSpeed = 800;
             big.minX = 0;
             big.maxX = 8;
@@ -743,7 +696,7 @@ public class LateBossTests2 : EngineTest
             train.canvasTrain = Group("TrainCanvas", 0f);
             train.canvasSlider = Add<Slider>("TrainBar", train.canvasTrain.transform);
             train.canvasSlider.maxValue = 300;
-            train.hpScript = Hp(g, "TrainBoss", 300, true);
+            train.hpScript = Hp(g, 300, type: "TrainBoss", shield: true);
             train.fadeSpeed = 4;
             train.fillSpeed = 600;
             train.zombies = Objs("Zombie", 2);
@@ -809,11 +762,6 @@ public class LateBossTests2 : EngineTest
         Assert.Empty(Errors);
     }
 
-    static List<float> Times(int n, float t)
-    {
-        return Enumerable.Repeat(t, n).ToList();
-    }
-
     [Fact]
     public void FinalBossRunsItsCanonsMissilesFireAndSupersThenLoopsItsSecondRoutineUntilItDies()
     {
@@ -821,7 +769,7 @@ public class LateBossTests2 : EngineTest
         GameObject p1 = null, floor = null;
         Build(() =>
         {
-            Settings();
+            Settings(run: false);
             p1 = Obj("Player1");
             p1.tag = "Player";
             p1.AddComponent<BoxCollider>();
@@ -848,8 +796,8 @@ public class LateBossTests2 : EngineTest
             r.moveScript = boss;
             r.timeStart = 0.5f;
             r.routine1Times = new List<float> { 1.5f, 4.5f, 2.5f, 1.5f, 4.5f, 2.5f, 3f, 2f, 2.5f };
-            r.routine1Timesb = Times(6, 0.5f);
-            r.routine2Times = Times(6, 0.5f);
+            r.routine1Timesb = Times(0.5f, 0.5f, 0.5f, 0.5f, 0.5f, 0.5f);
+            r.routine2Times = Times(0.5f, 0.5f, 0.5f, 0.5f, 0.5f, 0.5f);
             boss.deadBossObj = Obj("DeadBoss", null, false);
             Health[] parts = BarAndParts(boss);
             boss.bossesBC = parts.Select(x => x.gameObject.AddComponent<BoxCollider>()).ToList();
@@ -880,8 +828,8 @@ public class LateBossTests2 : EngineTest
             boss.shootFakeMissiles = Objs("FakeMissile", 8);
             boss.fakeMissilesSpawners = Points(Enumerable.Range(0, 8).Select(i => new Vector3(i - 4, 5, 0)).ToArray());
             boss.waitTimeMissiles = 0.1f;
-            boss.fakeMissilesOnCanon = Objs("OnCanonL", 4, true);
-            boss.fakeMissilesOnCanonR = Objs("OnCanonR", 4, true);
+            boss.fakeMissilesOnCanon = Objs("OnCanonL", 4, active: true);
+            boss.fakeMissilesOnCanonR = Objs("OnCanonR", 4, active: true);
             boss.shootMissileFx = Enumerable.Range(0, 8).Select(i => Add<ParticleSystem>("MissileFx" + i)).ToList();
             boss.theBombs = new List<GameObject>();
             for (int i = 0; i < 14; i++)
@@ -894,21 +842,21 @@ public class LateBossTests2 : EngineTest
                 m.impactTag = "MissileBoom";
                 m.callSound = true;
                 m.camScript = camScript;
-                m.hpScript = Hp(m.gameObject, "Missile", 3);
+                m.hpScript = Hp(m.gameObject, 3, type: "Missile");
                 m.startHp = 3;
                 boss.theBombs.Add(m.gameObject);
             }
             boss.timeNextBomb = 0.1f;
             boss.canonLeftFx = Obj("LeftFx", null, false);
             boss.LcanonBullets = Objs("Gold", 4);
-            boss.timesSingleL = Times(5, 0.2f);
+            boss.timesSingleL = Times(0.2f, 0.2f, 0.2f, 0.2f, 0.2f);
             boss.bigBulletGoldSuper = Obj("GoldSuper", null, false);
             boss.whiteBulletsBig = Objs("WhiteBig", 3);
             boss.nextWhiteBullet = 0.3f;
             boss.canonRightFx = Obj("RightFx", null, false);
             boss.RcanonBullets = Objs("White", 4);
-            boss.TimeSingleWhite = Times(5, 0.2f);
-            Fill(boss);
+            boss.TimeSingleWhite = Times(0.2f, 0.2f, 0.2f, 0.2f, 0.2f);
+            Fill(boss, true);
         });
         Step();
         Assert.False(boss.isDead);
@@ -1080,7 +1028,7 @@ public class LateBossTests2 : EngineTest
         GameObject p1 = null;
         Build(() =>
         {
-            Settings();
+            Settings(run: false);
             p1 = Obj("Player1");
             p1.tag = "Player";
             PlayerMovement pm = p1.AddComponent<PlayerMovement>();
@@ -1099,7 +1047,7 @@ public class LateBossTests2 : EngineTest
             for (int i = 0; i < 2; i++)
             {
                 GameObject h = Obj("Heart" + i);
-                Health hp = Hp(h, "Hearth", 100, true);
+                Health hp = Hp(h, 100, type: "Hearth", shield: true);
                 RedMetalControl red = h.AddComponent<RedMetalControl>();
                 red.typeOfRobot = "Hearth";
                 red.myMaterials = new List<Material>();

@@ -1,6 +1,7 @@
-// Shared rigs: the stage floor (enemy and weapon rigs) and, for the boss tests, components added and wired as a scene file holds them.
+// Shared rigs: the stage floor, settings, camera, pool, players and health, and components added, filled and wired as a scene file holds them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using StandIn;
 using TMPro;
@@ -132,7 +133,7 @@ public abstract class SceneRig : EngineTest
         return Comp<ParticleSystem>("Fx");
     }
 
-    protected static Health Hp(GameObject go, float hp, string body = "", string type = "", bool shield = false)
+    internal static Health Hp(GameObject go, float hp, string body = "", string type = "", bool shield = false)
     {
         Health h = Comp<Health>(go);
         h.CurrentHp = hp;
@@ -140,6 +141,178 @@ public abstract class SceneRig : EngineTest
         h.typeOfCharacter = type;
         h.shieldOn = shield;
         return h;
+    }
+
+    // Fills, where still empty, what a script's scene file wires, each on a child of its own: its sounds, clip lists
+    // (three clips, five with all), flag pairs, particles, animators and "...Fx" objects (inactive). With all, every
+    // other reference too: clips, objects, points, texts, sprites and engine parts; lists of effects, animators and
+    // points eight long, any other list empty.
+    internal static T Fill<T>(T c, bool all = false) where T : Component
+    {
+        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            Type t = f.FieldType;
+            if (f.GetValue(c) != null || f.IsInitOnly)
+            {
+                continue;
+            }
+            if (t == typeof(AudioSource))
+            {
+                f.SetValue(c, Sound(f.Name, c.transform));
+            }
+            else if (t == typeof(List<AudioClip>))
+            {
+                f.SetValue(c, Many(all ? 5 : 3, i => Clip(f.Name + i)));
+            }
+            else if (t == typeof(bool[]))
+            {
+                f.SetValue(c, new bool[2]);
+            }
+            else if (t == typeof(ParticleSystem) || t == typeof(Animator) || t == typeof(PSMeshRendererUpdater))
+            {
+                f.SetValue(c, Obj(f.Name, c.transform).AddComponent(t));
+            }
+            else if (t == typeof(GameObject) && f.Name.EndsWith("Fx"))
+            {
+                f.SetValue(c, Obj(f.Name, c.transform, false));
+            }
+            else if (!all)
+            {
+                continue;
+            }
+            else if (t == typeof(List<ParticleSystem>) || t == typeof(List<Animator>) || t == typeof(List<Transform>))
+            {
+                Type e = t.GetGenericArguments()[0];
+                System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(t);
+                for (int i = 0; i < 8; i++)
+                {
+                    GameObject part = Obj(f.Name + i, c.transform);
+                    list.Add(e == typeof(Transform) ? part.transform : part.AddComponent(e));
+                }
+                f.SetValue(c, list);
+            }
+            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                f.SetValue(c, Activator.CreateInstance(t));
+            }
+            else if (t == typeof(AudioClip))
+            {
+                f.SetValue(c, Clip(f.Name));
+            }
+            else if (t == typeof(GameObject))
+            {
+                f.SetValue(c, Obj(f.Name, c.transform));
+            }
+            else if (t == typeof(Transform))
+            {
+                f.SetValue(c, Obj(f.Name, c.transform).transform);
+            }
+            else if (t == typeof(TMP_Text))
+            {
+                f.SetValue(c, Add<TextMeshProUGUI>(f.Name, c.transform));
+            }
+            else if (t == typeof(Sprite))
+            {
+                f.SetValue(c, new Sprite { name = f.Name });
+            }
+            else if (typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t)
+                && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("UnityEngine"))
+            {
+                f.SetValue(c, Obj(f.Name, c.transform).AddComponent(t));
+            }
+        }
+        return c;
+    }
+
+    // The settings kept across scenes, disabled: its own Start (the menu's) loads the options file, which is the
+    // options job's. For a run, also what an arcade run with both characters picked holds: the characters, lives,
+    // continues and control images.
+    protected static SettingsGamemanagger Settings(bool run = true)
+    {
+        SettingsGamemanagger s = Comp<SettingsGamemanagger>("SettingsGamemanagger", null, true, false);
+        s.lenguage = "english";
+        if (run)
+        {
+            s.typeOfControlImages = "ps4";
+            s.arcadeMode = true;
+            s.player1Lives = s.player2Lives = 3;
+            s.p1Continues = s.p2Continues = 1;
+            s.p1Character = "Ray";
+            s.p1CharacterColor = "RayGreen";
+            s.p2Character = "Asuna";
+            s.p2CharacterColor = "AsunaRed";
+        }
+        return s;
+    }
+
+    // The main camera at a spot.
+    protected static GameObject Camera(float x = 0, float y = 0, float z = 0)
+    {
+        GameObject cam = Obj("Main Camera");
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(x, y, z);
+        Comp<Camera>(cam);
+        return cam;
+    }
+
+    // The pooler, each given prefab cloned once.
+    protected static ObjectPooler Pool(params GameObject[] prefabs)
+    {
+        ObjectPooler pool = Add<ObjectPooler>("Pool");
+        pool.pooledObjects = new List<GameObject>();
+        pool.itemsToPool = prefabs.Select(p => new ObjectPoolItem { objectToPool = p, amountToPool = 1, contenedor = pool.transform }).ToList();
+        return pool;
+    }
+
+    // A prefab: an inactive template, named and tagged by its tag, with a trigger box where it hits by touch; given
+    // a pool, the pooler clones it amount times.
+    internal static GameObject Prefab(string tag, ObjectPooler pool = null, int amount = 1, bool trigger = false)
+    {
+        GameObject go = Obj(tag, null, false);
+        go.tag = tag;
+        if (trigger)
+        {
+            go.AddComponent<BoxCollider>().isTrigger = true;
+        }
+        pool?.itemsToPool.Add(new ObjectPoolItem { objectToPool = go, amountToPool = amount, contenedor = pool.transform });
+        return go;
+    }
+
+    // A player as far as the bosses look at one: the tag and the components they switch, all off. With a body, also
+    // a collider, its data and a shield, so hits reach it and cost nothing.
+    protected static GameObject PlayerRig(int id, Vector3 pos, bool body = false)
+    {
+        GameObject p = Obj("Player" + (id + 1));
+        p.tag = "Player";
+        p.transform.position = pos;
+        if (body)
+        {
+            p.AddComponent<BoxCollider>();
+        }
+        p.AddComponent<PlayerMovement>().playerId = id;
+        p.AddComponent<PlayerWeapon>();
+        if (body)
+        {
+            p.AddComponent<PlayerData>().playerId = id;
+        }
+        p.AddComponent<Health>().shieldOn = body;
+        p.AddComponent<PlayerFixedZ>();
+        foreach (MonoBehaviour m in p.GetComponents<MonoBehaviour>())
+        {
+            m.enabled = false;
+        }
+        return p;
+    }
+
+    // Placeholder objects a script switches, inactive unless said.
+    protected static List<GameObject> Objs(string name, int n, Transform parent = null, bool active = false)
+    {
+        return Many(n, i => Obj(name + i, parent, active));
+    }
+
+    internal static List<float> Times(params float[] t)
+    {
+        return new List<float>(t);
     }
 
     protected static bool Until(Func<bool> condition, float seconds)

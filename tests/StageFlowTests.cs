@@ -24,7 +24,7 @@ public class StageFlowTests : EngineTest
     }
 
     /// <summary>The settings object as the menu scene makes it, after its first frame.</summary>
-    static SettingsGamemanagger Settings(string lenguage = "english")
+    static SettingsGamemanagger MenuSettings(string lenguage = "english")
     {
         SettingsGamemanagger gm = null;
         EngineHost.Build(() => gm = Scenes.BuildSettings(lenguage));
@@ -248,7 +248,7 @@ public class StageFlowTests : EngineTest
             {
                 SteamUserStats.ClearAchievement(n);
             }
-            SettingsGamemanagger gm = Settings("spanish");
+            SettingsGamemanagger gm = MenuSettings("spanish");
             gm.storyMode = true;
             gm.p1Character = "Ray";
             gm.p2GameOver = true;
@@ -354,7 +354,7 @@ public class StageFlowTests : EngineTest
     [Fact]
     public void FinalGradesFollowThePointBandsAndTheRankTableLeavesInSpanishWhenZIsAlreadyUnlocked()
     {
-        SettingsGamemanagger gm = Settings("spanish");
+        SettingsGamemanagger gm = MenuSettings("spanish");
         gm.p1RankPoints = 80;
         gm.p2RankPoints = 15;
         gm.p2GameOver = false;
@@ -427,7 +427,7 @@ public class StageFlowTests : EngineTest
     [Fact]
     public void PreStageHelicopterSceneTalksLineByLineThenASkipFadesOutAndLoadsTheStage()
     {
-        Settings();
+        MenuSettings();
         Helicoptero3d heli = null;
         SkipSceneCinema skip = null;
         PreStage1Cinema talk = null;
@@ -494,7 +494,7 @@ public class StageFlowTests : EngineTest
     [Fact]
     public void CutsceneRulesSpanishLinesPortraitsSelfTimedFadeAndTheTwoDHelicopterFires()
     {
-        SettingsGamemanagger gm = Settings("spanish");
+        SettingsGamemanagger gm = MenuSettings("spanish");
         gm.typeOfControlImages = "ps4";
         PreStage1Cinema talk = null;
         PreStage3 pre = null;
@@ -580,7 +580,7 @@ public class StageFlowTests : EngineTest
     [Fact]
     public void StagePromptsRunThroughEveryArrowAndShowTheStoredControllersButton()
     {
-        SettingsGamemanagger gm = Settings("spanish");
+        SettingsGamemanagger gm = MenuSettings("spanish");
         CanvasFlechas arrows = null;
         CanvasPushStage1 push = null;
         CanvasPushStage1 hold = null;
@@ -1019,7 +1019,7 @@ public class StageFlowTests : EngineTest
     {
         EngineHost.RegisterScene("Ending", BuildEnding);
         EngineHost.RegisterScene("Credits", BuildCredits);
-        SettingsGamemanagger gm = Settings();
+        SettingsGamemanagger gm = MenuSettings();
         gm.p2GameOver = false;
         gm.coopMode = true;
         gm.turboMode = true;
@@ -1082,7 +1082,7 @@ public class StageFlowTests : EngineTest
     public void EndingCamerasCutOnTheirTimesAndArcadeCreditsEndByThemselvesIntoTheirLanguagesReset()
     {
         EngineHost.RegisterScene("Credits", BuildCredits);
-        SettingsGamemanagger gm = Settings("spanish");
+        SettingsGamemanagger gm = MenuSettings("spanish");
         gm.typeOfControlImages = "ps4";
         EngineHost.Build(BuildEnding);
         EndingCamera end = Object.FindObjectOfType<EndingCamera>();

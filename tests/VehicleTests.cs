@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using StandIn;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,113 +10,13 @@ using static StandIn.EngineHost;
 using static StandIn.InputDevice;
 
 // Jobs 28 (ship stage), 29 (bike stage) and 30 (first-person phases), each rig laid out as its scene holds it.
-public class VehicleTests : EngineTest
+public class VehicleTests : SceneRig
 {
     // ---------- scene pieces ----------
-
-    // Gives each unset reference field a placeholder part, as a scene file would; lists of effects, animators and
-    // points get eight entries, other lists come empty (as Unity deserializes them).
-    static T Fill<T>(T c) where T : Component
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            Type t = f.FieldType;
-            if (f.GetValue(c) != null || f.IsInitOnly)
-            {
-                continue;
-            }
-            if (t == typeof(List<AudioClip>))
-            {
-                f.SetValue(c, new List<AudioClip> { Clip(f.Name + "0"), Clip(f.Name + "1"), Clip(f.Name + "2"), Clip(f.Name + "3"), Clip(f.Name + "4") });
-            }
-            else if (t == typeof(List<ParticleSystem>) || t == typeof(List<Animator>) || t == typeof(List<Transform>))
-            {
-                Type e = t.GetGenericArguments()[0];
-                System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(t);
-                for (int i = 0; i < 8; i++)
-                {
-                    GameObject part = Obj(f.Name + i, c.transform);
-                    list.Add(e == typeof(Transform) ? part.transform : part.AddComponent(e));
-                }
-                f.SetValue(c, list);
-            }
-            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                f.SetValue(c, Activator.CreateInstance(t));
-            }
-            else if (t == typeof(AudioClip))
-            {
-                f.SetValue(c, Clip(f.Name));
-            }
-            else if (t == typeof(AudioSource))
-            {
-                f.SetValue(c, Sound(f.Name, c.transform));
-            }
-            else if (t == typeof(GameObject))
-            {
-                f.SetValue(c, Obj(f.Name, c.transform));
-            }
-            else if (t == typeof(Transform))
-            {
-                f.SetValue(c, Obj(f.Name, c.transform).transform);
-            }
-            else if (t == typeof(TMP_Text))
-            {
-                f.SetValue(c, Add<TextMeshProUGUI>(f.Name, c.transform));
-            }
-            else if (t == typeof(Sprite))
-            {
-                f.SetValue(c, new Sprite { name = f.Name });
-            }
-            else if (t == typeof(PSMeshRendererUpdater) || typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t)
-                && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("UnityEngine"))
-            {
-                f.SetValue(c, Obj(f.Name, c.transform).AddComponent(t));
-            }
-        }
-        return c;
-    }
 
     static void Off(params GameObject[] objs)
     {
         Array.ForEach(objs, o => o.SetActive(false));
-    }
-
-    static AudioClip Clip(string name)
-    {
-        return AudioClip.Create(name, 44100, 1, 44100, false);
-    }
-
-    static List<GameObject> Objs(string name, int n, Transform parent, bool active = true)
-    {
-        return Enumerable.Range(0, n).Select(i => Obj(name + i, parent, active)).ToList();
-    }
-
-    static SettingsGamemanagger Settings(bool arcade = true)
-    {
-        SettingsGamemanagger s = Add<SettingsGamemanagger>("SettingsGamemanagger");
-        s.enabled = false;                       // started long ago in the menu scene, kept across loads
-        s.arcadeMode = arcade; s.storyMode = !arcade; s.player1Lives = 3; s.player2Lives = 3; s.p1Continues = 1;
-        s.p2Continues = 1; s.p1Character = "Ray"; s.p1CharacterColor = "RayGreen"; s.p2Character = "Asuna";
-        s.p2CharacterColor = "AsunaRed"; s.lenguage = "english";
-        Fill(Add<MasterAudio>("MasterAudio"));
-        return s;
-    }
-
-    static ObjectPooler Pool()
-    {
-        ObjectPooler p = Add<ObjectPooler>("ObjectPooler");
-        p.pooledObjects = new List<GameObject>(); p.itemsToPool = new List<ObjectPoolItem>();
-        return p;
-    }
-
-    // A prefab: an inactive template the pooler clones amount times.
-    static GameObject Prefab(ObjectPooler pool, string tag, int amount)
-    {
-        GameObject go = Obj(tag, null, false);
-        go.tag = tag;
-        pool.itemsToPool.Add(new ObjectPoolItem { objectToPool = go, amountToPool = amount, contenedor = pool.transform });
-        return go;
     }
 
     static int Active(string tag)
@@ -143,7 +41,7 @@ public class VehicleTests : EngineTest
         GameObject go = Obj(name);
         go.tag = name;
         PlayerHolderDataCanvas h = go.AddComponent<PlayerHolderDataCanvas>();
-        h.canvasLettersA = Objs("LetterA", 8, go.transform); h.canvasLettersB = Objs("LetterB", 8, go.transform);
+        h.canvasLettersA = Objs("LetterA", 8, go.transform, true); h.canvasLettersB = Objs("LetterB", 8, go.transform, true);
         foreach (GameObject l in h.canvasLettersA.Concat(h.canvasLettersB))
         {
             l.AddComponent<Image>();
@@ -153,8 +51,8 @@ public class VehicleTests : EngineTest
         h.GameOverCanvas = Obj("GameOver", go.transform, false);
         h.wpnAbackground = Add<Image>("WpnA", go.transform).gameObject;
         h.wpnBbackground = Add<Image>("WpnB", go.transform).gameObject;
-        Fill(h);
-        CanvasStoryModeManagger story = Fill(go.AddComponent<CanvasStoryModeManagger>());
+        Fill(h, true);
+        CanvasStoryModeManagger story = Fill(go.AddComponent<CanvasStoryModeManagger>(), true);
         story.playerID = id;
 
         GameObject boost = Obj(id == 0 ? "BoostCanvas" : "BoostCanvasP2");
@@ -162,17 +60,9 @@ public class VehicleTests : EngineTest
         boost.AddComponent<CanvasGroup>();
         CanvasBikeBoostInfo info = boost.AddComponent<CanvasBikeBoostInfo>();
         info.canvasGroup = boost.GetComponent<CanvasGroup>();
-        Fill(info);
+        Fill(info, true);
         info.sliderCanvas.maxValue = 101f;
         return h;
-    }
-
-    static GameObject Camera(string tag = "MainCamera")
-    {
-        GameObject cam = Obj("Main Camera");
-        cam.tag = tag;
-        cam.AddComponent<Camera>();
-        return cam;
     }
 
     // ---------- job 28: ship stage ----------
@@ -190,30 +80,31 @@ public class VehicleTests : EngineTest
         ShipStage st = new ShipStage();
         Build(() =>
         {
+            Fill(Add<MasterAudio>("MasterAudio"), true);
             st.Settings = Settings(); st.Settings.shipLevelShadowsOn = true;
             Camera().AddComponent<CamPlataforma>().enabled = false;   // the ship stage's camera holds still; only its shakes run
             st.Pool = Pool();
             foreach (string t in new[] { "ShipBulletA", "ShipBulletB", "ShipBulletC", "ShipBulletD" })
             {
-                GameObject b = Prefab(st.Pool, t, 6);
+                GameObject b = Prefab(t, st.Pool, 6);
                 ShipBullet sb = b.AddComponent<ShipBullet>();
                 sb.bc = b.AddComponent<BoxCollider>(); sb.speed = 10f; sb.damage = t == "ShipBulletA" ? 1f : 2f;
                 sb.explotionTag = "ShipExplosion";
             }
-            Prefab(st.Pool, "ShipExplosion", 4).AddComponent<SelfDeactivate>().timerOff = 0.3f;
-            Prefab(st.Pool, "UfoTrash", 2).AddComponent<SelfDeactivate>().timerOff = 0.3f;
-            Prefab(st.Pool, "UfoBullet", 3).AddComponent<UfoBulletMovement>().speed = 4f;
-            GameObject bomb = Prefab(st.Pool, "ShipBomb", 1);
+            Prefab("ShipExplosion", st.Pool, 4).AddComponent<SelfDeactivate>().timerOff = 0.3f;
+            Prefab("UfoTrash", st.Pool, 2).AddComponent<SelfDeactivate>().timerOff = 0.3f;
+            Prefab("UfoBullet", st.Pool, 3).AddComponent<UfoBulletMovement>().speed = 4f;
+            GameObject bomb = Prefab("ShipBomb", st.Pool, 1);
             PlayerBombShip pb = bomb.AddComponent<PlayerBombShip>();
-            pb.particlesAdd = Objs("Charge", 2, bomb.transform, false); pb.timeIncrease = 0.2f;
+            pb.particlesAdd = Objs("Charge", 2, bomb.transform); pb.timeIncrease = 0.2f;
             pb.timeIncreaseB = 0.2f; pb.timeBlow = 0.3f; pb.duration = 0.5f; pb.maxHeight = 2f; pb.go = true;
             pb.explotionObjectTag = "ShipBombBlast";
-            Fill(pb);
-            GameObject blast = Prefab(st.Pool, "ShipBombBlast", 1);
+            Fill(pb, true);
+            GameObject blast = Prefab("ShipBombBlast", st.Pool, 1);
             PlayerBombShipExplotion ex = blast.AddComponent<PlayerBombShipExplotion>();
             ex.bc = Obj("Hitbox", blast.transform, false);
             ex.bc.AddComponent<BoxCollider>();
-            Fill(ex.bc.AddComponent<PlayerBombShipHitbox>()).damage = 100f;
+            Fill(ex.bc.AddComponent<PlayerBombShipHitbox>(), true).damage = 100f;
             ex.colliderOnTime = 0.1f; ex.timeExpand = 0.2f; ex.maxX = 6f; ex.maxY = 6f; ex.normalX = 1f;
             ex.normalY = 1f; ex.expansionSpeed = 10f; ex.expansionSpeedY = 10f;
             for (int id = 0; id < players; id++)
@@ -235,7 +126,7 @@ public class VehicleTests : EngineTest
         PlayerShipMovement mv = go.AddComponent<PlayerShipMovement>();
         PlayerShipDamage dmg = go.AddComponent<PlayerShipDamage>();
         PlayerShipData data = go.AddComponent<PlayerShipData>();
-        PlayerShipSound snd = Fill(go.AddComponent<PlayerShipSound>());
+        PlayerShipSound snd = Fill(go.AddComponent<PlayerShipSound>(), true);
         hp.playerShip = true; hp.currentHealth = 3f; hp.playerDmgScript = dmg; hp.dataScript = data;
 
         mv.playerId = id; mv.canMove = true; mv.canShoot = true; mv.hpScript = hp; mv.soundScript = snd;
@@ -243,28 +134,28 @@ public class VehicleTests : EngineTest
         mv.p2respawnposValue = new Vector3(-12f, -1f, 0f); mv.p1CenterScreenValue = new Vector3(-3f, 0f, 0f);
         mv.p2CenterScreenValue = new Vector3(-3f, -1f, 0f); mv.respawnSpeed = 30f; mv.play2d = true; mv.speedX = 5f;
         mv.speedY = 4f; mv.minX = -6f; mv.maxX = 6f; mv.minY = -3f; mv.maxY = 3f;
-        mv.riderModel = Objs("Pilot", 6, go.transform, false);
+        mv.riderModel = Objs("Pilot", 6, go.transform);
         mv.bulletAtag = "ShipBulletA"; mv.bulletBtag = "ShipBulletB"; mv.bulletCtag = "ShipBulletC";
         mv.bulletDtag = "ShipBulletD"; mv.timeBulletA = 0.2f; mv.timeBulletB = 0.3f; mv.timeBulletC = 0.3f;
         mv.timeBulletD = 0.3f;
         mv.allowShootA = mv.allowShootB = mv.allowShootC = mv.allowShootD = true;
-        mv.canonsLight = Objs("CannonLight", 2, go.transform);
+        mv.canonsLight = Objs("CannonLight", 2, go.transform, true);
         mv.speedAnimCanonsLight = 2f; mv.speedAnimCanon = 2f; mv.bombTag = "ShipBomb"; mv.timeNextBomb = 1f;
         mv.currentBombs = 3; mv.bombShootOn = true; mv.bombCenterV3 = new Vector3(0f, 2f, 0f);
-        mv.shadows = Objs("Shadow", 3, go.transform, false);
-        Fill(mv);
+        mv.shadows = Objs("Shadow", 3, go.transform);
+        Fill(mv, true);
 
         dmg.playerBc = bc; dmg.moveScript = mv; dmg.hpScript = hp; dmg.soundScript = snd; dmg.dataScript = data;
         dmg.playerID = id; dmg.speed = 2f; dmg.offTime = 0.5f; dmg.offDeadTime = 0.5f;
-        dmg.trueWpns = Objs("Wpn", 6, go.transform);
+        dmg.trueWpns = Objs("Wpn", 6, go.transform, true);
         for (int i = 0; i < 6; i++)
         {
             dmg.trueWpns[i].transform.localPosition = new Vector3(i % 2 == 0 ? -1f - i : 1f + i, 0.5f * i, 0f);
         }
-        dmg.fakeWpns = Objs("Debris", 7, go.transform, false); dmg.objOff = Objs("Body", 1, go.transform);
+        dmg.fakeWpns = Objs("Debris", 7, go.transform); dmg.objOff = Objs("Body", 1, go.transform, true);
         dmg.canvas2DObj = Obj("Canvas2D", go.transform, false);
         dmg.canvas3DObj = Obj("Canvas3D", go.transform, false);
-        Fill(dmg);
+        Fill(dmg, true);
 
         data.moveScript = mv; data.damageScript = dmg; data.hpScript = hp;
         data.greenImg = new Sprite { name = "Green" }; data.yellowImg = new Sprite { name = "Yellow" };
@@ -283,7 +174,7 @@ public class VehicleTests : EngineTest
         AsteroidMovement m = r.AddComponent<AsteroidMovement>();
         h.moveScriptAsteroid = m;
         m.hutboxScript = h; m.startHp = 2f; m.YroofPos = -6f; m.bulletTag = "ShipExplosion";
-        return Fill(m);
+        return Fill(m, true);
     }
 
     // A saucer as a wave spawns it: flies its points, drops its shield, fires once at a player.
@@ -299,7 +190,7 @@ public class VehicleTests : EngineTest
         off.enabled = false; off.timerOff = 0.5f;
         hp.isEnemyShip = true; hp.shieldOn = true; hp.currentHealth = health; hp.bc = bc; hp.moveScript = mv;
         hp.deactivateScript = off; hp.trashPartsTag = "UfoTrash";
-        Fill(hp);
+        Fill(hp, true);
         mv.speed = 3f;
         mv.TargetPoints = new List<Transform> { Obj(name + "P0").transform, Obj(name + "P1").transform };
         mv.TargetPoints[0].position = at + Vector3.left;
@@ -307,7 +198,7 @@ public class VehicleTests : EngineTest
         mv.timeNextTp = 0.2f; mv.loop = true; mv.timeShoot = 0.8f; mv.shootScript = sn; mv.shieldTime = 0.6f;
         sn.spawner = Obj("Spawner", go.transform).transform;
         sn.bulletTag = "UfoBullet"; sn.hpScript = hp;
-        Fill(sn);
+        Fill(sn, true);
         return hp;
     }
 
@@ -520,7 +411,7 @@ public class VehicleTests : EngineTest
         ShipStage st = BuildShipStage(1, s =>
         {
             waves = Add<WavesSpace>("Waves");
-            waves.spawnedObjects = Objs("Wave", 10, null, false);
+            waves.spawnedObjects = Objs("Wave", 10);
             waves.timesSpawnWaves = Enumerable.Repeat(0.5f, 13).ToList();
             rocks = waves.spawnedObjects[4].AddComponent<AsteroidsMaster>();
             rocks.minX = new List<float> { -6f, -1f, 4f }; rocks.maxX = new List<float> { -4f, 1f, 6f };
@@ -578,26 +469,26 @@ public class VehicleTests : EngineTest
             boss.waitTimes[13] = 1f;
             boss.endFirstWaveHp = 60f; boss.endSecondWaveHp = 30f; boss.speedIdle = 1f; boss.maxY = 1f;
             boss.minY = -1f;
-            boss.tornadosBc = Objs("TornadoBox", 3, head.transform, false);
-            boss.tornadosBc2 = Objs("TornadoBoxEnd", 3, head.transform, false);
+            boss.tornadosBc = Objs("TornadoBox", 3, head.transform);
+            boss.tornadosBc2 = Objs("TornadoBoxEnd", 3, head.transform);
             boss.eyesOrder = new List<int> { 0, 0, 0 };
             boss.succionDeath = Obj("Succion", head.transform, false);
-            Fill(boss.succionDeath.AddComponent<SuccionDeath>());
+            Fill(boss.succionDeath.AddComponent<SuccionDeath>(), true);
             boss.succionHitbox = Obj("SuccionBox", head.transform, false);
             boss.wireframeHead = Obj("WireHead", null, false); boss.speed = 20f;
             boss.rotWire = Quaternion.Euler(0f, 90f, 0f); boss.rotWireSpeed = 5f;
-            boss.stageWire = Objs("WireStage", 2, null, false); boss.offObj = Objs("RealStage", 2, null);
-            boss.chessObjects = Objs("Board", 2, null, false); boss.playableChessObjects = Objs("Piece", 4, null);
+            boss.stageWire = Objs("WireStage", 2); boss.offObj = Objs("RealStage", 2, active: true);
+            boss.chessObjects = Objs("Board", 2); boss.playableChessObjects = Objs("Piece", 4, active: true);
             boss.movementsPositions = Enumerable.Range(0, 18).Select(i => new Vector3(i % 6, 0f, i / 6)).ToList();
             boss.currentMovesHorse = new List<int> { 0, 0 };
-            boss.chessPiecesHitboxes = Objs("PieceBox", 2, null, false);
+            boss.chessPiecesHitboxes = Objs("PieceBox", 2);
             boss.alfilSpeed = boss.horseSpeed = boss.queenSpeed = boss.towerSpeed = 40f;
             boss.maxSpeedChess = 80f; boss.finalSpeedChess = 100f;
             boss.deadCinemaObj = Obj("DeadCinema", null, false);
             boss.canvasHead = Group("CanvasHead", 1f);
             boss.sliderHead = Add<Slider>("HeadSlider", boss.canvasHead.transform);
-            boss.soundScript = Fill(head.AddComponent<HeadSound>());
-            Fill(boss);
+            boss.soundScript = Fill(head.AddComponent<HeadSound>(), true);
+            Fill(boss, true);
         });
         Step();
         Assert.Equal(160f, boss.hpScript.currentHealth);   // two ships: 1.6 times the health and thresholds
@@ -656,24 +547,25 @@ public class VehicleTests : EngineTest
         BikeStage st = new BikeStage();
         Build(() =>
         {
+            Fill(Add<MasterAudio>("MasterAudio"), true);
             st.Settings = Settings(); st.Cam = Camera();
             ObjectPooler pool = Pool();
             foreach (string t in new[] { "BikeLaser", "BikeLaserBig" })
             {
-                GameObject b = Prefab(pool, t, 4);
+                GameObject b = Prefab(t, pool, 4);
                 b.AddComponent<BoxCollider>();
                 BikeBullet bb = b.AddComponent<BikeBullet>();
                 bb.speed = 20f; bb.Damage = t == "BikeLaser" ? 1f : 2f; bb.typeOfDamage = "Normal";
                 bb.impactTag = "BikeImpact";
             }
-            Prefab(pool, "BikeImpact", 4).AddComponent<SelfDeactivate>().timerOff = 0.3f;
-            GameObject g = Prefab(pool, "BikeGrenade", 2);
+            Prefab("BikeImpact", pool, 4).AddComponent<SelfDeactivate>().timerOff = 0.3f;
+            GameObject g = Prefab("BikeGrenade", pool, 2);
             g.AddComponent<BoxCollider>();
             BikeGrenade bg = g.AddComponent<BikeGrenade>();
             bg.speed = 6f; bg.Damage = 5f; bg.typeOfDamage = "SmallExplotion"; bg.rotationSpeed = 360f;
             bg.timerToFollow = 0.1f; bg.impactTag = "BikeImpact"; bg.timerExplode = 3f;
             bg.trailsPositions = Enumerable.Range(0, 6).Select(i => new Vector3(0f, i, 0f)).ToList();
-            Fill(bg);
+            Fill(bg, true);
             GameObject floor = Obj("Road");
             floor.tag = "Floor"; floor.layer = GroundLayer; floor.transform.position = new Vector3(0f, -0.5f, 0f);
             floor.AddComponent<BoxCollider>().size = new Vector3(400f, 1f, 40f);
@@ -681,7 +573,7 @@ public class VehicleTests : EngineTest
             Obj("RespawnP2").transform.position = new Vector3(0f, 0f, 2f);
             Obj("RespawnInitialPos").transform.position = new Vector3(-10f, 3f, 0f);
             Obj("RespawnInitialPosP2").transform.position = new Vector3(-10f, 3f, 2f);
-            st.Counter = Fill(Add<MinesCounter>("MinesCounter"));
+            st.Counter = Fill(Add<MinesCounter>("MinesCounter"), true);
             Off(st.Counter.minesCounterText.gameObject, st.Counter.extraLifeItem);
             st.Sensor = Add<BikeBigSensor>("EnemySensor");
             st.Sensor.gameObject.AddComponent<BoxCollider>();
@@ -705,12 +597,12 @@ public class VehicleTests : EngineTest
         GameObject go = Obj(name);
         go.tag = "Enemy"; go.transform.position = at;
         BoxCollider bc = go.AddComponent<BoxCollider>();
-        Health h = Fill(go.AddComponent<Health>());
+        Health h = Fill(go.AddComponent<Health>(), true);
         h.typeOfCharacter = "Mine"; h.bodyType = "Metal"; h.CurrentHp = 3f;
         MineExplosive m = go.AddComponent<MineExplosive>();
         m.bc = bc; m.Damage = 1f; m.typeOfDamage = "Normal"; m.impactTag = "BikeImpact";
         m.impactTagDestroyed = "BikeImpact"; m.mineCounter = counter; m.hitboxOwner = owner;
-        return Fill(m);
+        return Fill(m, true);
     }
 
     static PlayerMoveBike Bike(int id)
@@ -748,21 +640,21 @@ public class VehicleTests : EngineTest
         mv.maxZPos3D = 6f; mv.minZpos3D = -6f; mv.maxXpos3D = 30f; mv.minXpos3D = -30f; mv.currentBombs = 3;
         mv.bombTag = "BikeGrenade"; mv.nextBombTimer = 0.5f; mv.canShootBombs = true; mv.dataScript = pd;
         
-        Fill(mv);
+        Fill(mv, true);
 
         dth.playerId = id; dth.hpScript = hp; dth.theBike = bike; dth.Rider = rider; dth.moveScript = mv;
         dth.fallSpeedY = 4f; dth.fallXvalue = 1f; dth.RaycastOrigin = rider.transform; dth.RayLength = 0.3f;
         dth.GroundLayer = 1 << GroundLayer; dth.leftRot2D = mv.leftRot2D; dth.rightRot2D = mv.rightRot2D;
         dth.rotSpeed2D = 2f; dth.ridePushSpeed = 3f; dth.riderBackSpeed = 8f;
-        dth.bikePartsOriginal = Objs("Part", 5, bike.transform);
-        dth.bikeParts = Objs("Broken", 5, go.transform, false);
+        dth.bikePartsOriginal = Objs("Part", 5, bike.transform, true);
+        dth.bikeParts = Objs("Broken", 5, go.transform);
         dth.bikeParts[0].AddComponent<MeshRenderer>();
         dth.bikePartsSpeed = 3f; dth.explotionTime = 0.5f; dth.respawnSpeed = 20f; dth.playerHitbox = hbc;
         dth.bikeOrigPos = Obj("BikeSeat", go.transform).transform;
         dth.riderBikePos = Obj("RiderSeat", go.transform).transform;
-        dth.eyes = Objs("Eye", 2, rider.transform);
+        dth.eyes = Objs("Eye", 2, rider.transform, true);
         dth.LightFire = Obj("FireLight", go.transform, false);
-        Fill(dth);
+        Fill(dth, true);
 
         RiderData(pd, id);                       // the rider's hand guns are off on the bike
         pd.isBikeLevel = true; pd.playerWeaponScript.currentBombs = mv.currentBombs;
@@ -772,14 +664,14 @@ public class VehicleTests : EngineTest
         boost.fullSpriteA = Color.red; boost.fullSpriteB = Color.yellow; boost.lerpTime = 5f;
         boost.decreaseAmmount = 20f; boost.moveScript = mv; boost.normalTag = "BikeLaser";
         boost.BoostTagBigBullet = "BikeLaserBig"; boost.timerOff = 1f;
-        Fill(boost);
+        Fill(boost, true);
 
         hp.isPlayer = true; hp.playerId = id; hp.typeOfCharacter = "BikePlayer"; hp.bodyType = "Flesh";
         hp.CurrentHp = 1f; hp.dataScript = pd;
-        Fill(hp);
+        Fill(hp, true);
         link.playerId = id; link.moveScript = mv; link.deathScript = dth; link.bc = hbc; link.rider = rider;
         link.bike = bike; link.dataScript = pd; link.master = go;
-        Fill(link);
+        Fill(link, true);
         return mv;
     }
 
@@ -792,7 +684,7 @@ public class VehicleTests : EngineTest
             textSensor = Add<BikeStageSpawnWave>("MinesTextSensor");
             textSensor.sensorForTextMines = true;
             textSensor.minesCounterScript = s.Counter;
-            Fill(textSensor);
+            Fill(textSensor, true);
         });
         PlayerMoveBike p1 = st.Bikes[0], p2 = st.Bikes[1];
         RunSeconds(0.2f);
@@ -954,7 +846,7 @@ public class VehicleTests : EngineTest
             wall.typeOfDamage = "Normal"; wall.impactTag = "BikeImpact"; wall.leftDistance = 15f;
             wall.difference = 1f; wall.ridePushSpeed = 5f; wall.riderSpeedback = 6f;
             wall.gameObject.AddComponent<BoxCollider>();
-            Fill(wall);
+            Fill(wall, true);
         });
         PlayerMoveBike p1 = st.Bikes[0];
         BikePlayerDeath death = p1.GetComponent<BikePlayerDeath>();
@@ -1025,6 +917,7 @@ public class VehicleTests : EngineTest
         FpsPhase st = new FpsPhase();
         Build(() =>
         {
+            Fill(Add<MasterAudio>("MasterAudio"), true);
             st.Settings = Settings(); st.Settings.player1SlotAId = slotA[0]; st.Settings.player1SlotBId = slotB[0];
             st.Settings.player2SlotAId = slotA[1]; st.Settings.player2SlotBId = slotB[1];
             st.Settings.p1SpreadLevel = 1;
@@ -1033,17 +926,17 @@ public class VehicleTests : EngineTest
             ObjectPooler pool = Pool();
             foreach (string t in new[] { "BaseMgBulletFps", "SpreadBulletFps" })
             {
-                GameObject b = Prefab(pool, t, 6);
+                GameObject b = Prefab(t, pool, 6);
                 b.AddComponent<BoxCollider>();
                 BulletFps bf = b.AddComponent<BulletFps>();
                 bf.bulletSpeed = 30f; bf.Damage = 1f; bf.typeOfDamage = "Normal"; bf.impactTag = "FpsImpact";
                 bf.selfDeactivate = true; bf.deactivateTime = 2f;
             }
-            Prefab(pool, "FpsImpact", 4).AddComponent<SelfDeactivate>().timerOff = 0.3f;
+            Prefab("FpsImpact", pool, 4).AddComponent<SelfDeactivate>().timerOff = 0.3f;
             GameObject enemy = Obj("Aracnid");
             enemy.tag = "Enemy";
             enemy.AddComponent<BoxCollider>();
-            st.Enemy = Fill(enemy.AddComponent<Health>()); st.Enemy.bodyType = "Flesh"; st.Enemy.CurrentHp = 20f;
+            st.Enemy = Fill(enemy.AddComponent<Health>(), true); st.Enemy.bodyType = "Flesh"; st.Enemy.CurrentHp = 20f;
             for (int id = 0; id < players; id++)
             {
                 st.Canvases.Add(PlayerCanvas(id));
@@ -1075,7 +968,7 @@ public class VehicleTests : EngineTest
         pd.weaponsLevels = Enumerable.Repeat(0, 8).ToList(); pd.LetterSpritesSlotA = new List<GameObject>();
         pd.LetterSpritesSlotB = new List<GameObject>();
         pd.playerWeaponScript = Add<PlayerWeapon>("Weapons", pd.transform);
-        pd.playerWeaponScript.enabled = false; pd.playerWeaponScript.allWeapons = Objs("Gun", 8, pd.transform);
+        pd.playerWeaponScript.enabled = false; pd.playerWeaponScript.allWeapons = Objs("Gun", 8, pd.transform, true);
         pd.playerWeaponScript.FlameShotMaxGas = new List<float> { 100f, 120f, 140f, 160f };
         return pd;
     }
@@ -1093,23 +986,23 @@ public class VehicleTests : EngineTest
         GameObject hitbox = Obj("FpsHitbox" + (id + 1), rig.transform);
         hitbox.tag = "FpsPlayerCollider";
         hitbox.AddComponent<BoxCollider>();
-        FpsDamageController dmg = Fill(hitbox.AddComponent<FpsDamageController>());
+        FpsDamageController dmg = Fill(hitbox.AddComponent<FpsDamageController>(), true);
         dmg.playerID = id; dmg.fpsController = go;
         Off(dmg.waitCanvas, dmg.continueCanvas, dmg.gameOverCanvas);
         dmg.livesManaggerStoryMode = GameObject.Find(id == 0 ? "CanvasPlayer1" : "CanvasPlayer2").GetComponent<CanvasStoryModeManagger>();
         GameObject model = Obj("Model" + (id + 1), rig.transform);
         fpsControllerChildModel child = model.AddComponent<fpsControllerChildModel>();
-        child.masterscript = fc; child.mywpns = Objs("ModelGun", 8, model.transform);
+        child.masterscript = fc; child.mywpns = Objs("ModelGun", 8, model.transform, true);
         child.myDmgController = dmg; child.myName = id == 0 ? "Ray" : "Asuna";
-        Fill(child);
+        Fill(child, true);
         child.fxObj.SetActive(false);
         fc.playerId = id; fc.cam = cam; fc.soundScript = snd; fc.myDmgController = dmg; fc.minXpos = -0.4f;
         fc.maxXpos = 0.4f; fc.minYpos = -0.3f; fc.maxYpos = 0.3f; fc.crosshairSpeed = 1f; fc.Zvalue = 20f;
         fc.CenterScreen = 0.5f; fc.baseMGNextShoot = 0.1f; fc.spreadNextShoot = 0.3f; fc.standartDistance = 2f;
         fc.standartDistance2 = 4f;
         fc.laserrScript = Add<LaserScript>("Laser", go.transform);
-        fc.crossHairs = Objs("CrossHair", 4, go.transform, false);
-        Fill(fc);
+        fc.crossHairs = Objs("CrossHair", 4, go.transform);
+        Fill(fc, true);
         fc.laserrScript.endPoint = fc.endPointLaser;
         return fc;
     }
@@ -1120,7 +1013,7 @@ public class VehicleTests : EngineTest
         m.gameObject.tag = "MissileBulletFps";
         m.gameObject.AddComponent<BoxCollider>();
         m.currentHp = 2f; m.impactTag = "FpsImpact";
-        return Fill(m);
+        return Fill(m, true);
     }
 
     [Fact]

@@ -1,11 +1,11 @@
 // Player weapons, bombs and grenades, pickups (jobs 12-14) on a player rig as the first stage holds it.
 using System.Collections.Generic;
-using System.Reflection;
 using StandIn;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static SceneRig;
 
 public abstract class WeaponRig : EngineTest
 {
@@ -104,34 +104,6 @@ public abstract class WeaponRig : EngineTest
         return go;
     }
 
-    protected static T Fill<T>(T c) where T : Component
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.GetValue(c) is Object o && o != null)
-            {
-                continue;
-            }
-            if (f.FieldType == typeof(AudioSource))
-            {
-                f.SetValue(c, SceneKit.Sound(f.Name, c.transform));
-            }
-            else if (f.FieldType == typeof(List<AudioClip>))
-            {
-                f.SetValue(c, new List<AudioClip> { AudioClip.Create(f.Name + "0", 22050, 1, 44100, false), AudioClip.Create(f.Name + "1", 22050, 1, 44100, false), AudioClip.Create(f.Name + "2", 22050, 1, 44100, false) });
-            }
-            else if (f.FieldType == typeof(bool[]))
-            {
-                f.SetValue(c, new bool[2]);
-            }
-            else if (f.FieldType == typeof(ParticleSystem))
-            {
-                f.SetValue(c, SceneKit.Add<ParticleSystem>(f.Name, c.transform));
-            }
-        }
-        return c;
-    }
-
     static Transform Child(string name, Transform parent, float x, float y, float z, float pitch = 0, float yaw = 0)
     {
         Transform t = SceneKit.Obj(name, parent).transform;
@@ -148,11 +120,6 @@ public abstract class WeaponRig : EngineTest
             list.Add(Child(name, model, 0, 1.3f, 0.8f, p));
         }
         return list;
-    }
-
-    static List<float> Times(params float[] t)
-    {
-        return new List<float>(t);
     }
 
     static PlayerHolderDataCanvas Hud(string name)
