@@ -257,7 +257,7 @@ public class EarlyBossTests : SceneRig
     }
 
     [Fact]
-    public void LeviathanFightCyclesChangesPhaseAndFallsToTwoPlayersMashing()
+    public void LeviathanFightCyclesChangesPhaseAndFallsToTwoPlayersOrPlayerTwoAloneMashing()
     {
         Arena a = null;
         EngineHost.Build(() => a = BuildArena(0, 1));
@@ -330,14 +330,13 @@ public class EarlyBossTests : SceneRig
         Run(0.5f);
         Assert.True(a.end.camStageClear.position == a.cam.transform.position);
         Assert.Empty(EngineHost.Errors);
-    }
 
-    [Fact]
-    public void LeviathanStunSetsTheBossHealthWhenPlayerTwoMashesAlone()
-    {
-        Arena a = null;
+        // Player two alone (a fresh engine, as a test starts): the health stays as it is, and player two's
+        // meter alone stuns the boss and sets its health.
+        EngineHost.Reset();
+        UnityEngine.Random.InitState(7);
         EngineHost.Build(() => a = BuildArena(1));
-        GameObject shot = Obj("PlayerBullet");
+        shot = Obj("PlayerBullet");
         EngineHost.Step(2);
         a.hp.ReceiveDamage("Normal", 10, shot);
         Assert.Equal(300, a.hp.CurrentHp);
