@@ -36,7 +36,6 @@ public class BrainBossEyesManagger : MonoBehaviour
         if (deadEyes)
         {
             KillEyes();
-            // OnDisable stops the eyes' attacks.
             this.enabled = false;
             return;
         }
@@ -56,14 +55,6 @@ public class BrainBossEyesManagger : MonoBehaviour
                 eye.StartEnemy();
                 startedEyes.Add(eye);
             }
-        }
-    }
-
-    void OnDisable()
-    {
-        foreach (SniperEye eye in startedEyes)
-        {
-            eye.canAttack = false;
         }
     }
 

@@ -117,11 +117,8 @@ public class Stage5GoClassic : MonoBehaviour
 
         foreach (ContinueCanvas c in new ContinueCanvas[] { p1ContinueC, p2ContinueC })
         {
-            if (c != null)
-            {
-                c.isCamBackLevel = false;
-                c.onBackCamCinema = false;
-            }
+            c.isCamBackLevel = false;
+            c.onBackCamCinema = false;
         }
 
         camScript.useFixedCamRespawn = false;
@@ -136,11 +133,8 @@ public class Stage5GoClassic : MonoBehaviour
         foreach (GameObject player in CurrentPlayers)
         {
             PlayerFadeRespawn respawnScript = player.GetComponent<PlayerFadeRespawn>();
-            if (respawnScript != null)
-            {
-                respawnScript.useFixedRespawn = false;
-                respawnScript.numOfRespawnPosition = 0;
-            }
+            respawnScript.useFixedRespawn = false;
+            respawnScript.numOfRespawnPosition = 0;
 
             float offsetX = 0f;
             if (player.GetComponent<PlayerMovement>().playerId == 1)

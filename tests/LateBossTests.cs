@@ -77,6 +77,11 @@ public class LateBossTests : SceneRig
             stage.p1Pos.position = new Vector3(38, 0, 0);
             stage.backCamObjects = new List<GameObject> { Obj("BackCamSet") };
             stage.classicObjects = new List<GameObject> { Obj("ClassicSet", null, false) };
+            stage.p1ContinueC = Comp<ContinueCanvas>("ContinueP1", null, false);
+            stage.p2ContinueC = Comp<ContinueCanvas>("ContinueP2", null, false);
+            stage.p1ContinueC.isCamBackLevel = true;
+            Comp<PlayerFadeRespawn>(p1, false).useFixedRespawn = true;
+            Comp<PlayerFadeRespawn>(p2, false);
 
             GameObject b = Obj("BrainBoss");
             Health hp = Hp(b, 100, type: "EyesDropper", shield: true);
@@ -154,7 +159,6 @@ public class LateBossTests : SceneRig
         Assert.False(boss.canvasBrainBoss.activeSelf);
         EngineHost.Step(2);
         Assert.False(boss.eyesManagger.enabled);
-        Assert.False(left.canAttack);
         EngineHost.RunSeconds(2.2f);
         Assert.False(boss.EyeLeft.activeSelf || boss.EyeRight2.activeSelf);
         bossHp.ReceiveDamage("Normal", 10, p2);
@@ -178,6 +182,7 @@ public class LateBossTests : SceneRig
         Assert.Equal(new Vector3(38, 0, 0), p1.transform.position);
         Assert.Equal(new Vector3(38.6f, 0, 0), p2.transform.position);
         Assert.True(p2.GetComponent<PlayerFixedZ>().holdZ);
+        Assert.False(stage.p1ContinueC.isCamBackLevel || p1.GetComponent<PlayerFadeRespawn>().useFixedRespawn);
         Assert.False(stage.backCamObjects[0].activeSelf);
         Assert.True(stage.classicObjects[0].activeSelf);
         Assert.True(stage.blackScreen.alpha > 0.9f);
