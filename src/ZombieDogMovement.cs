@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -16,7 +15,6 @@ public class ZombieDogMovement : MonoBehaviour
     public float runSpeed;
     public float rotSpeed;
     public Transform target;
-    public List<GameObject> CurrentPlayers = new List<GameObject>();
     public BoxCollider bc;
 
     [Header("Bite Settings -----------")]
@@ -118,23 +116,7 @@ public class ZombieDogMovement : MonoBehaviour
     /// </summary>
     void FindTarget()
     {
-        CurrentPlayers = new List<GameObject>(GameObject.FindGameObjectsWithTag("Player"));
-        target = null;
-        float best = float.MaxValue;
-        foreach (GameObject player in CurrentPlayers)
-        {
-            Health hp = player.GetComponent<Health>();
-            if (hp != null && hp.dead)
-            {
-                continue;
-            }
-            float distance = Mathf.Abs(player.transform.position.x - transform.position.x);
-            if (distance < best)
-            {
-                best = distance;
-                target = player.transform;
-            }
-        }
+        target = ZombieMovement.NearestLivingPlayer(transform);
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -18,7 +17,6 @@ public class ZombieMovement : MonoBehaviour
     public float speed;
     public float rotSpeed;
     public Transform target;
-    public List<GameObject> CurrentPlayers = new List<GameObject>();
 
     [Header("Attack Settings -----------")]
     public float attackDistance;
@@ -118,23 +116,31 @@ public class ZombieMovement : MonoBehaviour
     /// </summary>
     void FindTarget()
     {
-        CurrentPlayers = new List<GameObject>(GameObject.FindGameObjectsWithTag("Player"));
-        target = null;
+        target = NearestLivingPlayer(transform);
+    }
+
+    /// <summary>
+    /// The nearest Player-tagged object on x that is not dead, or null; the zombie dog hunts the same way.
+    /// </summary>
+    public static Transform NearestLivingPlayer(Transform from)
+    {
+        Transform nearest = null;
         float best = float.MaxValue;
-        foreach (GameObject player in CurrentPlayers)
+        foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player"))
         {
             Health hp = player.GetComponent<Health>();
             if (hp != null && hp.dead)
             {
                 continue;
             }
-            float distance = Mathf.Abs(player.transform.position.x - transform.position.x);
+            float distance = Mathf.Abs(player.transform.position.x - from.position.x);
             if (distance < best)
             {
                 best = distance;
-                target = player.transform;
+                nearest = player.transform;
             }
         }
+        return nearest;
     }
 
     void StartAttack()
