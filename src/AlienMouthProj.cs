@@ -46,8 +46,8 @@ public class AlienMouthProj : MonoBehaviour
             print("detected player");
             if (other.GetComponent<Health>() != null)
             {
-                // Deals 10 poison damage and consumes the projectile, leaving currentTarget as it
-                // is.
+                // Deals 10 poison damage and consumes the projectile, resetting currentTarget for
+                // reuse.
                 other.GetComponent<Health>().ReceiveDamage("Poison", 10, this.gameObject);
 
                 GameObject proj;
@@ -58,6 +58,7 @@ public class AlienMouthProj : MonoBehaviour
                     proj.transform.rotation = transform.rotation;
                     proj.SetActive(true);
                 }
+                currentTarget = 0;
                 this.gameObject.SetActive(false);
             }
         }
