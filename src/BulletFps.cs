@@ -118,6 +118,8 @@ public class BulletFps : MonoBehaviour
 		// Incoming enemy projectiles take damage here; GetComponent must succeed or this throws.
 		if (other.tag == "PoisonBulletFps")
 		{
+			CancelInvoke("Offf");
+
 			other.GetComponent<AlienSt3Bullet3d>().GetDamage (Damage);
 			
 			gameObject.SetActive(false);
@@ -125,6 +127,8 @@ public class BulletFps : MonoBehaviour
 
 		if (other.tag == "MissileBulletFps")
 		{
+			CancelInvoke("Offf");
+
 			other.GetComponent<RobotSt3MisileFps>().GetDamage (Damage);
 			
 			gameObject.SetActive(false);
