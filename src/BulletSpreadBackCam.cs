@@ -76,6 +76,8 @@ public class BulletSpreadBackCam : MonoBehaviour {
 		// Enemy bullets and missiles are destroyed by damage here without any impact effect.
 		if (other.tag == "PoisonBulletFps")
 		{
+			CancelInvoke("Offf");
+			
 			other.GetComponent<AlienSt3Bullet3d>().GetDamage (Damage);
 			
 			gameObject.SetActive(false);
@@ -83,6 +85,8 @@ public class BulletSpreadBackCam : MonoBehaviour {
 		
 		if (other.tag == "MissileBulletFps")
 		{
+			CancelInvoke("Offf");
+			
 			other.GetComponent<RobotSt3MisileFps>().GetDamage (Damage);
 			
 			gameObject.SetActive(false);
