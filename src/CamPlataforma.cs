@@ -71,6 +71,8 @@ public class CamPlataforma : MonoBehaviour
     private float elapsedShake;
     private bool ResetshakeCamera;
     private float targetYposition;
+    private bool shaking;
+    private int shakeId;
     private Vector3 newYPos;
     public float lerpSpeed;
     private bool up;
@@ -347,8 +349,8 @@ public class CamPlataforma : MonoBehaviour
         }
 
         // X and y are sorted separately, so minX and maxY may belong to different players.
-        PlayersXposition.Sort();
-        PlayersYposition.Sort();
+        PlayersXposition.Sort(0, CurrentPlayers.Count, Comparer<float>.Default);
+        PlayersYposition.Sort(0, CurrentPlayers.Count, Comparer<float>.Default);
 
         minX = PlayersXposition[0];
         maxX = PlayersXposition[CurrentPlayers.Count - 1];
@@ -615,16 +617,21 @@ public class CamPlataforma : MonoBehaviour
     /// </summary>
     private IEnumerator Shake(float duration, float magnitude)
     {
-        // Any shake started while another runs takes the current, already shifted height as its
-        // centre.
-        targetYposition = transform.position.y;
+        // Any shake started while another runs or settles keeps the earlier centre and takes over.
+        int id = ++shakeId;
+        if (!shaking && !ResetshakeCamera)
+        {
+            targetYposition = transform.position.y;
+        }
+        ResetshakeCamera = false;
+        shaking = true;
 
         
 
         elapsedShake = 0;
         up = true;
 
-        while(elapsedShake < duration)
+        while(elapsedShake < duration && id == shakeId)
         {
             Vector3 upPlus = new Vector3(transform.position.x,
             targetYposition + magnitude,
@@ -668,6 +675,12 @@ public class CamPlataforma : MonoBehaviour
 
             yield return null;
         }
+
+        if (id != shakeId)
+        {
+            yield break;
+        }
+        shaking = false;
 
         // When not following on y, the height is walked back to targetYposition in Update after
         // the shake.
