@@ -19,6 +19,12 @@ public class FleshBullet : MonoBehaviour
         bc = GetComponent<BoxCollider>();
     }
 
+    void OnEnable()
+    {
+        model3d.SetActive(true);
+        if (bc != null) bc.enabled = true;
+    }
+
     // Update is called once per frame
     void Update()
     {
