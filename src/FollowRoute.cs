@@ -86,5 +86,7 @@ public class FollowRoute : MonoBehaviour
     private void OnDisable()
     {
         routeToGo = 0;
+        tParam = 0f;
+        coroutineAllowed = true;
     }
 }
