@@ -59,10 +59,13 @@ public class IntroMainMenu : MonoBehaviour
             }
             if (optionsCanvas.alpha >= 1)
             {
-                // Disabling this component also stops the music fade below. If the options become
-                // fully visible first, the volume stays wherever it has reached.
+                // Disabling this component also stops the music fade below, so it is only disabled
+                // once the music has started and reached its full volume.
                 menuScript.enabled = true;
-                this.enabled = false;
+                if (fadeIn && sceneMusic.volume >= musicMaxVolume)
+                {
+                    this.enabled = false;
+                }
             }
         }
 
