@@ -555,19 +555,18 @@ public class LeviathanStreetAssistant : MonoBehaviour
     }
 
     /// <summary>
-    /// Takes one life from each player present. If player 1's game is over, player 2's avatar sits
-    /// at CurrentPlayers[0], so the lives are written there. This relies on the order in which
-    /// FindGameObjectsWithTag returned them.
+    /// Takes one life from each player present. Each avatar in CurrentPlayers is matched to its
+    /// player by Health.playerId, whatever order FindGameObjectsWithTag returned them in.
     /// </summary>
     void PlayersDeadLife()
     {
         if(player1IsHere == true)
         {
             SettingsGamemanagger.Instance.player1Lives -= 1;
-            CurrentPlayers[0].GetComponent<Health>().Lives = SettingsGamemanagger.Instance.player1Lives;
-            int lives = CurrentPlayers[0].GetComponent<Health>().Lives;
-            CurrentPlayers[0].GetComponent<PlayerData>().UpdateLives(lives);
-            CurrentPlayers[0].GetComponent<PlayerDeath>().PlayerRespawn();
+            PlayerById(0).GetComponent<Health>().Lives = SettingsGamemanagger.Instance.player1Lives;
+            int lives = PlayerById(0).GetComponent<Health>().Lives;
+            PlayerById(0).GetComponent<PlayerData>().UpdateLives(lives);
+            PlayerById(0).GetComponent<PlayerDeath>().PlayerRespawn();
             if(SettingsGamemanagger.Instance.storyMode)
             {
                 p1canvasRank.Newp1Death();
@@ -579,10 +578,10 @@ public class LeviathanStreetAssistant : MonoBehaviour
             SettingsGamemanagger.Instance.player2Lives -= 1;
             if(SettingsGamemanagger.Instance.p1GameOver == false)
             {
-                CurrentPlayers[1].GetComponent<Health>().Lives = SettingsGamemanagger.Instance.player2Lives;
-                int lives = CurrentPlayers[1].GetComponent<Health>().Lives;
-                CurrentPlayers[1].GetComponent<PlayerData>().UpdateLives(lives);
-                CurrentPlayers[1].GetComponent<PlayerDeath>().PlayerRespawn();
+                PlayerById(1).GetComponent<Health>().Lives = SettingsGamemanagger.Instance.player2Lives;
+                int lives = PlayerById(1).GetComponent<Health>().Lives;
+                PlayerById(1).GetComponent<PlayerData>().UpdateLives(lives);
+                PlayerById(1).GetComponent<PlayerDeath>().PlayerRespawn();
                 if(SettingsGamemanagger.Instance.storyMode)
                 {
                     p2canvasRank.Newp1Death();
@@ -590,16 +589,28 @@ public class LeviathanStreetAssistant : MonoBehaviour
             }
             if(SettingsGamemanagger.Instance.p1GameOver == true)
             {
-                CurrentPlayers[0].GetComponent<Health>().Lives = SettingsGamemanagger.Instance.player2Lives;
-                int lives = CurrentPlayers[0].GetComponent<Health>().Lives;
-                CurrentPlayers[0].GetComponent<PlayerData>().UpdateLives(lives);
-                CurrentPlayers[0].GetComponent<PlayerDeath>().PlayerRespawn();
+                PlayerById(1).GetComponent<Health>().Lives = SettingsGamemanagger.Instance.player2Lives;
+                int lives = PlayerById(1).GetComponent<Health>().Lives;
+                PlayerById(1).GetComponent<PlayerData>().UpdateLives(lives);
+                PlayerById(1).GetComponent<PlayerDeath>().PlayerRespawn();
                 if(SettingsGamemanagger.Instance.storyMode)
                 {
                     p2canvasRank.Newp1Death();
                 }
             }
         }
+    }
+
+    private GameObject PlayerById(int id)
+    {
+        foreach(GameObject p in CurrentPlayers)
+        {
+            if(p.GetComponent<Health>().playerId == id)
+            {
+                return p;
+            }
+        }
+        return null;
     }
 
     public void MovingCars()
