@@ -52,7 +52,7 @@ public class NewCameraChangePlanes : MonoBehaviour
     {
         // The zone turns on once the camera has scrolled past x = 25. Before that, players
         // entering the trigger are frozen but the jump is never scheduled.
-        if (mainCamera.transform.position.x > 25f && !check)
+        if (mainCamera.transform.position.x > 25f && !check && !jump)
         {
             check = true;
         }
