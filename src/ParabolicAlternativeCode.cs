@@ -18,8 +18,9 @@ public class ParabolicAlternativeCode : MonoBehaviour
 
     private void OnEnable()
     {
-        // _startPosition is only set in OnDisable, so on the first enable it is still the zero
-        // vector, not _startPositionReset.
+        // Each enable starts a new arc from _startPositionReset.
+        _startPosition = _startPositionReset;
+        _progress = 0f;
         float dist = Vector3.Distance(_startPosition, target);
         _stepScale = speed / dist;
     }
