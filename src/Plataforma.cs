@@ -201,7 +201,7 @@ public class Plataforma : MonoBehaviour
         }
         if (other.tag == "Enemy")
         {
-            // Enemies are reparented instead and are never unparented on exit.
+            // Enemies are reparented instead and are unparented on exit.
             other.transform.parent = this.transform;
         }
     }
@@ -221,6 +221,10 @@ public class Plataforma : MonoBehaviour
                 other.gameObject.GetComponent<PlayerMovement>().ResetMoveSpeedPlatform();
             }
 
+        }
+        if (other.tag == "Enemy" && other.transform.parent == this.transform)
+        {
+            other.transform.parent = null;
         }
     }
 }
