@@ -93,10 +93,10 @@ public class PlayerChargeButtons : MonoBehaviour
     void Update()
     {
         // Parsed every frame from the strings found in Start; if an action has no keyboard key the
-        // string stays unset and Enum.Parse throws here.
-        attackKeyCode = (KeyCode)Enum.Parse(typeof(KeyCode), attackKey);
-        jumpKeyCode = (KeyCode)Enum.Parse(typeof(KeyCode), jumpKey);
-        bombKeyCode = (KeyCode)Enum.Parse(typeof(KeyCode), bombKey);
+        // string stays unset and the key code is KeyCode.None.
+        attackKeyCode = string.IsNullOrEmpty(attackKey) ? KeyCode.None : (KeyCode)Enum.Parse(typeof(KeyCode), attackKey);
+        jumpKeyCode = string.IsNullOrEmpty(jumpKey) ? KeyCode.None : (KeyCode)Enum.Parse(typeof(KeyCode), jumpKey);
+        bombKeyCode = string.IsNullOrEmpty(bombKey) ? KeyCode.None : (KeyCode)Enum.Parse(typeof(KeyCode), bombKey);
 
         if (canPush == true)
         {
