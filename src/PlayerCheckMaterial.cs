@@ -21,15 +21,14 @@ public class PlayerCheckMaterial : MonoBehaviour
 
 	private void Start()
 	{
-		// Holds this renderer's own instance as a baseline; once a different material is assigned,
-		// the comparison keeps failing, so the material is reassigned on every tick.
-		myMaterial = rend.material;
+		// Holds this renderer's current material as a baseline; it is updated after each restore.
+		myMaterial = rend.sharedMaterial;
 		InvokeRepeating("CheckMat", timeRefresh, timeRefresh);
 	}
 
 	private void CheckMat()
 	{
-		if (!myFx.activeInHierarchy && rend.material != myMaterial)
+		if (!myFx.activeInHierarchy && rend.sharedMaterial != myMaterial)
 		{
 			if (playerID == 0)
 			{
@@ -37,24 +36,25 @@ public class PlayerCheckMaterial : MonoBehaviour
 				{
 					// A color name other than RayGreen or RayRed leaves the current material in
 					// place.
-					rend.material = sourceMaterial;
+					rend.sharedMaterial = sourceMaterial;
 				}
 				if (SettingsGamemanagger.Instance.p1CharacterColor == "RayRed")
 				{
-					rend.material = sourceMaterialRed;
+					rend.sharedMaterial = sourceMaterialRed;
 				}
 			}
 			if (playerID == 1)
 			{
 				if (SettingsGamemanagger.Instance.p2CharacterColor == "RayGreen")
 				{
-					rend.material = sourceMaterial;
+					rend.sharedMaterial = sourceMaterial;
 				}
 				if (SettingsGamemanagger.Instance.p2CharacterColor == "RayRed")
 				{
-					rend.material = sourceMaterialRed;
+					rend.sharedMaterial = sourceMaterialRed;
 				}
 			}
+			myMaterial = rend.sharedMaterial;
 		}
 	}
 }
