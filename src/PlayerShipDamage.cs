@@ -301,6 +301,10 @@ public class PlayerShipDamage : MonoBehaviour
 
         hpScript.currentHealth = 3;
 
+        firstHit = false;
+        secondHit = false;
+        deadHit = false;
+
         CheckPlayerStatus();
     }
 
