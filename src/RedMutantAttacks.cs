@@ -450,12 +450,15 @@ public class RedMutantAttacks : MonoBehaviour {
         soundScript.bulletSound.Play();
     }
     /// <summary>
-    /// Hides every active bomb and bullet and stops this boss's coroutines. Flags set by Update,
-    /// such as dropBombs, are not cleared here.
+    /// Hides every active bomb and bullet and stops this boss's coroutines. The movement and bomb
+    /// flags read by Update are cleared.
     /// </summary>
     public void StopAll()
     {
         isDead = true;
+        dropBombs = false;
+        moveOnWaypoints = false;
+        moveOnWaypointsBullets = false;
         for(int i = 0; i < AllBombs.Count; i++)
         {
             if(AllBombs[i].activeInHierarchy)
