@@ -103,6 +103,7 @@ public class Stage2BossPartB : MonoBehaviour
     public List<GameObject> wallsWaves;
     public Transform waveRespawnPosition;
     public List<GameObject> strikerDroids;
+    private List<GameObject> spawnedDroids = new List<GameObject>();
 
     // Start is called before the first frame update
     void Start()
@@ -658,6 +659,7 @@ public class Stage2BossPartB : MonoBehaviour
         {
             strikerDroids[0].transform.parent = null;
             strikerDroids[0].SetActive(true);
+            spawnedDroids.Add(strikerDroids[0]);
             strikerDroids.Remove(strikerDroids[0]);
         }
         midPos = true;
@@ -679,6 +681,7 @@ public class Stage2BossPartB : MonoBehaviour
         {
             strikerDroids[0].transform.parent = null;
             strikerDroids[0].SetActive(true);
+            spawnedDroids.Add(strikerDroids[0]);
             strikerDroids.Remove(strikerDroids[0]);
         }
         anim.SetBool("SniperShot", true);//<-- third set pone 1 droide
@@ -711,6 +714,7 @@ public class Stage2BossPartB : MonoBehaviour
         {
             strikerDroids[0].transform.parent = null;
             strikerDroids[0].SetActive(true);
+            spawnedDroids.Add(strikerDroids[0]);
             strikerDroids.Remove(strikerDroids[0]);
         }
         yield return new WaitForSeconds(1.5f);
@@ -777,7 +781,7 @@ public class Stage2BossPartB : MonoBehaviour
         dead = true;
         shebotSlider.value = 30f;
         EnergyBallsOff();
-        foreach (var obj in strikerDroids)
+        foreach (var obj in spawnedDroids)
         {
             if (obj.activeInHierarchy)
             {
@@ -793,7 +797,7 @@ public class Stage2BossPartB : MonoBehaviour
 
     private void Offf()
     {
-        foreach (var obj in strikerDroids)
+        foreach (var obj in spawnedDroids)
         {
             if (obj.activeInHierarchy)
             {
