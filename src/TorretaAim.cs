@@ -143,6 +143,11 @@ public class TorretaAim : MonoBehaviour
                 if (!target.gameObject.activeInHierarchy)
                 {
                     target = null;
+
+                    if (readyForAttack)
+                    {
+                        FindTarget();
+                    }
                 }
 
 
