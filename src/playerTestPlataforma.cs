@@ -21,18 +21,18 @@ public class playerTestPlataforma : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        moveDir = new Vector3(Input.GetAxis("Horizontal"), 0,0);
+        float vertical = controller.isGrounded ? 0f : moveDir.y;
+        moveDir = new Vector3(Input.GetAxis("Horizontal"), vertical,0);
         if (Input.GetKeyDown(KeyCode.Space))
         {
             moveDir.y = jumpForce;
         }
-        // Gravity is subtracted once per frame from a fresh vector, so after a jump press y ends
-        // as jumpForce - gravity.
-        moveDir.y -= gravity;
+        // Gravity accumulates on the vertical velocity over time, reset while grounded.
+        moveDir.y -= gravity * Time.deltaTime;
     }
     private void FixedUpdate()
     {
-        // Not scaled by deltaTime, so the move is moveSpeed units per physics step.
-        controller.Move(moveDir * moveSpeed );
+        // Scaled by deltaTime, so the move is per second rather than per physics step.
+        controller.Move(new Vector3(moveDir.x * moveSpeed, moveDir.y, 0) * Time.deltaTime);
     }
 }
