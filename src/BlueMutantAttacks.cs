@@ -454,11 +454,14 @@ public class BlueMutantAttacks : MonoBehaviour
 
     /// <summary>
     /// Deactivates every bomb and bullet still active and stops this script's coroutines. Any slow
-    /// or recovery stops since isDead blocks both.
+    /// or recovery stops since isDead blocks both; the movement and bomb flags are cleared.
     /// </summary>
     public void StopAll()
     {
         isDead = true;
+        dropBombs = false;
+        moveOnWaypoints = false;
+        moveOnWaypointsBullets = false;
         for(int i = 0; i < AllBombs.Count; i++)
         {
             if (AllBombs[i].activeInHierarchy)
