@@ -47,7 +47,7 @@ public class PlayerAsunaMatFix : MonoBehaviour
 	{
 		// The effect object is allowed to keep its swapped materials while it is active; a restore
 		// is only needed when the first renderer differs from SourceMaterial.
-		if (!myFx.activeInHierarchy && searchMaterialSkinnedObjects[0].material != SourceMaterial)
+		if (!myFx.activeInHierarchy && searchMaterialSkinnedObjects[0].sharedMaterial != SourceMaterial)
 		{
 			if (playerID == 0)
 			{

@@ -84,24 +84,24 @@ public class PlayerBioMutantMatFix : MonoBehaviour
 		}
 		if (playerID == 0)
 		{
-			// Comparing .material creates an instance on that renderer, so this check is never
-			// equal to the source asset and the array is reassigned every tick.
-			if (SettingsGamemanagger.Instance.p1CharacterColor == "Zorig" && searchMaterialSkinnedObjects[0].material != SourceMaterialOrig)
+			// The shared material is compared, as reading .material would make a new instance on
+			// every tick.
+			if (SettingsGamemanagger.Instance.p1CharacterColor == "Zorig" && searchMaterialSkinnedObjects[0].sharedMaterial != SourceMaterialOrig)
 			{
 				myRenderer.sharedMaterials = arrayTest;
 			}
-			if (SettingsGamemanagger.Instance.p1CharacterColor == "Zalt" && searchMaterialSkinnedObjects[0].material != SourceMaterialAlt)
+			if (SettingsGamemanagger.Instance.p1CharacterColor == "Zalt" && searchMaterialSkinnedObjects[0].sharedMaterial != SourceMaterialAlt)
 			{
 				myRenderer.sharedMaterials = arrayTestAlt;
 			}
 		}
 		if (playerID == 1)
 		{
-			if (SettingsGamemanagger.Instance.p2CharacterColor == "Zorig" && searchMaterialSkinnedObjects[0].material != SourceMaterialOrig)
+			if (SettingsGamemanagger.Instance.p2CharacterColor == "Zorig" && searchMaterialSkinnedObjects[0].sharedMaterial != SourceMaterialOrig)
 			{
 				myRenderer.sharedMaterials = arrayTest;
 			}
-			if (SettingsGamemanagger.Instance.p2CharacterColor == "Zalt" && searchMaterialSkinnedObjects[0].material != SourceMaterialAlt)
+			if (SettingsGamemanagger.Instance.p2CharacterColor == "Zalt" && searchMaterialSkinnedObjects[0].sharedMaterial != SourceMaterialAlt)
 			{
 				myRenderer.sharedMaterials = arrayTestAlt;
 			}
