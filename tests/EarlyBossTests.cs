@@ -692,6 +692,7 @@ public class EarlyBossTests : SceneRig
         EngineHost.Build(() => b = BuildSheBot(false));
         GameObject shot = Obj("PlayerBullet");
         PlayerMoveBike rider = b.riders[0].GetComponent<playerBikeHitbox>().moveScript;
+        DroidRobot droid = Wire(Fill(Comp<DroidRobot>(b.two.strikerDroids[0])));
 
         // Phase one: the intro camera run, then the back laser sweep.
         EngineHost.Step(2);
@@ -720,6 +721,10 @@ public class EarlyBossTests : SceneRig
         Send(b.shots, "ShootSniper");
         Assert.True(b.two.myBullets[0].activeSelf && !b.two.preShotBullet.activeSelf);
 
+        // The second attack sends out the first droid.
+        Assert.True(Until(() => b.two.strikerDroids.Count == 1, 60));
+        Assert.True(droid.gameObject.activeSelf && droid.transform.parent == null);
+
         // Damage: two damage levels, then death hands over to the ending.
         b.hp.ReceiveDamage("Normal", 650, shot);
         b.hp.ReceiveDamage("Normal", 200, shot);
@@ -731,6 +736,7 @@ public class EarlyBossTests : SceneRig
         EngineHost.Step(1);
         Assert.False(b.two.gameObject.activeSelf || b.riders[0].GetComponent<playerBikeHitbox>().master.activeSelf);
         Assert.Equal(8, SettingsGamemanagger.Instance.p1RankPoints);
+        Assert.True(droid.deadFx.activeSelf && !droid.bc.enabled && droid.anim.GetBool("dead"));
 
         // Ending: the fake boss explodes, the stage clear shows, the next scene loads.
         Run(2.6f);
