@@ -566,8 +566,15 @@ public class TurretTests : EnemyRig
         Assert.True(EngineHost.RunUntil(() => tower.lookTarget, 1f));
         Assert.True(tower.bc.enabled && !towerHp.shieldOn && tower.target != null);
 
+        // If its player drops out while it waits to attack, it takes the other one instead.
+        Health dropped = tower.target.GetComponent<Health>(), other = dropped == p1 ? p2 : p1;
+        dropped.gameObject.SetActive(false);
+        EngineHost.Step();
+        Assert.Same(other.transform, tower.target);
+
         // After 0.5 s and a 3 s spin-up the six barrels fire in turn.
         Assert.True(EngineHost.RunUntil(() => Pooled("TowerShot").TrueForAll(o => o.activeSelf), 4.5f));
+        dropped.gameObject.SetActive(true);
         GameObject shot = Pooled("TowerShot")[0];
         Assert.Same(tower.gameObject, shot.GetComponent<BulletJetMovement>().hitboxOwner);
         Assert.True(tower.spanwersFx[5].isPlaying && shot.transform.position.y < 3.5f);
