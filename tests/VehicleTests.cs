@@ -335,6 +335,13 @@ public class VehicleTests : SceneRig
         Assert.True(hp.shieldOn);                       // two seconds of grace
         RunSeconds(2.1f);
         Assert.False(hp.shieldOn);
+
+        hp.ReceivingDamage(2f);                         // next life, one heavy hit from 3 to 1: both stages break again
+        Assert.Equal(1f, hp.currentHealth);
+        Assert.False(dmg.trueWpns[2].activeSelf);
+        Assert.False(dmg.trueWpns[3].activeSelf);
+        Assert.False(dmg.trueWpns[0].activeSelf);
+        Assert.True(dmg.trueWpns[4].activeSelf);
         Assert.Empty(Errors);
     }
 
