@@ -321,7 +321,9 @@ public class LateBossTests2 : SceneRig
         Assert.Equal(Vector3.zero, ra.respawnPositions.transform.localPosition);
         Assert.Empty(Errors);
 
-        // Death on the shared bar: the timeline stops, every bomb and bullet goes, the screen blacks out.
+        // Death on the shared bar, while both bosses walk their bullet paths (attack 5): the timeline stops,
+        // every bomb and bullet goes, neither boss walks on, the screen blacks out.
+        Assert.True(RunUntil(() => ra.moveOnWaypointsBullets && ba.moveOnWaypointsBullets, 10f));
         ba.wave2Bullets[1].SetActive(true);
         redHp.ReceiveDamage("Normal", 230, p2);
         Step(2);
@@ -330,6 +332,10 @@ public class LateBossTests2 : SceneRig
         Assert.True(end.gameObject.activeSelf && end.lockContinues.activeSelf);
         Assert.False(ba.wave2Bullets[1].activeSelf || end.objectsOff[0].activeSelf);
         Assert.True(ra.isDead && ba.isDead);
+        Vector3 redAt = red.transform.position, blueAt = blue.transform.position;
+        Step(5);
+        Assert.Equal(redAt, red.transform.position);
+        Assert.Equal(blueAt, blue.transform.position);
         Assert.True(RunUntil(() => !red.activeSelf, 1f));
         Assert.False(blue.activeSelf || p1.activeSelf || p2.activeSelf || end.canvasClock.activeSelf);
         Assert.True(p1.GetComponent<Health>().shieldOn);
