@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -212,6 +213,37 @@ public class PlayerTests : EngineTest
         Assert.Equal(7.2f, p2.transform.position.z, 2);
         Push(1, "MoveHorizontal", 1f, 0.5f);
         Assert.True(p2.transform.position.x > 39.5f);
+
+        // The later zone (the stage 7 train's): players freeze on walking in, then each is released on arrival for good.
+        NewCameraChangePlanes next = SceneKit.Add<NewCameraChangePlanes>("NewPlaneChangeZone");
+        next.transform.position = new Vector3(45f, 0f, 7f);
+        Scenes.Hitbox(next.gameObject, new Vector3(4f, 4f, 6f));
+        next.playersOnZone = new List<GameObject>();
+        next.circleGreen = SceneKit.Obj("GreenCircle", next.transform);
+        next.mainCamera = s.Cam.gameObject;
+        next.Speed = 6f;
+        next.changeSpeed = 4f;
+        next.YandZvalues = new Vector2(s.Cam.transform.position.y, s.Cam.transform.position.z);
+        next.zposP1 = 7.5f;
+        next.zposP2 = 8.75f;
+        next.PathToFollow = new List<Transform>();
+        next.PathToFollowp2 = new List<Transform>();
+        for (int i = 0; i < 7; i++)
+        {
+            float y = i < 4 ? i * 0.5f : (6 - i) * 0.5f;
+            next.PathToFollow.Add(SceneKit.Obj("PathP1_" + i).transform);
+            next.PathToFollow[i].position = new Vector3(45f, y, 6f + i * 0.25f);
+            next.PathToFollowp2.Add(SceneKit.Obj("PathP2_" + i).transform);
+            next.PathToFollowp2[i].position = new Vector3(45f, y, 7.25f + i * 0.25f);
+        }
+        Push(0, "MoveHorizontal", 1f, 1.5f);
+        Push(1, "MoveHorizontal", 1f, 1.5f);
+        Assert.False(p1.enabled || p2.enabled);
+        Assert.True(EngineHost.RunUntil(() => p1.enabled && p2.enabled, 5f));
+        EngineHost.RunSeconds(0.5f);
+        float x = p1.transform.position.x;
+        Push(0, "MoveHorizontal", 1f, 0.5f);
+        Assert.True(p1.enabled && p2.enabled && p1.transform.position.x > x + 0.5f);
         Assert.Empty(EngineHost.Errors);
     }
 
