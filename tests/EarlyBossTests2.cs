@@ -288,6 +288,25 @@ public class EarlyBossTests2 : SceneRig
             Assert.Equal("A", stage.Hud[id].GetComponent<CanvasStoryModeManagger>().myRank);
             Assert.True(p.GetComponent<PlayerFadeRespawn>().enabled);
         }
+
+        // Arcade, player 1 continues on his last life: his new avatar comes after player 2's in the
+        // search, and the lost fight still gives each player his own count.
+        Run(0.5f);
+        gm.storyMode = false;
+        gm.arcadeMode = true;
+        gm.player1Lives = 1;
+        stage = LoadStage(true, 218);
+        Scenes.ActivePlayer(0).GetComponent<Health>().ReceiveDamage("Normal", 1f, stage.Soldiers[0].gameObject);
+        Assert.True(Until(() => stage.Continue[0].gameObject.activeSelf, 6));
+        Hold(0, "Start");
+        Assert.True(Until(() => Scenes.ActivePlayer(0) != null && Scenes.ActivePlayer(0).ControllerGrounded, 4));
+        EngineHost.Build(() => s = BuildStreet(stage));
+        s.street.ambulanceMaxPosFight.position = new Vector3(226, 0, 0);
+        ToTheTugOfWar(s, 2);
+        Assert.True(Until(() => s.street.killPlayers, 3));
+        Send(s.boss, "LaserEnded");
+        Assert.True(Until(() => Players().Count == 2, 3) && Players()[0].GetComponent<Health>().playerId == 1);
+        Players().ForEach(p => Assert.Equal(p.GetComponent<Health>().playerId == 0 ? gm.player1Lives : gm.player2Lives, p.GetComponent<Health>().Lives));
         Assert.Empty(EngineHost.Errors);
     }
 
