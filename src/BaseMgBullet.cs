@@ -54,7 +54,7 @@ public class BaseMgBullet : MonoBehaviour
 	{
 		// Limits are taken from the height at each activation, so a reused bullet bobs around its
 		// new spawn height, e.g. a spawn at y 4 bobs between 2.5 and 5.5.
-		startYpos = base.transform.position.y;
+		startYpos = transform.position.y;
 		UpLimit = startYpos + 1.5f;
 		DwLimit = startYpos - 1.5f;
 	}
@@ -69,14 +69,14 @@ public class BaseMgBullet : MonoBehaviour
 				{
 					// Z is pinned to the spawn plane before moving, so hits stay on the play
 					// plane.
-					base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, myZSpawnPos);
-					base.transform.Translate(0f, 0f, speed * Time.deltaTime);
+					transform.position = new Vector3(transform.position.x, transform.position.y, myZSpawnPos);
+					transform.Translate(0f, 0f, speed * Time.deltaTime);
 				}
 				if (isdroppedBomb)
 				{
-					base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, myZSpawnPos);
+					transform.position = new Vector3(transform.position.x, transform.position.y, myZSpawnPos);
 					// A dropped bomb falls along local down at speed instead of moving forward.
-					base.transform.Translate(0f, (0f - speed) * Time.deltaTime, 0f);
+					transform.Translate(0f, -speed * Time.deltaTime, 0f);
 				}
 			}
 			// Bobbing is added on top of the forward move; jet shots skip the forward move but can
@@ -85,8 +85,8 @@ public class BaseMgBullet : MonoBehaviour
 			{
 				if (up)
 				{
-					base.transform.Translate(0f, upDownSpeed * Time.deltaTime, 0f);
-					if (base.transform.position.y > UpLimit)
+					transform.Translate(0f, upDownSpeed * Time.deltaTime, 0f);
+					if (transform.position.y > UpLimit)
 					{
 						up = false;
 					}
@@ -95,8 +95,8 @@ public class BaseMgBullet : MonoBehaviour
 				// bullet also moves down in the same frame.
 				if (!up)
 				{
-					base.transform.Translate(0f, (0f - upDownSpeed) * Time.deltaTime, 0f);
-					if (base.transform.position.y < DwLimit)
+					transform.Translate(0f, -upDownSpeed * Time.deltaTime, 0f);
+					if (transform.position.y < DwLimit)
 					{
 						up = true;
 					}
@@ -106,7 +106,7 @@ public class BaseMgBullet : MonoBehaviour
 		// Droid shots skip the Z pin and bobbing and only move forward.
 		if (isDroid)
 		{
-			base.transform.Translate(0f, 0f, speed * Time.deltaTime);
+			transform.Translate(0f, 0f, speed * Time.deltaTime);
 		}
 	}
 
@@ -117,7 +117,7 @@ public class BaseMgBullet : MonoBehaviour
 			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
 			if (pooledObject != null)
 			{
-				pooledObject.transform.position = base.transform.position;
+				pooledObject.transform.position = transform.position;
 				pooledObject.SetActive(true);
 			}
 			Health component = other.GetComponent<Health>();
@@ -127,26 +127,26 @@ public class BaseMgBullet : MonoBehaviour
 				{
 					// Zombies get the hit height relative to their origin before the damage call,
 					// so the damage call can use it.
-					float damageY = base.transform.position.y - other.transform.position.y;
+					float damageY = transform.position.y - other.transform.position.y;
 					component.DamageY = damageY;
 				}
 				component.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
 			}
 			if (!camHoleDeath)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
 		if (other.tag == "BulletLimit" && !camHoleDeath)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		if (other.tag == "Floor")
 		{
 			GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
 			if (pooledObject2 != null)
 			{
-				pooledObject2.transform.position = base.transform.position;
+				pooledObject2.transform.position = transform.position;
 				pooledObject2.SetActive(true);
 			}
 			Health component2 = other.GetComponent<Health>();
@@ -157,7 +157,7 @@ public class BaseMgBullet : MonoBehaviour
 			}
 			if (!camHoleDeath)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
 		// Player hits are handled last; the same bullet can pass through several branches if tags
@@ -169,7 +169,7 @@ public class BaseMgBullet : MonoBehaviour
 		GameObject pooledObject3 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
 		if (pooledObject3 != null)
 		{
-			pooledObject3.transform.position = base.transform.position;
+			pooledObject3.transform.position = transform.position;
 			pooledObject3.SetActive(true);
 		}
 		Health component3 = other.GetComponent<Health>();
@@ -188,7 +188,7 @@ public class BaseMgBullet : MonoBehaviour
 		}
 		if (!camHoleDeath)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 

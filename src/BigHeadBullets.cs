@@ -17,7 +17,7 @@ public class BigHeadBullets : MonoBehaviour {
         velDirection = new Vector3(Xvalue, Yvalue, 0);
         // Xvalue and Yvalue are local; TransformDirection turns them into world velocity, so the
         // bullet's rotation sets its aim.
-        rb.velocity = base.transform.TransformDirection(velDirection);
+        rb.velocity = transform.TransformDirection(velDirection);
         // Re-enabled here because the collider is switched off on the previous hit.
         bc.enabled = true;
     }

@@ -25,7 +25,7 @@ public class BikeBullet : MonoBehaviour
 	private void Update()
 	{
 		// Unlike the other bullets, this one moves along local X and does not pin Z.
-		base.transform.Translate(speed * Time.deltaTime, 0f, 0f);
+		transform.Translate(speed * Time.deltaTime, 0f, 0f);
 	}
 
 	private void OnTriggerEnter(Collider other)
@@ -41,7 +41,7 @@ public class BikeBullet : MonoBehaviour
 			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
 			if (pooledObject != null)
 			{
-				pooledObject.transform.position = base.transform.position;
+				pooledObject.transform.position = transform.position;
 				pooledObject.SetActive(true);
 			}
 			Health component = other.GetComponent<Health>();
@@ -50,23 +50,23 @@ public class BikeBullet : MonoBehaviour
 				if (component.typeOfCharacter == "Zombie")
 				{
 					// A positive value means the shot struck above the zombie's origin.
-					float damageY = base.transform.position.y - other.transform.position.y;
+					float damageY = transform.position.y - other.transform.position.y;
 					component.DamageY = damageY;
 				}
 				component.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
 			}
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		if (other.tag == "BulletLimit")
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		if (other.tag == "Floor")
 		{
 			GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
 			if (pooledObject2 != null)
 			{
-				pooledObject2.transform.position = base.transform.position;
+				pooledObject2.transform.position = transform.position;
 				pooledObject2.SetActive(true);
 			}
 			Health component2 = other.GetComponent<Health>();
@@ -75,7 +75,7 @@ public class BikeBullet : MonoBehaviour
 				// Zero damage lets floor objects react without losing health.
 				component2.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
 			}
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 }

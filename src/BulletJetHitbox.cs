@@ -28,7 +28,7 @@ public class BulletJetHitbox : MonoBehaviour
 			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
 			if (pooledObject != null)
 			{
-				pooledObject.transform.position = base.transform.position;
+				pooledObject.transform.position = transform.position;
 				pooledObject.SetActive(true);
 				print("hitted floor");
 			}
@@ -42,7 +42,7 @@ public class BulletJetHitbox : MonoBehaviour
 			if (!camHoleDeath)
 			{
 				Master.SetActive(false);
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
 		if (other.tag == "Player")
@@ -50,7 +50,7 @@ public class BulletJetHitbox : MonoBehaviour
 			GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
 			if (pooledObject2 != null)
 			{
-				pooledObject2.transform.position = base.transform.position;
+				pooledObject2.transform.position = transform.position;
 				pooledObject2.SetActive(true);
 				print("hitted player");
 			}
@@ -64,11 +64,11 @@ public class BulletJetHitbox : MonoBehaviour
 				Master.SetActive(false);
 				if (!noFloorDamage)
 				{
-					base.gameObject.SetActive(false);
+					gameObject.SetActive(false);
 				}
 				if (noFloorDamage)
 				{
-					base.gameObject.SetActive(false);
+					gameObject.SetActive(false);
 				}
 			}
 		}
@@ -76,7 +76,7 @@ public class BulletJetHitbox : MonoBehaviour
 		if (other.tag == "BulletLimit" && !camHoleDeath)
 		{
 			Master.SetActive(false);
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 }

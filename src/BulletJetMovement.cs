@@ -41,14 +41,14 @@ public class BulletJetMovement : MonoBehaviour
 			childHitbox.transform.eulerAngles = bazookaRot;
 		}
 		// On reuse the hitbox is re-enabled and snapped to the shot before the first Update.
-		childHitbox.transform.position = base.transform.position;
+		childHitbox.transform.position = transform.position;
 	}
 
 	private void Update()
 	{
-		base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z);
-		base.transform.Translate(0f, 0f, speed * Time.deltaTime);
-		childHitbox.transform.position = base.transform.position;
+		transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		transform.Translate(0f, 0f, speed * Time.deltaTime);
+		childHitbox.transform.position = transform.position;
 		if (!bazookaBullet)
 		{
 			childHitbox.transform.eulerAngles = new Vector3(90f, 180f, 0f);

@@ -46,14 +46,14 @@ public class ChaserBullet : MonoBehaviour
 
 	private void Update()
 	{
-		base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, myZSpawnPos);
-		base.transform.Translate(0f, 0f, speed * Time.deltaTime);
+		transform.position = new Vector3(transform.position.x, transform.position.y, myZSpawnPos);
+		transform.Translate(0f, 0f, speed * Time.deltaTime);
 		if (followTarget && enemyTarget != null)
 		{
-			Quaternion b = Quaternion.LookRotation(enemyTarget.position - base.transform.position);
+			Quaternion b = Quaternion.LookRotation(enemyTarget.position - transform.position);
 			// The turn is capped at rotationSpeed degrees per second, e.g. 180 turns at most 3
 			// degrees in a 60 fps frame.
-			base.transform.rotation = Quaternion.RotateTowards(base.transform.rotation, b, rotationSpeed * Time.deltaTime);
+			transform.rotation = Quaternion.RotateTowards(transform.rotation, b, rotationSpeed * Time.deltaTime);
 		}
 		elapsedTimerExplode += Time.deltaTime;
 		// When the fuse runs out, the shot explodes in place even if it hit nothing.
@@ -62,10 +62,10 @@ public class ChaserBullet : MonoBehaviour
 			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
 			if (pooledObject != null)
 			{
-				pooledObject.transform.position = base.transform.position;
+				pooledObject.transform.position = transform.position;
 				pooledObject.SetActive(true);
 			}
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			MasterAudio.AudioResources.PlaySmallExplotionImpactChaser();
 		}
 	}
@@ -82,7 +82,7 @@ public class ChaserBullet : MonoBehaviour
 			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
 			if (pooledObject != null)
 			{
-				pooledObject.transform.position = base.transform.position;
+				pooledObject.transform.position = transform.position;
 				pooledObject.SetActive(true);
 			}
 			Health component = other.GetComponent<Health>();
@@ -90,18 +90,18 @@ public class ChaserBullet : MonoBehaviour
 			{
 				component.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
 			}
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		if (other.tag == "BulletLimit")
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		if (other.tag == "Floor")
 		{
 			GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
 			if (pooledObject2 != null)
 			{
-				pooledObject2.transform.position = base.transform.position;
+				pooledObject2.transform.position = transform.position;
 				pooledObject2.SetActive(true);
 			}
 			Health component2 = other.GetComponent<Health>();
@@ -109,7 +109,7 @@ public class ChaserBullet : MonoBehaviour
 			{
 				component2.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
 			}
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 }

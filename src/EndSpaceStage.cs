@@ -16,7 +16,7 @@ public class EndSpaceStage : MonoBehaviour
 		this.vfxs[1].Play();
 		// CloseOut runs once, timeShockWave seconds after Start; it turns on the zoom-out and
 		// shows the end-stage object.
-		base.Invoke("CloseOut", this.timeShockWave);
+		Invoke("CloseOut", this.timeShockWave);
 		this.CurrentPlayers = new List<GameObject>(GameObject.FindGameObjectsWithTag("Player"));
 		// Only one or two players are handled; any other count leaves every ship in control.
 		if (this.CurrentPlayers.Count == 1)
@@ -36,7 +36,7 @@ public class EndSpaceStage : MonoBehaviour
 		}
 		this.movePlayers = true;
 		this.warpSound.Play();
-		base.Invoke("Fxs", this.timeFx);
+		Invoke("Fxs", this.timeFx);
 		// Forces normal speed, so a pause or slow-motion left over from play does not stall
 		// Update's deltaTime motion or the Invoke timers.
 		Time.timeScale = 1f;

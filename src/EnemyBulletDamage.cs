@@ -26,15 +26,15 @@ public class EnemyBulletDamage : MonoBehaviour
 			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(this.explotionTag);
 			if (pooledObject != null)
 			{
-				pooledObject.transform.position = base.transform.position;
-				pooledObject.transform.rotation = base.transform.rotation;
+				pooledObject.transform.position = transform.position;
+				pooledObject.transform.rotation = transform.rotation;
 				pooledObject.SetActive(true);
 			}
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		if (other.tag == "BulletLimit")
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 

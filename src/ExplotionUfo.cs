@@ -12,13 +12,13 @@ public class ExplotionUfo : MonoBehaviour
 	{
 		// Parts must be moved to the centre before they are shown, or they would appear for a
 		// frame at the last explosion's end spots.
-		foreach (GameObject gameObject in this.explotionParts)
+		foreach (GameObject part in this.explotionParts)
 		{
-			gameObject.transform.position = base.transform.position;
-			gameObject.SetActive(true);
+			part.transform.position = transform.position;
+			part.SetActive(true);
 		}
 		this.moveParts = true;
-		base.Invoke("Offf", this.timeOff);
+		Invoke("Offf", this.timeOff);
 		if (this.imAsteroid)
 		{
 			AudioResources.AsteroidSpaceExplotion();
@@ -40,9 +40,9 @@ public class ExplotionUfo : MonoBehaviour
 
 	private void Offf()
 	{
-		foreach (GameObject gameObject in this.explotionParts)
+		foreach (GameObject part in this.explotionParts)
 		{
-			gameObject.SetActive(false);
+			part.SetActive(false);
 		}
 		this.moveParts = false;
 	}

@@ -4,7 +4,7 @@ public class FakeShipSpace : MonoBehaviour
 {
 	private void Update()
 	{
-		base.transform.position = Vector3.MoveTowards(base.transform.position, this.target, this.speed * Time.deltaTime);
+		transform.position = Vector3.MoveTowards(transform.position, this.target, this.speed * Time.deltaTime);
 	}
 
 	public float speed;

@@ -29,7 +29,7 @@ public class FuegoStageDamage : MonoBehaviour
 			if (!component.shieldOn && !burnedPlayers.Contains(other.gameObject))
 			{
 				burnedPlayers.Add(other.gameObject);
-				component.ReceiveDamage(typeOfDamage, Damage, base.gameObject);
+				component.ReceiveDamage(typeOfDamage, Damage, gameObject);
 				if (other.tag == "Enemy")
 				{
 					enemyBurned = true;

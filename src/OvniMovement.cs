@@ -10,26 +10,26 @@ public class OvniMovement : MonoBehaviour
 {
 	private void Awake()
 	{
-		this.hpScript = base.GetComponent<ShipHealth>();
+		this.hpScript = GetComponent<ShipHealth>();
 		// The shield is dropped shieldTime seconds after Awake, not after each enable.
-		base.Invoke("ShieldOut", this.shieldTime);
+		Invoke("ShieldOut", this.shieldTime);
 	}
 
 	private void Update()
 	{
-		base.transform.position = Vector3.MoveTowards(base.transform.position, this.TargetPoints[this.currentTp].position, this.speed * Time.deltaTime);
-		if (base.transform.position == this.TargetPoints[this.currentTp].position)
+		transform.position = Vector3.MoveTowards(transform.position, this.TargetPoints[this.currentTp].position, this.speed * Time.deltaTime);
+		if (transform.position == this.TargetPoints[this.currentTp].position)
 		{
 			// callNewTp keeps a pending GetNewTp from being scheduled again on every frame spent
 			// at the waypoint.
 			if (!this.callNewTp && this.currentTp < this.TargetPoints.Count)
 			{
 				this.callNewTp = true;
-				base.Invoke("GetNewTp", this.timeNextTp);
+				Invoke("GetNewTp", this.timeNextTp);
 			}
 			if (!this.callNewTp && this.currentTp < this.TargetPoints.Count && !this.loop)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
 		this.elapsedShoot += Time.deltaTime;
@@ -53,7 +53,7 @@ public class OvniMovement : MonoBehaviour
 		{
 			if (!this.loop)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 			if (this.loop)
 			{

@@ -76,7 +76,7 @@ public class PlayerBioMutantMatFix : MonoBehaviour
 		// then lets the restore run on this same call.
 		if (!bikeShipLevel && !hpScript.shieldOn && myFx.activeInHierarchy)
 		{
-			myFx.SetActive(value: false);
+			myFx.SetActive(false);
 		}
 		if (myFx.activeInHierarchy)
 		{

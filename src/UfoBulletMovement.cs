@@ -8,7 +8,7 @@ public class UfoBulletMovement : MonoBehaviour
 {
 	private void Update()
 	{
-		base.transform.position += base.transform.forward * Time.deltaTime * this.speed;
+		transform.position += transform.forward * Time.deltaTime * this.speed;
 	}
 
 	public float speed;

@@ -23,7 +23,7 @@ public class UfoSniper : MonoBehaviour
 			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(this.bulletTag);
 			if (pooledObject != null)
 			{
-				pooledObject.transform.position = base.transform.position;
+				pooledObject.transform.position = transform.position;
 				pooledObject.transform.rotation = this.spawner.rotation;
 				// The bullet is placed but stays inactive if this ship is dead, so a shot queued
 				// on the killing frame is dropped.
@@ -45,7 +45,7 @@ public class UfoSniper : MonoBehaviour
 				GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(this.bulletTag);
 				if (pooledObject2 != null)
 				{
-					pooledObject2.transform.position = base.transform.position;
+					pooledObject2.transform.position = transform.position;
 					pooledObject2.transform.rotation = this.spawner.rotation;
 					if (!this.hpScript.isDead)
 					{
@@ -60,7 +60,7 @@ public class UfoSniper : MonoBehaviour
 				GameObject pooledObject3 = ObjectPooler.SharedInstance.GetPooledObject(this.bulletTag);
 				if (pooledObject3 != null)
 				{
-					pooledObject3.transform.position = base.transform.position;
+					pooledObject3.transform.position = transform.position;
 					pooledObject3.transform.rotation = this.spawner.rotation;
 					if (!this.hpScript.isDead)
 					{
