@@ -120,17 +120,17 @@ public class BaseMgBullet : MonoBehaviour
 				pooledObject.transform.position = transform.position;
 				pooledObject.SetActive(true);
 			}
-			Health component = other.GetComponent<Health>();
-			if (component != null)
+			Health healthScript = other.GetComponent<Health>();
+			if (healthScript != null)
 			{
-				if (component.typeOfCharacter == "Zombie")
+				if (healthScript.typeOfCharacter == "Zombie")
 				{
 					// Zombies get the hit height relative to their origin before the damage call,
 					// so the damage call can use it.
 					float damageY = transform.position.y - other.transform.position.y;
-					component.DamageY = damageY;
+					healthScript.DamageY = damageY;
 				}
-				component.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
+				healthScript.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
 			}
 			if (!camHoleDeath)
 			{
@@ -143,17 +143,17 @@ public class BaseMgBullet : MonoBehaviour
 		}
 		if (other.tag == "Floor")
 		{
-			GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
-			if (pooledObject2 != null)
+			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
+			if (pooledObject != null)
 			{
-				pooledObject2.transform.position = transform.position;
-				pooledObject2.SetActive(true);
+				pooledObject.transform.position = transform.position;
+				pooledObject.SetActive(true);
 			}
-			Health component2 = other.GetComponent<Health>();
-			if (component2 != null)
+			Health healthScript = other.GetComponent<Health>();
+			if (healthScript != null)
 			{
 				// Floor objects get a zero-damage call so they can still react to the hit.
-				component2.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
+				healthScript.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
 			}
 			if (!camHoleDeath)
 			{
@@ -166,17 +166,17 @@ public class BaseMgBullet : MonoBehaviour
 		{
 			return;
 		}
-		GameObject pooledObject3 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
-		if (pooledObject3 != null)
+		GameObject playerHitFx = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
+		if (playerHitFx != null)
 		{
-			pooledObject3.transform.position = transform.position;
-			pooledObject3.SetActive(true);
+			playerHitFx.transform.position = transform.position;
+			playerHitFx.SetActive(true);
 		}
-		Health component3 = other.GetComponent<Health>();
-		if (component3 != null)
+		Health playerHealth = other.GetComponent<Health>();
+		if (playerHealth != null)
 		{
 			// The voice plays only for a hit that lands, not on a dead or shielded player.
-			if (sheBotBullet && !component3.dead && !component3.shieldOn)
+			if (sheBotBullet && !playerHealth.dead && !playerHealth.shieldOn)
 			{
 				shebotSoundScript.PlayVoiceSound(3);
 			}
@@ -184,7 +184,7 @@ public class BaseMgBullet : MonoBehaviour
 			{
 				doctorScript.Laugh();
 			}
-			component3.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
+			playerHealth.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
 		}
 		if (!camHoleDeath)
 		{

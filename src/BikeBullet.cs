@@ -44,16 +44,16 @@ public class BikeBullet : MonoBehaviour
 				pooledObject.transform.position = transform.position;
 				pooledObject.SetActive(true);
 			}
-			Health component = other.GetComponent<Health>();
-			if (component != null)
+			Health healthScript = other.GetComponent<Health>();
+			if (healthScript != null)
 			{
-				if (component.typeOfCharacter == "Zombie")
+				if (healthScript.typeOfCharacter == "Zombie")
 				{
 					// A positive value means the shot struck above the zombie's origin.
 					float damageY = transform.position.y - other.transform.position.y;
-					component.DamageY = damageY;
+					healthScript.DamageY = damageY;
 				}
-				component.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
+				healthScript.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
 			}
 			gameObject.SetActive(false);
 		}
@@ -63,17 +63,17 @@ public class BikeBullet : MonoBehaviour
 		}
 		if (other.tag == "Floor")
 		{
-			GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
-			if (pooledObject2 != null)
+			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
+			if (pooledObject != null)
 			{
-				pooledObject2.transform.position = transform.position;
-				pooledObject2.SetActive(true);
+				pooledObject.transform.position = transform.position;
+				pooledObject.SetActive(true);
 			}
-			Health component2 = other.GetComponent<Health>();
-			if (component2 != null)
+			Health healthScript = other.GetComponent<Health>();
+			if (healthScript != null)
 			{
 				// Zero damage lets floor objects react without losing health.
-				component2.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
+				healthScript.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
 			}
 			gameObject.SetActive(false);
 		}

@@ -32,10 +32,10 @@ public class BulletJetHitbox : MonoBehaviour
 				pooledObject.SetActive(true);
 				print("hitted floor");
 			}
-			Health component = other.GetComponent<Health>();
-			if (component != null)
+			Health healthScript = other.GetComponent<Health>();
+			if (healthScript != null)
 			{
-				component.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
+				healthScript.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
 			}
 			// Master and hitbox are both deactivated; the hitbox has no parent, so disabling
 			// Master alone would leave it active.
@@ -47,17 +47,17 @@ public class BulletJetHitbox : MonoBehaviour
 		}
 		if (other.tag == "Player")
 		{
-			GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
-			if (pooledObject2 != null)
+			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
+			if (pooledObject != null)
 			{
-				pooledObject2.transform.position = transform.position;
-				pooledObject2.SetActive(true);
+				pooledObject.transform.position = transform.position;
+				pooledObject.SetActive(true);
 				print("hitted player");
 			}
-			Health component2 = other.GetComponent<Health>();
-			if (component2 != null)
+			Health healthScript = other.GetComponent<Health>();
+			if (healthScript != null)
 			{
-				component2.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
+				healthScript.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
 			}
 			if (!camHoleDeath)
 			{

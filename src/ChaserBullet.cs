@@ -85,10 +85,10 @@ public class ChaserBullet : MonoBehaviour
 				pooledObject.transform.position = transform.position;
 				pooledObject.SetActive(true);
 			}
-			Health component = other.GetComponent<Health>();
-			if (component != null)
+			Health healthScript = other.GetComponent<Health>();
+			if (healthScript != null)
 			{
-				component.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
+				healthScript.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
 			}
 			gameObject.SetActive(false);
 		}
@@ -98,16 +98,16 @@ public class ChaserBullet : MonoBehaviour
 		}
 		if (other.tag == "Floor")
 		{
-			GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
-			if (pooledObject2 != null)
+			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(impactTag);
+			if (pooledObject != null)
 			{
-				pooledObject2.transform.position = transform.position;
-				pooledObject2.SetActive(true);
+				pooledObject.transform.position = transform.position;
+				pooledObject.SetActive(true);
 			}
-			Health component2 = other.GetComponent<Health>();
-			if (component2 != null)
+			Health healthScript = other.GetComponent<Health>();
+			if (healthScript != null)
 			{
-				component2.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
+				healthScript.ReceiveDamage(typeOfDamage, 0f, hitboxOwner);
 			}
 			gameObject.SetActive(false);
 		}

@@ -18,10 +18,10 @@ public class EnemyBulletDamage : MonoBehaviour
 		{
 			// Turned off first so that no second trigger in the same step can deal damage twice.
 			this.bc.enabled = false;
-			ShipHealth component = other.GetComponent<ShipHealth>();
-			if (component != null)
+			ShipHealth shipHealth = other.GetComponent<ShipHealth>();
+			if (shipHealth != null)
 			{
-				component.ReceivingDamage(this.damage);
+				shipHealth.ReceivingDamage(this.damage);
 			}
 			GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(this.explotionTag);
 			if (pooledObject != null)

@@ -178,10 +178,10 @@ public class FlameShot : MonoBehaviour
 				// The modulo keeps leftover time, e.g. nextHitTimer 0.2 and 0.25 stored deals one
 				// hit and keeps 0.05; a nextHitTimer of zero or less makes the result NaN.
 				elapsedTimeToDamage %= nextHitTimer;
-				Health component = hitInfo.transform.gameObject.GetComponent<Health>();
-				if (component != null)
+				Health healthScript = hitInfo.transform.gameObject.GetComponent<Health>();
+				if (healthScript != null)
 				{
-					component.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
+					healthScript.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
 					// This marks the fire-damage sound for this player's slot; it is set only
 					// here.
 					MasterAudio.AudioResources.FireDamaging[PlayerId] = true;
@@ -215,10 +215,10 @@ public class FlameShot : MonoBehaviour
 			if (elapsedTimeToDamage >= nextHitTimer)
 			{
 				elapsedTimeToDamage %= nextHitTimer;
-				Health component = hitInfo.transform.gameObject.GetComponent<Health>();
-				if (component != null)
+				Health healthScript = hitInfo.transform.gameObject.GetComponent<Health>();
+				if (healthScript != null)
 				{
-					component.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
+					healthScript.ReceiveDamage(typeOfDamage, Damage, hitboxOwner);
 					MasterAudio.AudioResources.FireDamaging[PlayerId] = true;
 				}
 			}

@@ -23,13 +23,13 @@ public class FuegoStageDamage : MonoBehaviour
 	{
 		if (other.tag == "Player" || other.tag == "Enemy" || other.tag == "Zombie")
 		{
-			Health component = other.GetComponent<Health>();
+			Health healthScript = other.GetComponent<Health>();
 			// The list blocks repeat damage on every physics step; an object with its shield on is
 			// not added, so it can still be burned once the shield drops.
-			if (!component.shieldOn && !burnedPlayers.Contains(other.gameObject))
+			if (!healthScript.shieldOn && !burnedPlayers.Contains(other.gameObject))
 			{
 				burnedPlayers.Add(other.gameObject);
-				component.ReceiveDamage(typeOfDamage, Damage, gameObject);
+				healthScript.ReceiveDamage(typeOfDamage, Damage, gameObject);
 				if (other.tag == "Enemy")
 				{
 					enemyBurned = true;

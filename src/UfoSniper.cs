@@ -38,33 +38,33 @@ public class UfoSniper : MonoBehaviour
 		{
 			// Range(0, 100) gives 0 to 99; below 50 aims at the first player, so each player is
 			// picked half the time.
-			int num = UnityEngine.Random.Range(0, 100);
-			if (num < 50)
+			int randomPlayer = UnityEngine.Random.Range(0, 100);
+			if (randomPlayer < 50)
 			{
 				this.spawner.LookAt(this.CurrentPlayers[0].transform.position);
-				GameObject pooledObject2 = ObjectPooler.SharedInstance.GetPooledObject(this.bulletTag);
-				if (pooledObject2 != null)
+				GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(this.bulletTag);
+				if (pooledObject != null)
 				{
-					pooledObject2.transform.position = transform.position;
-					pooledObject2.transform.rotation = this.spawner.rotation;
+					pooledObject.transform.position = transform.position;
+					pooledObject.transform.rotation = this.spawner.rotation;
 					if (!this.hpScript.isDead)
 					{
-						pooledObject2.SetActive(true);
+						pooledObject.SetActive(true);
 						this.sniperAudio.Play();
 					}
 				}
 			}
-			if (num >= 50)
+			if (randomPlayer >= 50)
 			{
 				this.spawner.LookAt(this.CurrentPlayers[1].transform.position);
-				GameObject pooledObject3 = ObjectPooler.SharedInstance.GetPooledObject(this.bulletTag);
-				if (pooledObject3 != null)
+				GameObject pooledObject = ObjectPooler.SharedInstance.GetPooledObject(this.bulletTag);
+				if (pooledObject != null)
 				{
-					pooledObject3.transform.position = transform.position;
-					pooledObject3.transform.rotation = this.spawner.rotation;
+					pooledObject.transform.position = transform.position;
+					pooledObject.transform.rotation = this.spawner.rotation;
 					if (!this.hpScript.isDead)
 					{
-						pooledObject3.SetActive(true);
+						pooledObject.SetActive(true);
 						this.sniperAudio.Play();
 					}
 				}

@@ -11,10 +11,10 @@ public class flameEnemy : MonoBehaviour
 	{
 		if (other.tag == "Player")
 		{
-			Health component = other.GetComponent<Health>();
-			if (component != null)
+			Health healthScript = other.GetComponent<Health>();
+			if (healthScript != null)
 			{
-				component.ReceiveDamage("Fire", 1000f, hitboxOwner);
+				healthScript.ReceiveDamage("Fire", 1000f, hitboxOwner);
 			}
 		}
 	}
