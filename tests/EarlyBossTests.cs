@@ -1,4 +1,4 @@
-// Jobs 23-25: the bosses of stages 1 to 3, set up as their scenes hold them and driven by the frame loop.
+// The bosses of stages 1 to 3, set up as their scenes hold them and driven by the frame loop.
 using System;
 using System.Collections.Generic;
 using StandIn;
@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 
 public class EarlyBossTests : SceneRig
 {
-    // The main camera with its follow script held still (the player job's); shakes and
+    // The main camera with its follow script held still (the player tests cover it); shakes and
     // music calls still work.
     static CamPlataforma StageCamera(float x, float y, float z)
     {
@@ -37,7 +37,7 @@ public class EarlyBossTests : SceneRig
         return p;
     }
 
-    // Job 23: stage 1
+    // Stage 1
 
     sealed class Tower
     {
@@ -545,7 +545,7 @@ public class EarlyBossTests : SceneRig
         Assert.Empty(EngineHost.Errors);
     }
 
-    // Job 24: stage 2
+    // Stage 2
 
     sealed class SheBot
     {
@@ -777,7 +777,7 @@ public class EarlyBossTests : SceneRig
         Assert.Empty(EngineHost.Errors);
     }
 
-    // Job 25: stage 3
+    // Stage 3
 
     internal sealed class Lab
     {

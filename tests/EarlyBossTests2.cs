@@ -1,4 +1,4 @@
-// Jobs 23 and 25, second part: the stage 1 street chase and the stage 3 robot and alien fight
+// The bosses, second part: the stage 1 street chase and the stage 3 robot and alien fight
 // followed to their ends with the first stage's real players (movement, weapons, data, health, death).
 using System;
 using System.Collections.Generic;
@@ -41,7 +41,7 @@ public class EarlyBossTests2 : SceneRig
         return new List<GameObject>(GameObject.FindGameObjectsWithTag("Player"));
     }
 
-    // Job 23: stage 1's street chase
+    // Stage 1's street chase
 
     sealed class Street
     {
@@ -310,7 +310,7 @@ public class EarlyBossTests2 : SceneRig
         Assert.Empty(EngineHost.Errors);
     }
 
-    // Job 25: stage 3's robot and alien
+    // Stage 3's robot and alien
 
     // The first stage's players and camera around the third stage's fight, as the first part builds it.
     static Lab BuildLab(Scenes.StageRig stage)

@@ -1,4 +1,4 @@
-// Enemy jobs 18-22 (soldiers, mutants and zombies, aliens and bugs, robots and turrets, aircraft) on minimal stage rigs.
+// Enemies (soldiers, mutants and zombies, aliens and bugs, robots and turrets, aircraft) on minimal stage rigs.
 using System.Collections.Generic;
 using StandIn;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Enemy jobs 18-22 beyond EnemyTests.cs: bazooka and grenade soldiers, spiders, roaches, wall mouths,
+// Enemies beyond EnemyTests.cs: bazooka and grenade soldiers, spiders, roaches, wall mouths,
 // cocoons, turrets, droids, sniper eyes and watchers.
 using System.Collections.Generic;
 using StandIn;

@@ -1,4 +1,4 @@
-// Enemy jobs 19 and 22 beyond EnemyTests.cs and EnemyTests2.cs: the fat and the headless mutants, and the jet squadron.
+// Enemies beyond EnemyTests.cs and EnemyTests2.cs: the fat and the headless mutants, and the jet squadron.
 using System.Collections.Generic;
 using StandIn;
 using UnityEngine;

@@ -224,8 +224,8 @@ public abstract class SceneRig : EngineTest
         return c;
     }
 
-    // The settings kept across scenes, disabled: its own Start (the menu's) loads the options file, which is the
-    // options job's. For a run, also what an arcade run with both characters picked holds: the characters, lives,
+    // The settings kept across scenes, disabled: its own Start (the menu's) loads the options file, which the
+    // options test covers. For a run, also what an arcade run with both characters picked holds: the characters, lives,
     // continues and control images.
     protected static SettingsGamemanagger Settings(bool run = true)
     {

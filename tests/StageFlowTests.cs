@@ -1,4 +1,4 @@
-// Jobs 33-37: stage clear and ranks, cutscenes, stage scripting, credits and ending, debug keys.
+// Stage clear and ranks, cutscenes, stage scripting, credits and ending, debug keys.
 using System.Collections.Generic;
 using System.IO;
 using StandIn;

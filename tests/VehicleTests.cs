@@ -9,7 +9,7 @@ using static SceneKit;
 using static StandIn.EngineHost;
 using static StandIn.InputDevice;
 
-// Jobs 28 (ship stage), 29 (bike stage) and 30 (first-person phases), each rig laid out as its scene holds it.
+// The ship stage, the bike stage and the first-person phases, each rig laid out as its scene holds it.
 public class VehicleTests : SceneRig
 {
     // ---------- scene pieces ----------
@@ -65,7 +65,7 @@ public class VehicleTests : SceneRig
         return h;
     }
 
-    // ---------- job 28: ship stage ----------
+    // ---------- ship stage ----------
 
     sealed class ShipStage
     {
@@ -534,7 +534,7 @@ public class VehicleTests : SceneRig
         Assert.Empty(Errors);
     }
 
-    // ---------- job 29: bike stage ----------
+    // ---------- bike stage ----------
 
     sealed class BikeStage
     {
@@ -906,7 +906,7 @@ public class VehicleTests : SceneRig
         Assert.Empty(Errors);
     }
 
-    // ---------- job 30: first-person phases ----------
+    // ---------- first-person phases ----------
 
     sealed class FpsPhase
     {

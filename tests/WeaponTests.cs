@@ -1,4 +1,4 @@
-// Player weapons, bombs and grenades, pickups (jobs 12-14) on a player rig as the first stage holds it.
+// Player weapons, bombs and grenades, pickups on a player rig as the first stage holds it.
 using System.Collections.Generic;
 using StandIn;
 using TMPro;
@@ -438,7 +438,7 @@ public class WeaponTests : WeaponRig
         Run(0.3f);
     }
 
-    // Job 12: a weapon crate for each of the eight weapons, then fire at two enemies in a row.
+    // A weapon crate for each of the eight weapons, then fire at two enemies in a row.
     [Fact]
     public void EveryWeaponFromItsCrateFiresPooledShotsThatDamageEnemies()
     {
@@ -721,7 +721,7 @@ public class BombAndPickupTests : WeaponRig
         return Pool.pooledObjects.Find(o => o.tag == "Grenade" && o.activeSelf);
     }
 
-    // Job 13: throw (count and HUD), the throw animation's event spawns a pooled grenade that blasts both enemies once.
+    // Throw (count and HUD), the throw animation's event spawns a pooled grenade that blasts both enemies once.
     [Fact]
     public void GrenadeThrowBlastsNearbyEnemiesOnce()
     {
@@ -769,7 +769,7 @@ public class BombAndPickupTests : WeaponRig
         Assert.Empty(EngineHost.Errors);
     }
 
-    // Job 14: shield, bombs and life pickups for either player; a dropped item appears once when its enemy dies.
+    // Shield, bombs and life pickups for either player; a dropped item appears once when its enemy dies.
     [Fact]
     public void PickupsAndDroppedItems()
     {
