@@ -276,18 +276,18 @@ public class BossFightManagger : MonoBehaviour{
                     p1.GetComponent<PlayerWeapon>().enabled = false;
 
                     // The Contains check keeps a player from being added twice across frames. The
-                    // completion check sits inside it, so it only runs on the frame a new player
-                    // is added.
+                    // completion check runs on every frame a frozen player is seen, so it also
+                    // passes once a player on a continue screen leaves play.
                     if (!disablePlayers.Contains(p1))
                     {
                         disablePlayers.Add(p1);
-                        
-                        //once done, check if those players are visually disable, if so, stop this routine and activate cameramovemment
-                        if (disablePlayers.Count == CurrentPlayers.Count && continuep1Canvas.activeInHierarchy == false && continuep2Canvas.activeInHierarchy == false)
-                        {
-                            checkPlayersIdle = false;
-                            checkSongTimer = true;
-                        }
+                    }
+
+                    //once done, check if those players are visually disable, if so, stop this routine and activate cameramovemment
+                    if (disablePlayers.Count == CurrentPlayers.Count && continuep1Canvas.activeInHierarchy == false && continuep2Canvas.activeInHierarchy == false)
+                    {
+                        checkPlayersIdle = false;
+                        checkSongTimer = true;
                     }
                 }
             }
@@ -409,15 +409,15 @@ public class BossFightManagger : MonoBehaviour{
                     if (!disablePlayers.Contains(p1))
                     {
                         disablePlayers.Add(p1);
+                    }
 
-                        //once done, check if those players are visually disable, if so, stop this routine and activate cameramovemment
-                        if (disablePlayers.Count == CurrentPlayers.Count && continuep1Canvas.activeInHierarchy == false && continuep2Canvas.activeInHierarchy == false)
-                        {
-                            // Unlike the first round, this has no music gate. The second FPS phase
-                            // starts as soon as every player is frozen.
-                            reCheckPlayersIdle = false;
-                            Fps2Init();          
-                        }
+                    //once done, check if those players are visually disable, if so, stop this routine and activate cameramovemment
+                    if (disablePlayers.Count == CurrentPlayers.Count && continuep1Canvas.activeInHierarchy == false && continuep2Canvas.activeInHierarchy == false)
+                    {
+                        // Unlike the first round, this has no music gate. The second FPS phase
+                        // starts as soon as every player is frozen.
+                        reCheckPlayersIdle = false;
+                        Fps2Init();          
                     }
                 }
             }

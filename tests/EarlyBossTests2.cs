@@ -375,6 +375,41 @@ public class EarlyBossTests2 : SceneRig
         }
     }
 
+    [Fact]
+    public void RobotAndAlienFreezeGoesOnWhenThePlayerOnTheContinueScreenTakesAGameOver()
+    {
+        // Arcade, player 2 on his last life dies before each freeze and, with player 1 already
+        // frozen, chooses the game over: each freeze ends.
+        EngineHost.Build(() => Scenes.EnsureSettings());
+        SettingsGamemanagger gm = SettingsGamemanagger.Instance;
+        gm.storyMode = false;
+        gm.arcadeMode = true;
+        for (int round = 0; round < 2; round++)
+        {
+            Lab l = null;
+            gm.player2Lives = 1;
+            Scenes.StageRig stage = LoadStage(true, 170);
+            EngineHost.Build(() => l = BuildLab(stage));
+            Scenes.ActivePlayer(1).GetComponent<Health>().ReceiveDamage("Normal", 1f, stage.Soldiers[0].gameObject);
+            Assert.True(Until(() => stage.Continue[1].gameObject.activeSelf, 6));
+            if (round == 0)
+            {
+                l.alien.gameObject.SetActive(true);
+                Send(l.alienEvents, "HittedRoofEnd");
+            }
+            else
+            {
+                l.fight.StartFps2();
+            }
+            Assert.True(Until(() => l.fight.disablePlayers.Count == 1, 5));
+            Push(1, "MoveVertical", -1f);
+            Hold(1, "Start");
+            Assert.True(gm.p2GameOver);
+            Assert.True(Until(() => !l.fight.checkPlayersIdle && !l.fight.reCheckPlayersIdle, 1));
+        }
+        Assert.Empty(EngineHost.Errors);
+    }
+
     static void Fight(Lab l)
     {
         ToFirstPerson(l);
