@@ -120,16 +120,15 @@ public class ParabolicBulletSt8 : MonoBehaviour
                 }
                 if (useThirdCharacter)
                 {
-                    // When a third character is moved instead, this object's own position does not
-                    // change, so the arrival test below only passes if it already sits at
-                    // endPoint.
+                    // When a third character is moved instead, the arrival test below reads its
+                    // position.
                     thirdCharacter.transform.position = currentPosition;
                 }
             }
             // Exact equality holds because Lerp at t = 1 returns endPoint and Sin(PI) times height
             // is close to zero; with a large maxHeight the small remainder may keep it from
             // matching.
-            if (transform.position == endPoint)
+            if ((useThirdCharacter ? thirdCharacter.transform.position : transform.position) == endPoint)
             {
                 go = false;
                 takeOnce = false;

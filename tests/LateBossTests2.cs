@@ -1022,6 +1022,14 @@ public class LateBossTests2 : SceneRig
         Assert.False(white.gameObject.activeSelf);
         Assert.True(new Vector3(-3, -1, 0) == white.transform.position);
         Assert.Equal(0, white.currentTargetList);
+
+        // Sent out again carrying a third character, the shot lands when the character does.
+        white.useThirdCharacter = true;
+        white.thirdCharacter = Obj("Carried");
+        white.gameObject.SetActive(true);
+        RunSeconds(0.25f);
+        Assert.True(white.endPoint == white.thirdCharacter.transform.position);
+        Assert.True(white.moveWhiteSingle && !white.go);
         Assert.Empty(Errors);
     }
 
